@@ -252,9 +252,9 @@ public class CarsView : PanelBase<CarsView>
         {
             // Switches music only when a different clip is playing, so returning to the garage
             // doesn't restart the garage track.
-            if (SoundManager.Instance.musicAudioCSource.clip.name != "BGM0")
+            if (SoundManager.Instance.BgmAudioSource.clip.name != "BGM0")
             {
-                SoundManager.Instance.PlayBGM("BGM0");
+                SoundManager.Instance.PlayBackGroundMusic("BGM0");
             }
         }
         GameMgr.bp = BackPanel.Normal;
@@ -645,7 +645,7 @@ public class CarsView : PanelBase<CarsView>
         }
         else
         {
-            PreviewLabs.PlayerPrefs.SetColor("STR_COLOR" + CarManager.Instance.currentCar.ID, CarManager.Instance.currentColor);
+            PreviewLabs.PlayerPrefs.SetColor("STR_COLOR" + CarManager.Instance.currentCar.ID, currentBtn.image.color);
             CarManager.Instance.currentCar.color = currentBtn.image.color;
         }
 
@@ -710,7 +710,7 @@ public class CarsView : PanelBase<CarsView>
         else
         {
             MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.NOT_Enough_Coins));
-            PanelBase<ShopView>.Instance.ShowShopPanel(0);
+            PanelBase<ShopView>.Instance.ShowShopPanel(2);
         }
     }
 

@@ -320,7 +320,7 @@ public class GameControll  {
             // Several opponents may end up on the same randomly chosen route.
             aiRCCAICarController.waypointsContainer = points[Random.Range(0, points.Length)];
             aiRCCAICarController.isRaycast = true;
-            AiCar aicar = MapManager.Instance.currentMap.aiCars[i];
+            AiCardData aicar = MapManager.Instance.currentMap.aiCars[i];
             aiRCCAICarController.SetAiInfo(aicar.id, temp[i], aicar.carname, aicar.cl, aicar.maxspeed,
                 aicar.acc);
 
@@ -1060,7 +1060,7 @@ public class GameControll  {
     /// <summary>
     /// 引导场景使用,重新构造方法
     /// </summary>
-    public void UseFullInGuide()
+    public virtual void UseFullInGuide()
     {
     }
     /// <summary>

@@ -171,7 +171,7 @@ public class GameView : PanelBase<GameView>
         AudioSource[] audios = GameObject.FindObjectsOfType<AudioSource>();
         for (int i = 0; i < audios.Length; i++)
         {
-            if (audios[i] != SoundManager.Instance.musicAudioCSource)
+            if (audios[i] != SoundManager.Instance.BgmAudioSource)
             {
                 audios[i].enabled = false;
             } 

@@ -187,7 +187,7 @@ public class InputSystem : MonoBehaviour
 		}
 		else
 		{
-			if (carController.behaviorType == BehaviorType.Drift)
+			if (carController.behaviorType == RCC_CarControllerV3.BehaviorType.Drift)
 			{
 				carController.SetRacing();
 			}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using RalriDex;
 using System;
 
 /// <summary>
@@ -55,6 +54,7 @@ public class MessageWindow : MonoBehaviour {
         MessageAni obj = Instantiate(tusi, transform.parent);
         obj.transform.localScale = Vector3.one;
         obj.transform.localPosition = Vector3.zero;
+        obj.gameObject.SetActive(true);
         obj.SetText(mes);
     }
 

@@ -18,7 +18,7 @@ public class PauseAni : MonoBehaviour
 
     public void Show(System.Action a)
     {
-        SoundManager.Instance.btnAudioSource.enabled = true;
+        SoundManager.Instance.ButtonAudioSoure.enabled = true;
         SoundManager.Instance.PlayAudio("go1");
         fontsize = 150;
         action = a;

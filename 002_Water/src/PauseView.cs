@@ -155,7 +155,7 @@ public class PauseView : PanelBase<PauseView>
         imgNos.gameObject.SetActive(false);
         // Passing false pauses the game; true resumes it, as in the resume callback.
         GameMgr.Instance.GamePause(false);
-        UpdateTextCamera(SetManager.Instance.CameraType);
+        UpdateCamera(SetManager.Instance.CameraType);
         UpdateImageControll(SetManager.Instance.ControlType);
         ShowSet(SetManager.Instance.MusicVolume, SetManager.Instance.SoundVolume);
     }

@@ -119,11 +119,11 @@ public class SetView : PanelBase<SetView> {
 
     private void MusicSliderValueChange(float f)
     {
-        SoundManager.Instance.musicAudioCSource.volume =f;
+        SoundManager.Instance.BgmAudioSource.volume =f;
     }
 
     private void SoundSliderValueChange(float f)
     {
-        SoundManager.Instance.btnAudioSource.volume = f;
+        SoundManager.Instance.ButtonAudioSoure.volume = f;
     }
 }

@@ -1,10 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class AudioSourceManager : MonoBehaviour
+public class SoundManager : MonoBehaviour
 {
-    public static AudioSourceManager Instance;
+    public static SoundManager Instance;
     public AudioClip[] allClips;
 
     public AudioSource BgmAudioSource;
@@ -91,6 +92,41 @@ public class AudioSourceManager : MonoBehaviour
             return;
         }
         audioSources.Add(aud);
+    }
+
+    /// <summary>
+    /// Interface sounds and game sounds both play here, through PlayGameSound.
+    /// </summary>
+    public void PlayAudio(string clip)
+    {
+        PlayGameSound(clip);
+    }
+
+    public void PlayAudio(string clip, float delay)
+    {
+        StartCoroutine(PlayAudioLater(clip, delay));
+    }
+
+    IEnumerator PlayAudioLater(string clip, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        PlayGameSound(clip);
+    }
+
+    /// <summary>
+    /// Voices go through PlayButtonSound's source; with uninterrupted set, a voice still playing is
+    /// not cut off by the next one.
+    /// </summary>
+    public void PlayAudioUninterrupted(string clip, bool uninterrupted)
+    {
+        if (uninterrupted && GameSoundSource.isPlaying) { return; }
+        PlayButtonSound(clip);
+    }
+
+    public float BGMVolume
+    {
+        get { return BgmAudioSource.volume; }
+        set { BgmAudioSource.volume = value; }
     }
 
     public void PlayAudio(AudioSource aud, string clipName)

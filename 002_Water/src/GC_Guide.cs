@@ -1,0 +1,61 @@
+/*
+ * The tutorial race of the Guide scene: a classic race in which GuideView teaches the controls.
+ * Once the race runs, the player chooses the control and learns to steer; at a quarter, a half and
+ * three quarters of the lap come the boost, the brake and the drift. The boost of the tutorial is
+ * the small one. Finishing the race records that the tutorial is done.
+ */
+public class GC_Guide : GC_Classics
+{
+    private int step;
+
+    public override void LoadMaps()
+    {
+        base.LoadMaps();
+        PanelBase<GameView>.Instance.InitInGuideScene();
+    }
+
+    public override void GameRacing()
+    {
+        base.GameRacing();
+        PanelBase<GuideView>.Instance.ShowSelectControll();
+    }
+
+    public override void LateUpdate()
+    {
+        base.LateUpdate();
+        if (over || step >= 3)
+        {
+            return;
+        }
+        if (playerAICarControll.pointNum * 4 < (step + 1) * GamePlay.Instance.rankWay.waypoints.Count)
+        {
+            return;
+        }
+        step++;
+        switch (step)
+        {
+            case 1:
+                PanelBase<GameView>.Instance.InitFullGuideScene();
+                PanelBase<GameView>.Instance.ActiveBntFull();
+                PanelBase<GuideView>.Instance.ShowHintForBtnFull();
+                break;
+            case 2:
+                PanelBase<GuideView>.Instance.ShowHintForBtnBrake();
+                break;
+            case 3:
+                PanelBase<GuideView>.Instance.ShowHintForDift();
+                break;
+        }
+    }
+
+    public override void UseFullInGuide()
+    {
+        UseNosInGame();
+    }
+
+    public override void GameOver()
+    {
+        base.GameOver();
+        PlayerManager.Instance.GuideEd = true;
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the RadialBlur camera image effect (outside code). Nothing is rendered here, so the
+// effect is only switched on and off through enabled.
+using UnityEngine;
+
+public class RadialBlur : MonoBehaviour
+{
+    public float blurStrength = 2.2f;
+    public float blurWidth = 1f;
+}

@@ -1,0 +1,170 @@
+// Engine stand-in: GameObject, with components, tags, active flags and Find by name or path.
+using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal Transform m_Transform;
+        internal bool m_Active = true;
+        internal bool m_DontDestroy;
+        internal bool m_IsPrefab;
+        string m_Tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, null) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            bool rect = components != null && Array.IndexOf(components, typeof(RectTransform)) >= 0;
+            m_Transform = rect ? new RectTransform() : new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            Engine.Register(this);
+            if (components != null)
+                foreach (var t in components)
+                    if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
+        }
+
+        public Transform transform { get { return m_Transform; } }
+        public GameObject gameObject { get { return this; } }
+        public int layer { get; set; }
+        public string tag { get { return m_Tag; } set { m_Tag = value; } }
+        public bool CompareTag(string tag) { return m_Tag == tag; }
+        public bool activeSelf { get { return m_Active; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_Destroyed || m_IsPrefab || !m_Active) return false;
+                var p = m_Transform.m_Parent;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (value == m_Active) return;
+            bool was = activeInHierarchy;
+            m_Active = value;
+            Engine.ActiveChanged(this, was);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                {
+                    if (req == null) continue;
+                    if (req == typeof(RectTransform)) EnsureRectTransform();
+                    else if (req != typeof(Transform) && GetComponent(req) == null) AddComponent(req);
+                }
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.m_GameObject = this;
+            m_Components.Add(c);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+
+        /// <summary>UI components live on RectTransforms, as in Unity: the plain Transform is swapped for one.</summary>
+        internal void EnsureRectTransform()
+        {
+            if (m_Transform is RectTransform) return;
+            var old = m_Transform;
+            var rt = new RectTransform();
+            rt.m_GameObject = this;
+            rt.m_LocalPosition = old.m_LocalPosition; rt.m_LocalRotation = old.m_LocalRotation; rt.m_LocalScale = old.m_LocalScale;
+            rt.m_Parent = old.m_Parent;
+            if (old.m_Parent != null) old.m_Parent.m_Children[old.m_Parent.m_Children.IndexOf(old)] = rt;
+            rt.m_Children.AddRange(old.m_Children);
+            foreach (var ch in rt.m_Children) ch.m_Parent = rt;
+            m_Components[m_Components.IndexOf(old)] = rt;
+            m_Transform = rt;
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in m_Components) if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public T GetComponent<T>()
+        {
+            foreach (var c in m_Components) if (c is T t) return t;
+            return default(T);
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in m_Components) if (c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (var c in m_Components) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !go.m_Active) return;
+            foreach (var c in go.m_Components) if (c is T t) list.Add(t);
+            foreach (var ch in go.m_Transform.m_Children) Collect(ch.gameObject, includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = m_Transform; t != null; t = t.m_Parent)
+            {
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        /// <summary>Finds an active object by name, or by a path of names from a root ("Canvas/Menu/btnPlay").</summary>
+        public static GameObject Find(string name)
+        {
+            bool path = name.Contains("/");
+            foreach (var go in Engine.LiveObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (!path) { if (go.name == name) return go; continue; }
+                var root = name.StartsWith("/") ? name.Substring(1) : name;
+                int slash = root.IndexOf('/');
+                if (go.transform.m_Parent == null && go.name == root.Substring(0, slash))
+                {
+                    var t = go.transform.Find(root.Substring(slash + 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) return go;
+            return null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) list.Add(go);
+            return list.ToArray();
+        }
+    }
+}

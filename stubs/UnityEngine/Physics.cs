@@ -1,0 +1,240 @@
+// Engine stand-in: plain physics on a flat ground plane. A Rigidbody integrates its velocity and
+// yaw at each fixed step, with the forces and torques scripts add. The WheelColliders under a body
+// turn their motor torque, brake torque and steer angle into that motion (drive along the body,
+// a bicycle-model turn, sideways grip from the friction stiffness). Raycasts and overlaps hit nothing.
+using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+
+    public class Rigidbody : Component
+    {
+        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
+        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public Vector3 centerOfMass;
+        public RigidbodyInterpolation interpolation;
+        public CollisionDetectionMode collisionDetectionMode;
+        [NonSerialized] public Vector3 velocity, angularVelocity;
+        [NonSerialized] Vector3 m_Force, m_Torque;
+
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: m_Force += force / mass; break;
+                case ForceMode.Acceleration: m_Force += force; break;
+                case ForceMode.Impulse: velocity += force / mass; break;
+                case ForceMode.VelocityChange: velocity += force; break;
+            }
+        }
+        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
+        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+        public void AddTorque(Vector3 torque, ForceMode mode)
+        {
+            float inertia = Mathf.Max(mass, 0.0001f);
+            switch (mode)
+            {
+                case ForceMode.Force: m_Torque += torque / inertia; break;
+                case ForceMode.Acceleration: m_Torque += torque; break;
+                case ForceMode.Impulse: angularVelocity += torque / inertia; break;
+                case ForceMode.VelocityChange: angularVelocity += torque; break;
+            }
+        }
+        public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
+        {
+            AddForce(force, mode);
+            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
+        }
+        public void MovePosition(Vector3 position) { transform.position = position; }
+        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+        public void Sleep() { velocity = angularVelocity = Vector3.zero; }
+        public void WakeUp() { }
+
+        internal static void Simulate(float dt)
+        {
+            foreach (var c in Engine.LiveComponents(typeof(Rigidbody))) ((Rigidbody)c).Step(dt);
+        }
+
+        void Step(float dt)
+        {
+            if (isKinematic) { m_Force = m_Torque = Vector3.zero; return; }
+            velocity += m_Force * dt;
+            angularVelocity += m_Torque * dt;
+            m_Force = m_Torque = Vector3.zero;
+            var wheels = GetComponentsInChildren<WheelCollider>();
+            if (wheels.Length > 0) Drive(wheels, dt);
+            velocity *= Mathf.Clamp01(1f - drag * dt);
+            angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+            velocity.y = 0;
+            angularVelocity = new Vector3(0, Mathf.Clamp(angularVelocity.y, -maxAngularVelocity, maxAngularVelocity), 0);
+            transform.position += velocity * dt;
+            transform.rotation = Quaternion.AngleAxis(angularVelocity.y * Mathf.Rad2Deg * dt, Vector3.up) * transform.rotation;
+        }
+
+        /// <summary>Drive, brake, steer and grip from the wheels.</summary>
+        void Drive(WheelCollider[] wheels, float dt)
+        {
+            var fwd = transform.forward; fwd.y = 0; fwd.Normalize();
+            var right = new Vector3(fwd.z, 0, -fwd.x);
+            float vF = Vector3.Dot(velocity, fwd), vL = Vector3.Dot(velocity, right);
+            float drive = 0, brake = 0, steer = 0, grip = 0, front = float.MinValue, rear = float.MaxValue;
+            int steered = 0;
+            foreach (var w in wheels)
+            {
+                if (!w.enabled) continue;
+                drive += w.motorTorque / w.radius;
+                brake += Mathf.Abs(w.brakeTorque) / w.radius;
+                if (w.steerAngle != 0) { steer += w.steerAngle; steered++; }
+                grip += w.sidewaysFriction.stiffness;
+                var z = transform.InverseTransformPoint(w.transform.position).z;
+                front = Mathf.Max(front, z); rear = Mathf.Min(rear, z);
+            }
+            grip /= wheels.Length;
+            float m = Mathf.Max(mass, 1f);
+            vF += drive / m * dt;
+            float stop = brake / m * dt;
+            vF = Mathf.Abs(vF) <= stop ? 0 : vF - Mathf.Sign(vF) * stop;
+            float hold = Mathf.Clamp01(grip * 20f * dt);
+            vL *= 1f - hold;
+            float wheelbase = Mathf.Max(front - rear, 1f);
+            float delta = steered > 0 ? steer / steered * Mathf.Deg2Rad : 0f;
+            float yaw = vF * Mathf.Tan(delta) / wheelbase;
+            angularVelocity.y = Mathf.Lerp(angularVelocity.y, yaw, hold);
+            velocity = fwd * vF + right * vL;
+            float slip = Mathf.Atan2(vL, Mathf.Max(Mathf.Abs(vF), 1f));
+            foreach (var w in wheels) w.Report(vF, slip, transform.up);
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool isTrigger;
+        [SerializeField] bool m_Enabled = true;
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+    }
+    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+    public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
+    public class MeshCollider : Collider { }
+
+    public struct WheelFrictionCurve
+    {
+        public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+    }
+    public struct JointSpring { public float spring, damper, targetPosition; }
+
+    public struct WheelHit
+    {
+        public Collider collider;
+        public Vector3 point, normal, forwardDir, sidewaysDir;
+        public float force, forwardSlip, sidewaysSlip;
+    }
+
+    /// <summary>A wheel on the ground plane; its body (the Rigidbody above it) turns its torques into motion.</summary>
+    public class WheelCollider : Collider
+    {
+        public float motorTorque, brakeTorque, steerAngle, radius = 0.35f, suspensionDistance = 0.2f, mass = 20f, wheelDampingRate = 0.25f, forceAppPointDistance;
+        public Vector3 center;
+        public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
+        public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
+        public JointSpring suspensionSpring = new JointSpring { spring = 35000, damper = 4500, targetPosition = 0.5f };
+        [NonSerialized] float m_Rpm, m_SideSlip;
+        [NonSerialized] Vector3 m_Up = Vector3.up;
+        public float rpm { get { return m_Rpm; } }
+        public bool isGrounded { get { return true; } }
+        public float sprungMass { get { return mass; } }
+
+        internal void Report(float forwardSpeed, float sideSlip, Vector3 up)
+        {
+            m_Rpm = forwardSpeed / (2f * Mathf.PI * radius) * 60f;
+            m_SideSlip = sideSlip;
+            m_Up = up;
+        }
+
+        public bool GetGroundHit(out WheelHit hit)
+        {
+            hit = new WheelHit
+            {
+                point = transform.position - m_Up * radius,
+                normal = m_Up,
+                forwardDir = transform.forward,
+                sidewaysDir = transform.right,
+                sidewaysSlip = m_SideSlip,
+                force = mass * 9.81f,
+            };
+            return true;
+        }
+
+        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
+        {
+            pos = transform.position;
+            quat = transform.rotation * Quaternion.Euler(0, steerAngle, 0);
+        }
+    }
+
+    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+
+    public class Collision
+    {
+        public ContactPoint[] contacts = new ContactPoint[0];
+        public Vector3 relativeVelocity;
+        public Collider collider;
+        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+    }
+
+    public struct LayerMask
+    {
+        int m_Mask;
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+        public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : -1; }
+        public static int GetMask(params string[] layerNames) { return 1; }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
+    }
+}

@@ -1,0 +1,111 @@
+// Engine stand-in: the UI components the game's scripts use. Nothing is drawn; the host's `show`
+// command prints the active texts and buttons.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Graphic : UIBehaviour
+    {
+        [SerializeField] Color m_Color = Color.white;
+        public bool raycastTarget = true;
+        public Material material;
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+        public void SetNativeSize() { }
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        [SerializeField] float m_FillAmount = 1f;
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public Type type;
+        public FillMethod fillMethod;
+        public bool preserveAspect;
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+    }
+
+    public class RawImage : MaskableGraphic { public Texture texture; }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = "";
+        public int fontSize = 14;
+        public TextAnchor alignment;
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+    }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] bool m_Interactable = true;
+        public Graphic targetGraphic;
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        /// <summary>A button made in Unity carries its Image; one is added here when the object has none.</summary>
+        public Image image
+        {
+            get
+            {
+                if (!(targetGraphic is Image))
+                    targetGraphic = GetComponent<Image>() ?? gameObject.AddComponent<Image>();
+                return (Image)targetGraphic;
+            }
+            set { targetGraphic = value; }
+        }
+        public bool IsInteractable() { return m_Interactable && enabled; }
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        [SerializeField] bool m_IsOn;
+        public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue = 0f, maxValue = 1f;
+        public bool wholeNumbers;
+        [SerializeField] float m_Value;
+        /// <summary>Clamped to the range; a change raises onValueChanged, like Unity.</summary>
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                var v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers) v = Mathf.Round(v);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour { }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class CanvasScaler : UIBehaviour
+    {
+        public float matchWidthOrHeight;
+    }
+}
