@@ -154,7 +154,7 @@ namespace Host
             return new T[0];
         }
 
-        /// <summary>What is on screen: the camera, the texts, the pictures that carry a sprite, the buttons one can press.</summary>
+        /// <summary>What is on screen: the camera, the texts, the pictures that carry a sprite, gauges, sliders, the buttons one can press.</summary>
         static void Show()
         {
             Console.WriteLine("== " + SceneManager.GetActiveScene().name + " ==");
@@ -174,6 +174,8 @@ namespace Host
                 var image = go.GetComponent<Image>();
                 if (image != null && image.enabled && image.type == Image.Type.Filled) Console.WriteLine(label + ": " + Mathf.RoundToInt(image.fillAmount * 100) + "%");
                 else if (image != null && image.enabled && image.sprite != null) Console.WriteLine(label + ": [" + image.sprite.name + "]");
+                var slider = go.GetComponent<Slider>();
+                if (slider != null && slider.enabled) Console.WriteLine(label + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
                 var button = go.GetComponent<Button>();
                 if (button != null && button.enabled && button.interactable && Touchable(go)) buttons.Append(' ').Append(label);
             }
