@@ -120,9 +120,11 @@ namespace Host
         {
             var go = Find(w[1]);
             if (go == null) { Console.WriteLine("no object " + w[1]); return; }
-            if (!Touchable(go)) { Console.WriteLine(w[1] + " does not take touches"); return; }
+            // Like the EventSystem, up and drag go to the object that was pressed, even if it stopped taking touches since.
             Vector2 pos;
-            if (w[0] == "down" || !pointers.TryGetValue(go, out pos)) pos = go.transform.position;
+            bool pressed = pointers.TryGetValue(go, out pos);
+            if ((w[0] == "down" || !pressed) && !Touchable(go)) { Console.WriteLine(w[1] + " does not take touches"); return; }
+            if (w[0] == "down" || !pressed) pos = go.transform.position;
             var e = new PointerEventData(null) { position = pos, pressPosition = pos, pointerPress = go };
             if (w[0] == "down")
             {
@@ -173,7 +175,8 @@ namespace Host
                 if (text != null && text.enabled && text.text.Length > 0) Console.WriteLine(label + ": " + text.text.Replace("\n", " / "));
                 var image = go.GetComponent<Image>();
                 if (image != null && image.enabled && image.type == Image.Type.Filled) Console.WriteLine(label + ": " + Mathf.RoundToInt(image.fillAmount * 100) + "%");
-                else if (image != null && image.enabled && image.sprite != null) Console.WriteLine(label + ": [" + image.sprite.name + "]");
+                else if (image != null && image.enabled && image.sprite != null)
+                    Console.WriteLine(label + ": [" + image.sprite.name + "]" + (go.transform.localPosition == Vector3.zero ? "" : " at " + (Vector2)go.transform.position));
                 var slider = go.GetComponent<Slider>();
                 if (slider != null && slider.enabled) Console.WriteLine(label + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
                 var button = go.GetComponent<Button>();

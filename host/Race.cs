@@ -132,7 +132,7 @@ namespace Host
             stick.cameraMove = jieTu.move;
             var turn = Add<TouchRotate>("TouchRotate", jieTu.transform);
             turn.cameraMove = jieTu.move;
-            var wheel = Add<SteeringWheel>("SteeringWheel", jieTu.transform);
+            var wheel = Add<SteeringWheel>("RollWheel", jieTu.transform);
             wheel.transform.localPosition = new Vector3(400, -200, 0);
             wheel.centerPoint = wheel.transform;
             jieTu.move.steer = wheel;
@@ -147,12 +147,14 @@ namespace Host
             info.imgNostime = new[] { Bar("imgNostime0", ui), Bar("imgNostime1", ui), Bar("imgNostime2", ui) };
             info.txtNos = Many<Text>("txtNos", 3, ui);
             info.imgNixing = Img("imgNixing", ui, false);
+            info.imgNixing.sprite = Sprite("wrongWay");
             foreach (var name in new[] { "txtCurrentSpeed", "txtRank", "txtCarsNum", "txtLap", "txtLapNum", "txtMinute", "txtSecond", "txtMilliSecond" })
                 typeof(GameInfoView).GetField(name).SetValue(info, Txt(name, ui));
             info.txtNexteltminationTime = Txt("txtNexteltminationTime", Ui("EliminationTime", ui).transform);
             info.txtOneStar = Add<Text>("txtOneStar", ui, false);
-            info.txtPlayerOutTime = Add<Text>("txtPlayerOutTime", ui, false);
-            info.txtOut = Add<Text>("txtOut", ui, false);
+            // The out-of-time and knock-out notices sit beside the HUD, so they stay up when a race ends with them.
+            info.txtPlayerOutTime = Add<Text>("txtPlayerOutTime", info.transform, false);
+            info.txtOut = Add<Text>("txtOut", info.transform, false);
             info.rankAniPos = (RectTransform)Ui("rankAniPos", ui).transform;
             info.smallIcon = Sprites("iconPlayer", "iconAI", "iconStart", "iconFinish");
             var rank = Add<RankAni>("rankAni", null);
@@ -172,6 +174,7 @@ namespace Host
             pause.btnInCar.transform.localPosition = new Vector3(-100, -100, 0);
             pause.btnOutCar.transform.localPosition = new Vector3(100, -100, 0);
             pause.imgNoSet1 = Img("imgNoSet1", menu);
+            pause.imgNoSet1.sprite = Sprite("marker");
             pause.musicSlider = Add<Slider>("musicSlider", menu);
             pause.soundSlider = Add<Slider>("soundSlider", menu);
             pause.imgNos = Img("imgNos", ui, false);
@@ -208,6 +211,7 @@ namespace Host
             foreach (var name in new[] { "txtRank", "txtTime", "txtFirstPass", "txtToatl", "txtRecord", "txtBestTime", "txttime" })
                 typeof(OverView).GetField(name).SetValue(over, Txt(name, panel));
             over.stars = Many<Image>("star", 3, panel);
+            foreach (var star in over.stars) star.sprite = Sprite("star");
             over.imgRank = Img("imgRank", panel);
             var rankAni = over.imgRank.gameObject.AddComponent<SettleAni>();
             rankAni.img = over.imgRank;

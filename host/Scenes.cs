@@ -405,6 +405,9 @@ namespace Host
             set.btnArrow.transform.localPosition = new Vector3(100, 0, 0);
             set.btnInCar.transform.localPosition = new Vector3(-100, -100, 0);
             set.btnOutCar.transform.localPosition = new Vector3(100, -100, 0);
+            set.imgNoSet0 = Img("imgNoSet0", ui);
+            set.imgNoSet1 = Img("imgNoSet1", ui);
+            set.imgNoSet0.sprite = set.imgNoSet1.sprite = Sprite("marker");
             set.musicSlider = Add<Slider>("musicSlider", ui);
             set.soundSlider = Add<Slider>("soundSlider", ui);
         }

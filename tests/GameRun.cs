@@ -40,6 +40,7 @@ namespace Water.Tests
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
                 UseShellExecute = false,
             };
             using (var process = Process.Start(start))

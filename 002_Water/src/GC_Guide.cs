@@ -23,7 +23,8 @@ public class GC_Guide : GC_Classics
     public override void LateUpdate()
     {
         base.LateUpdate();
-        if (over || step >= 3)
+        // One hint at a time: the next waits until the player has closed the one on screen.
+        if (over || step >= 3 || PanelBase<GuideView>.Instance.txtDes.transform.parent.gameObject.activeSelf)
         {
             return;
         }
