@@ -21,7 +21,7 @@ public class CarManager
             Color defaultColor = GameContext.gameContext.prefabs[i].GetComponent<PlayShare>().bodyMaterial.GetColor("_DiffuseColor");
             cars.Add(new Car(i, defaultColor));
         }
-        //检测新手 The first car is the player's from the start, as the first map is.
+        // As with the first map, the first car is the player's from the start.
         if (cars[0].Locked)
         {
             cars[0].Locked = false;

@@ -13,8 +13,6 @@ public class RCC_WheelCollider : MonoBehaviour
     [HideInInspector] public bool isGround;
     [HideInInspector] public float tractionHelpedSidewaysStiffness = 1f;
     private float sidewaysStiffness = 1f;
-    private RCC_Skidmarks skidmarks;
-    private GameObject groundParticles;
 
     public WheelCollider wheelCollider
     {
@@ -30,10 +28,9 @@ public class RCC_WheelCollider : MonoBehaviour
     public float wheelRPMToSpeed { get { return wheelCollider.rpm * 2f * Mathf.PI * wheelCollider.radius * 60f / 1000f; } }
     public float steerAngle { get { return wheelCollider.steerAngle; } }
 
+    /// <summary>Skidmarks and ground particles are not drawn here.</summary>
     public void Init(RCC_Skidmarks skidmarks, GameObject groundParticles)
     {
-        this.skidmarks = skidmarks;
-        this.groundParticles = groundParticles;
     }
 
     public void WheelAlign()

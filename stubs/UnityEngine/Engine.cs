@@ -286,7 +286,6 @@ namespace UnityEngine.StandIn
             RunCoroutines(true);
             foreach (var op in s_Async.ToArray()) StepAsync(op);
             ProcessDestroys();
-            if (s_Behaviours.Count > 2 * s_Objects.Count + 64) s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
 
         static List<MonoBehaviour> Snapshot()
