@@ -14,16 +14,17 @@ namespace Water.Tests
         public void AWonRaceScoresStarsPaysTheRewardAndOpensTheNextMap()
         {
             var run = GameRun.Tutored();
-            var output = run.Play(FirstMap + "tilt 0.1\nwait 40\n" + Results + "wait 1\nclick btnGetFreeCoins\nclick btnContinue\nwait 1\nshow");
+            var output = run.Play(FirstMap + "tilt 0.1\nwait 40\n" + Results + "wait 1\nclick btnGetFreeCoins\nclick btnContinue\nwait 1\nshow\nclick btnBack\nwait 0.5\nshow");
             var results = output.Split("== 0 ==")[1];
             Assert.Contains("txtRank: 1", results);
             Assert.Contains("star0: [star]\nstar1: [star]\nstar2: [star]", results);
             Assert.Contains("imgRank: [first]", results);
             Assert.Contains("txtAllRecond: 1000", output);
-            var map = GameRun.LastScreen(output);
+            var map = output.Split("== Garage ==")[1];
             Assert.Contains("mapCard(Clone): [unlocked]", map);
             Assert.Matches("txtBestTime: 00:1[0-9]\\.[0-9]{2}\nstar0: \\[brightStar\\]\nstar1: \\[brightStar\\]\nstar2: \\[brightStar\\]", map);
             Assert.Contains("mapCard(Clone)#1: [unlocked]", map);
+            Assert.Contains("txtPlayerCoins: 6000\ntxtPlayerTickets: 20\ntxtPlayerNos: 6", GameRun.LastScreen(output));
             var saved = run.Saved("PreviewLabsPlayerPrefs.txt");
             Assert.Contains("STR_COINS\t6000", saved);
             Assert.Contains("STR_NOS\t6", saved);

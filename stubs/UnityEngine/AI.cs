@@ -4,13 +4,11 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public float radius = 0.5f, speed = 3.5f, angularSpeed = 120f, height = 2f, acceleration = 8f, stoppingDistance;
+        public float radius = 0.5f, speed = 3.5f, angularSpeed = 120f, height = 2f;
         public int avoidancePriority = 50;
-        public bool updatePosition = true, updateRotation = true;
         Vector3 m_Destination;
         bool m_HasPath;
         public bool isOnNavMesh { get { return true; } }
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
         public Vector3 desiredVelocity
         {
@@ -22,6 +20,5 @@ namespace UnityEngine.AI
                 return d.sqrMagnitude < 1e-6f ? Vector3.zero : d.normalized * speed;
             }
         }
-        public Vector3 velocity { get { return desiredVelocity; } }
     }
 }

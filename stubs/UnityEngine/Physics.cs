@@ -9,24 +9,17 @@ using UnityEngine.StandIn;
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
     public class Rigidbody : Component
     {
         public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public bool isKinematic;
         public Vector3 centerOfMass;
-        public RigidbodyInterpolation interpolation;
-        public CollisionDetectionMode collisionDetectionMode;
         [NonSerialized] public Vector3 velocity, angularVelocity;
         [NonSerialized] Vector3 m_Force, m_Torque;
 
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
@@ -37,8 +30,6 @@ namespace UnityEngine
                 case ForceMode.VelocityChange: velocity += force; break;
             }
         }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             float inertia = Mathf.Max(mass, 0.0001f);
@@ -50,7 +41,6 @@ namespace UnityEngine
                 case ForceMode.VelocityChange: angularVelocity += torque; break;
             }
         }
-        public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
         public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
@@ -58,10 +48,6 @@ namespace UnityEngine
             AddForce(force, mode);
             AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
 
         internal static void Simulate(float dt)
         {
@@ -124,21 +110,15 @@ namespace UnityEngine
         public bool isTrigger;
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
-    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-    public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-    public class MeshCollider : Collider { }
 
     public struct WheelFrictionCurve
     {
         public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
     }
-    public struct JointSpring { public float spring, damper, targetPosition; }
 
     public struct WheelHit
     {
-        public Collider collider;
         public Vector3 point, normal, forwardDir, sidewaysDir;
         public float force, forwardSlip, sidewaysSlip;
     }
@@ -146,16 +126,11 @@ namespace UnityEngine
     /// <summary>A wheel on the ground plane; its body (the Rigidbody above it) turns its torques into motion.</summary>
     public class WheelCollider : Collider
     {
-        public float motorTorque, brakeTorque, steerAngle, radius = 0.35f, suspensionDistance = 0.2f, mass = 20f, wheelDampingRate = 0.25f, forceAppPointDistance;
-        public Vector3 center;
-        public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
+        public float motorTorque, brakeTorque, steerAngle, radius = 0.35f, suspensionDistance = 0.2f, mass = 20f;
         public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
-        public JointSpring suspensionSpring = new JointSpring { spring = 35000, damper = 4500, targetPosition = 0.5f };
         [NonSerialized] float m_Rpm, m_SideSlip;
         [NonSerialized] Vector3 m_Up = Vector3.up;
         public float rpm { get { return m_Rpm; } }
-        public bool isGrounded { get { return true; } }
-        public float sprungMass { get { return mass; } }
 
         internal void Report(float forwardSpeed, float sideSlip, Vector3 up)
         {
@@ -177,15 +152,9 @@ namespace UnityEngine
             };
             return true;
         }
-
-        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
-        {
-            pos = transform.position;
-            quat = transform.rotation * Quaternion.Euler(0, steerAngle, 0);
-        }
     }
 
-    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+    public struct ContactPoint { public Vector3 point; }
 
     public class Collision
     {
@@ -193,48 +162,32 @@ namespace UnityEngine
         public Vector3 relativeVelocity;
         public Collider collider;
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; set; }
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public struct LayerMask
     {
         int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-        public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : -1; }
-        public static int GetMask(params string[] layerNames) { return 1; }
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
     }
 }

@@ -14,42 +14,25 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.s_Time; } }
         public static float deltaTime { get { return Engine.s_InFixed ? Engine.s_FixedDelta : Engine.s_DeltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.s_Unscaled; } }
-        public static float unscaledTime { get { return Engine.s_Realtime; } }
         public static float realtimeSinceStartup { get { return Engine.s_Realtime; } }
-        public static float fixedTime { get { return Engine.s_FixedTime; } }
         public static float fixedDeltaTime { get { return Engine.s_FixedDelta; } set { Engine.s_FixedDelta = value; } }
         public static float timeScale { get { return Engine.s_TimeScale; } set { Engine.s_TimeScale = value; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static int frameCount { get { return Engine.s_Frame; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Out.WriteLine(message); }
-        public static void LogWarning(object message) { Engine.Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Engine.Out.WriteLine("Error: " + message); }
         public static void LogException(Exception exception)
         {
             Engine.Out.WriteLine(exception.GetType().Name + ": " + exception.Message);
             Engine.Out.WriteLine(exception.StackTrace);
         }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
-
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsPlayer }
 
     public static class Application
     {
         public static event Action quitting;
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string persistentDataPath { get { return Engine.DataPath; } }
         public static void Quit() { Engine.Quit(); }
         /// <summary>No browser here: the address is printed.</summary>
         public static void OpenURL(string url) { Engine.Out.WriteLine("OpenURL: " + url); }
@@ -60,8 +43,6 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 160; } }
-        public static int sleepTimeout { get; set; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323 }
@@ -71,15 +52,10 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         internal static readonly Dictionary<KeyCode, int> s_Down = new Dictionary<KeyCode, int>(), s_Up = new Dictionary<KeyCode, int>();
-        internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         public static Vector3 acceleration { get; internal set; }
         public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { int f; return s_Down.TryGetValue(key, out f) && f == Engine.s_Frame; }
         public static bool GetKeyUp(KeyCode key) { int f; return s_Up.TryGetValue(key, out f) && f == Engine.s_Frame; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static int touchCount { get { return 0; } }
     }
 
     /// <summary>Kept in PlayerPrefs.json under the data folder; written by Save and when the application quits.</summary>
@@ -100,17 +76,7 @@ namespace UnityEngine
         }
         static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
             if (s_Values == null) return;
@@ -154,7 +120,6 @@ namespace UnityEngine
             }
             return placeholder;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 
         static Object LoadScriptable(string file)
         {
@@ -176,21 +141,9 @@ namespace UnityEngine
     /// <summary>Unity's JSON mapping: public and [SerializeField] fields, enums as numbers.</summary>
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
-        {
-            var obj = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             using (var doc = JsonDocument.Parse(json)) Fill(objectToOverwrite, doc.RootElement);
-        }
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions { IncludeFields = true, WriteIndented = prettyPrint });
         }
 
         internal static Type FindType(string name)

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public bool raycastTarget = true;
-        public Material material;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
         public void SetNativeSize() { }
@@ -22,27 +21,18 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] float m_FillAmount = 1f;
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
-        public FillMethod fillMethod;
-        public bool preserveAspect;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Text : MaskableGraphic
     {
         [SerializeField] string m_Text = "";
         public int fontSize = 14;
-        public TextAnchor alignment;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     [RequireComponent(typeof(RectTransform))]
     public class Selectable : UIBehaviour
@@ -61,21 +51,12 @@ namespace UnityEngine.UI
             }
             set { targetGraphic = value; }
         }
-        public bool IsInteractable() { return m_Interactable && enabled; }
     }
 
     public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
-
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        [SerializeField] bool m_IsOn;
-        public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
     }
 
     public class Slider : Selectable
