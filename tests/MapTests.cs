@@ -16,7 +16,7 @@ namespace Water.Tests
             Assert.Contains("mapCard(Clone): [unlocked]\nmapSprite: [Maps/0]\nlevelName: Harbour Sprint\nsceneName: Classics", screen);
             Assert.Contains("mapCard(Clone)#1: [locked]", screen);
             Assert.Contains("mapCard(Clone)#3: [locked]", screen);
-            Assert.EndsWith(" btnClick\n", screen.Substring(0, screen.IndexOf("> ", System.StringComparison.Ordinal)));
+            Assert.EndsWith(" btnClick btnExam\n", screen.Substring(0, screen.IndexOf("> ", System.StringComparison.Ordinal)));
             Assert.Contains("btnClick#1 is not interactable", output);
             Assert.Contains("== Garage ==", GameRun.LastScreen(output));
         }
@@ -33,7 +33,6 @@ namespace Water.Tests
             Assert.DoesNotContain("btnNextEpisode", next);
             var back = GameRun.LastScreen(output);
             Assert.Contains("txtEpisodeName: Harbour Coast", back);
-            Assert.DoesNotContain("btnExam", back);
         }
 
         [Fact]

@@ -52,6 +52,31 @@ namespace Water.Tests
         }
 
         [Fact]
+        public void APlayerKnockedOutWhileAheadOfOthersLosesTheRace()
+        {
+            var run = Opened("2");
+            var output = run.Play(Map(2) + "tilt 0.1\ndown btnNosG\nup btnNosG\nwait 24\ntilt 0\ndown btnBrakeG\nwait 28\nclick btnNext\nwait 2\nshow");
+            var results = GameRun.LastScreen(output);
+            Assert.Contains("txtRank: 3", results);
+            Assert.Contains("txtFirstPass: Fail", results);
+            Assert.DoesNotContain("EPISODE_LOCKED1\tFalse", run.Saved("PreviewLabsPlayerPrefs.txt"));
+        }
+
+        [Fact]
+        public void TheFirstEpisodesExamIsOfferedWhileAMapIsLockedAndPassingItOpensTheMaps()
+        {
+            var run = GameRun.Tutored();
+            var output = run.Play("click btnPlay\nwait 1\nclick btnNext\nwait 0.5\nshow\nclick btnExam\nwait 3\n"
+                + "tilt 0.1\ndown btnNosG\nup btnNosG\nwait 40\nclick btnNext\nwait 1\nshow\nwait 1\nclick btnContinue\nwait 1\nshow");
+            Assert.Contains("txtExamPrice: 3000", output.Split("== Garage ==")[1]);
+            Assert.Contains(": You've passed the exam", output, System.StringComparison.OrdinalIgnoreCase);
+            var map = GameRun.LastScreen(output);
+            Assert.Contains("txtEpisodeName: Harbour Coast", map);
+            Assert.Contains("mapCard(Clone)#3: [unlocked]", map);
+            Assert.DoesNotContain("btnExam", map);
+        }
+
+        [Fact]
         public void ALockedEpisodesExamIsPaidForAndPassingItOpensTheEpisode()
         {
             var run = GameRun.Tutored();

@@ -86,5 +86,18 @@ namespace Water.Tests
             Assert.True(Speed(screens[4]) > Speed(screens[2]));
             Assert.Contains(", 1.5, ", screens[5]);
         }
+
+        [Fact]
+        public void ADriftRefillsTheEmptyFuelAndEndsWithTheBrake()
+        {
+            var run = GameRun.Tutored();
+            run.SavePreviewLabs("EPISODE_LOCKED1", "False");
+            run.SavePreviewLabs("MAP_LOCKED4", "False");
+            var output = run.Play(FirstMap + "tilt 0.1\ndown btnNosG\nup btnNosG\nwait 24\nshow\ntilt 0.3\ndown btnBrakeG\nwait 2\nshow\nup btnBrakeG\ntilt 0.1\nwait 1\nshow\nwait 1\nshow");
+            var screens = output.Split("== 0 ==");
+            Assert.Contains("imgFuel: 0%", screens[1]);
+            Assert.Matches("imgFuel: 1[0-9]%", screens[2]);
+            Assert.Equal(Regex.Match(screens[3], "imgFuel: \\d+").Value, Regex.Match(screens[4], "imgFuel: \\d+").Value);
+        }
     }
 }

@@ -8,6 +8,7 @@ using UnityEngine;
 public class GC_WeedOut : GC_Classics
 {
     private float nextOut;
+    private bool playerOut;
 
     protected override void ShowRule()
     {
@@ -40,6 +41,7 @@ public class GC_WeedOut : GC_Classics
         PanelBase<GameInfoView>.Instance.ShowtxtOut(last.racername + " " + TextLuangerManager.GetStringByTag(TextTag.Out));
         if (last == playerAICarControll)
         {
+            playerOut = true;
             GameOver();
             return;
         }
@@ -47,5 +49,15 @@ public class GC_WeedOut : GC_Classics
         last.starttime = false;
         last.carController.gasInput = 0;
         last.carController.brakeInput = 1;
+    }
+
+    protected override void CalculateStar(int rank)
+    {
+        if (playerOut)
+        {
+            star = 0;
+            return;
+        }
+        base.CalculateStar(rank);
     }
 }

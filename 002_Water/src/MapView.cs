@@ -2,8 +2,8 @@
  * The map screen: one episode at a time, its name and its maps as MapSelelct cards with their level
  * name, mode, stars and best time. The arrows move between episodes. An unlocked card makes its map
  * MapManager.currentMap and starts it through the loading scene, or through the Guide scene while
- * the tutorial is not done. A locked episode offers its exam for the exam price; passing the exam
- * unlocks the episode. Back returns to the garage.
+ * the tutorial is not done. An episode with a locked map offers its exam for the exam price; passing
+ * the exam unlocks the episode's maps. Back returns to the garage.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -77,7 +77,7 @@ public class MapView : PanelBase<MapView>
             cards.Add(card);
         }
 
-        imgExam.SetActive(episode.EpisodeLocked);
+        imgExam.SetActive(episode.maps.Exists(map => map.Locked));
         txtExamPrice.text = episode.exam_price.ToString();
         btnPreEpisode.interactable = index > 0;
         btnNextEpisode.interactable = index < MapManager.Instance.Episodes.Length - 1;
@@ -95,7 +95,7 @@ public class MapView : PanelBase<MapView>
     }
 
     /// <summary>
-    /// The exam of a locked episode, paid in coins or diamonds as the episode says.
+    /// The exam of an episode with a locked map, paid in coins or diamonds as the episode says.
     /// </summary>
     private void OnBtnExamClick()
     {

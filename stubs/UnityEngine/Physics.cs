@@ -1,7 +1,8 @@
 // Engine stand-in: plain physics on a flat ground plane. A Rigidbody integrates its velocity and
 // yaw at each fixed step, with the forces and torques scripts add. The WheelColliders under a body
 // turn their motor torque, brake torque and steer angle into that motion (drive along the body,
-// a bicycle-model turn, sideways grip from the friction stiffness). Raycasts and overlaps hit nothing.
+// a bicycle-model turn, sideways grip from the friction stiffness, limited by what the tyres can
+// hold, less what a wheel spends on braking). Raycasts and overlaps hit nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -70,31 +71,39 @@ namespace UnityEngine
             transform.rotation = Quaternion.AngleAxis(angularVelocity.y * Mathf.Rad2Deg * dt, Vector3.up) * transform.rotation;
         }
 
+        /// <summary>The sideways acceleration that tyres of full stiffness can give, in m/s².</summary>
+        const float MaxGrip = 40f;
+
         /// <summary>Drive, brake, steer and grip from the wheels.</summary>
         void Drive(WheelCollider[] wheels, float dt)
         {
             var fwd = transform.forward; fwd.y = 0; fwd.Normalize();
             var right = new Vector3(fwd.z, 0, -fwd.x);
             float vF = Vector3.Dot(velocity, fwd), vL = Vector3.Dot(velocity, right);
-            float drive = 0, brake = 0, steer = 0, grip = 0, front = float.MinValue, rear = float.MaxValue;
+            float drive = 0, brake = 0, steer = 0, grip = 0, sideGrip = 0, front = float.MinValue, rear = float.MaxValue;
             int steered = 0;
+            float m = Mathf.Max(mass, 1f), wheelGrip = m / wheels.Length * MaxGrip;
             foreach (var w in wheels)
             {
                 if (!w.enabled) continue;
                 drive += w.motorTorque / w.radius;
-                brake += Mathf.Abs(w.brakeTorque) / w.radius;
+                float braking = Mathf.Abs(w.brakeTorque) / w.radius;
+                brake += braking;
                 if (w.steerAngle != 0) { steer += w.steerAngle; steered++; }
                 grip += w.sidewaysFriction.stiffness;
+                // A braking wheel spends its grip on the brake: what is left holds it sideways.
+                sideGrip += w.sidewaysFriction.stiffness * Mathf.Clamp01(1f - braking / wheelGrip);
                 var z = transform.InverseTransformPoint(w.transform.position).z;
                 front = Mathf.Max(front, z); rear = Mathf.Min(rear, z);
             }
             grip /= wheels.Length;
-            float m = Mathf.Max(mass, 1f);
             vF += drive / m * dt;
             float stop = brake / m * dt;
             vF = Mathf.Abs(vF) <= stop ? 0 : vF - Mathf.Sign(vF) * stop;
             float hold = Mathf.Clamp01(grip * 20f * dt);
-            vL *= 1f - hold;
+            // The tyres pull the sideways speed back by at most their grip; past it the car slides.
+            float most = sideGrip / wheels.Length * MaxGrip * dt;
+            vL -= Mathf.Clamp(vL * hold, -most, most);
             float wheelbase = Mathf.Max(front - rear, 1f);
             float delta = steered > 0 ? steer / steered * Mathf.Deg2Rad : 0f;
             float yaw = vF * Mathf.Tan(delta) / wheelbase;
