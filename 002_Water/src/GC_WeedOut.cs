@@ -8,7 +8,6 @@ using UnityEngine;
 public class GC_WeedOut : GC_Classics
 {
     private float nextOut;
-    private bool playerOut;
 
     protected override void ShowRule()
     {
@@ -41,7 +40,6 @@ public class GC_WeedOut : GC_Classics
         PanelBase<GameInfoView>.Instance.ShowtxtOut(last.racername + " " + TextLuangerManager.GetStringByTag(TextTag.Out));
         if (last == playerAICarControll)
         {
-            playerOut = true;
             GameOver();
             return;
         }
@@ -51,9 +49,12 @@ public class GC_WeedOut : GC_Classics
         last.carController.brakeInput = 1;
     }
 
+    /// <summary>
+    /// A knocked-out player has left activeCars and loses, whatever place it stopped in.
+    /// </summary>
     protected override void CalculateStar(int rank)
     {
-        if (playerOut)
+        if (!activeCars.Contains(playerAICarControll))
         {
             star = 0;
             return;
