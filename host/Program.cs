@@ -125,7 +125,7 @@ namespace Host
             bool pressed = pointers.TryGetValue(go, out pos);
             if ((w[0] == "down" || !pressed) && !Touchable(go)) { Console.WriteLine(w[1] + " does not take touches"); return; }
             if (w[0] == "down" || !pressed) pos = go.transform.position;
-            var e = new PointerEventData(null) { position = pos, pressPosition = pos, pointerPress = go };
+            var e = new PointerEventData(null) { position = pos };
             if (w[0] == "down")
             {
                 pointers[go] = pos;

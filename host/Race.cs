@@ -4,7 +4,6 @@
 // the player keeps turning right.
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host
@@ -26,7 +25,6 @@ namespace Host
 
         static void BuildRace()
         {
-            bool guide = SceneManager.GetActiveScene().name == "Guide";
             var play = Go("GamePlay", null).AddComponent<GamePlay>();
             play.prefabsGo = Prefab(Go("GO", null));
             play.prefabsLAP2 = Prefab(Go("LAP2", null));
@@ -86,7 +84,7 @@ namespace Host
             BuildInfoView(canvas);
             BuildPauseView(canvas);
             BuildOverView(canvas);
-            BuildGuideView(canvas, guide);
+            BuildGuideView(canvas);
             var mini = Add<MiniMap>("MiniMap", canvas);
             mini.gameObject.AddComponent<Image>();
             mini.map = Img("map", mini.transform);
@@ -244,7 +242,7 @@ namespace Host
             over.overLapInfo = Prefab(lap.gameObject).GetComponent<OverLapInfo>();
         }
 
-        static void BuildGuideView(Transform canvas, bool guide)
+        static void BuildGuideView(Transform canvas)
         {
             var view = Panel<GuideView>("GuideView", canvas, false);
             var ui = view.UIGameObject.transform;

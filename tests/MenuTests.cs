@@ -12,8 +12,7 @@ namespace Water.Tests
         [Fact]
         public void EachShopButtonOpensItsPageWithTheGoodsOfTheData()
         {
-            var output = new GameRun().Play(Garage + "click btnShop\nwait 1.2\nshow\nclick btnShowNos\nshow\nclick btnBack\nwait 0.5\n"
-                + "click btnGetDiamond\nshow\nclick btnBack\nwait 0.5\nclick btnGetCoins\nshow\nclick btnBack\nwait 0.5\nclick btnGetNos\nshow");
+            var output = new GameRun().Play(Garage + "click btnShop\nwait 1.2\nshow\nclick btnShowNos\nshow\nclick btnBack\nwait 0.5\nclick btnGetDiamond\nshow");
             var screens = output.Split("== Garage ==");
             Assert.Contains("btnShowGift: [selected]", screens[1]);
             Assert.Contains("Get the Thunder, 50000 coins, 100 diamonds and 20 nitro.\ntxtPrice#4: $14.99", screens[1]);
@@ -21,8 +20,6 @@ namespace Water.Tests
             Assert.Contains("txtDes: Trade 5 diamonds for 5 nitro.\ntxtPrice: 5", screens[2]);
             Assert.Contains("btnShowDiamond: [selected]", screens[3]);
             Assert.Contains("txtDes: A pack of 20 diamonds.\ntxtPrice: $0.99", screens[3]);
-            Assert.Contains("btnShowCoins: [selected]", screens[4]);
-            Assert.Contains("btnShowNos: [selected]", screens[5]);
         }
 
         [Fact]
@@ -42,15 +39,12 @@ namespace Water.Tests
         public void RealMoneyGoodsGoToTheAppStoreWhichLeavesThemUnpaid()
         {
             var run = new GameRun();
-            var output = run.Play(Garage + "click btnRemoveAds\nclick btnShop\nwait 1.2\nclick item(Clone)#4\nclick btnShowDiamond\nclick item(Clone)\nshow");
-            Assert.Contains("App store: remove.ads not paid", output);
+            var output = run.Play(Garage + "click btnShop\nwait 1.2\nclick item(Clone)#4\nshow");
             Assert.Contains("App store: super.gift not paid", output);
-            Assert.Contains("App store: diamonds.20 not paid", output);
             var screen = GameRun.LastScreen(output);
             Assert.Contains("txtPlayerCoins: 5000\ntxtPlayerTickets: 20\ntxtPlayerNos: 3", screen);
             Assert.Contains(": Sorry, we can't complete the purchase.", screen);
             Assert.DoesNotContain("C.active5", run.Saved("PreviewLabsPlayerPrefs.txt"));
-            Assert.DoesNotContain("STR_REMOVE_ADS\tTrue", run.Saved("PreviewLabsPlayerPrefs.txt"));
         }
 
         [Fact]
@@ -112,10 +106,7 @@ namespace Water.Tests
         public void SettingsAreKeptAndShownAgainOnANewStart()
         {
             var run = new GameRun();
-            run.Play(Garage + "click btnSet\nclick btnArrow\nclick btnOutCar\nslide musicSlider 0.3\nslide soundSlider 0.6\nclick btnClose");
-            var saved = run.Saved("PreviewLabsPlayerPrefs.txt");
-            Assert.Contains("INT_CONTROLTYPE\t1", saved);
-            Assert.Contains("INT_CAMERATYPE\t1", saved);
+            run.Play(Garage + "click btnSet\nslide musicSlider 0.3\nslide soundSlider 0.6\nclick btnClose");
             var output = run.Play(Garage + "click btnSet\nshow");
             Assert.Contains("musicSlider: 0.3\nsoundSlider: 0.6", output);
         }

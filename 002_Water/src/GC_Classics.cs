@@ -25,7 +25,7 @@ public class GC_Classics : GameControll
     }
 
     /// <summary>
-    /// A won race passes the map (its best time is kept) and the map keeps its most stars.
+    /// A won race passes the map (its time becomes the map's BestTime) and the map keeps its most stars.
     /// </summary>
     protected void SaveStar()
     {

@@ -1,6 +1,6 @@
 /*
  * Race against the clock. The map's passtimer is the limit: finishing within it wins one star,
- * 10 seconds under it two and 20 seconds under it three, the three marks the HUD shows. Past the
+ * 10 seconds under it two and 20 seconds under it three; the HUD shows the limit itself. Past the
  * limit the player is out of time and the race is lost.
  */
 public class GC_LimitTime : GC_Classics

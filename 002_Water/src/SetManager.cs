@@ -1,7 +1,8 @@
 /*
  * The saved settings: control type, camera, volumes, blur and language. Each is read from
- * PreviewLabs PlayerPrefs when the manager is built and written back by its setter. Setting the
- * language reloads the language sheets and rewrites every registered text.
+ * PreviewLabs PlayerPrefs when the manager is built; all but blur, which no screen changes, are
+ * written back by their setter. Setting the language reloads the language sheets and rewrites
+ * every registered text.
  */
 public class SetManager
 {
@@ -80,11 +81,6 @@ public class SetManager
     public bool Blur
     {
         get { return blur; }
-        set
-        {
-            blur = value;
-            PreviewLabs.PlayerPrefs.SetBool(STR_BLUR, value);
-        }
     }
 
     public LanguageType Language

@@ -34,16 +34,12 @@ namespace PreviewLabs
         static float ToFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
         static string Text(float f) { return f.ToString("R", CultureInfo.InvariantCulture); }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static int GetInt(string key, int defaultValue) { var v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static float GetFloat(string key, float defaultValue) { var v = Get(key); return v == null ? defaultValue : ToFloat(v); }
         public static void SetFloat(string key, float value) { Values[key] = Text(value); }
         public static bool GetBool(string key, bool defaultValue) { var v = Get(key); return v == null ? defaultValue : v == "True"; }
         public static void SetBool(string key, bool value) { Values[key] = value ? "True" : "False"; }
-        public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
-        public static void SetString(string key, string value) { Values[key] = value; }
         public static Color GetColor(string key, Color defaultValue)
         {
             var v = Get(key);

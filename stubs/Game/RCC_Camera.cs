@@ -1,6 +1,6 @@
 // Stand-in for the Realistic Car Controller asset's race camera (outside code): it follows the
-// player's car behind it (TPS) or from its head (FPS), widens to maximumFOV, keeps the racers'
-// name tags facing it, and holds the crash clips the car controller plays.
+// player's car behind it (TPS) or from its head (FPS), keeps the racers' name tags facing it, and
+// holds the crash clips the car controller plays.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -62,7 +62,6 @@ public class RCC_Camera : MonoBehaviour
     {
         if (!playerCar) return;
         Follow(Mathf.Clamp01(Time.deltaTime * speedf * 0.05f));
-        cam.fieldOfView = maximumFOV;
         for (int i = 0; i < lookatMe.Count; i++)
         {
             if (lookatMe[i]) lookatMe[i].rotation = cam.transform.rotation;

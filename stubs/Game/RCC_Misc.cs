@@ -16,8 +16,6 @@ public class RCC_CreateAudioSource
         GameObject audioObject = new GameObject(audioName);
         audioObject.transform.SetParent(go.transform, false);
         AudioSource source = audioObject.AddComponent<AudioSource>();
-        source.minDistance = minDistance;
-        source.maxDistance = maxDistance;
         source.volume = volume;
         source.clip = audioClip;
         source.loop = loop;

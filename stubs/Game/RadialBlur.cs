@@ -4,6 +4,4 @@ using UnityEngine;
 
 public class RadialBlur : MonoBehaviour
 {
-    public float blurStrength = 2.2f;
-    public float blurWidth = 1f;
 }

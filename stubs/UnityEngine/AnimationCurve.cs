@@ -6,9 +6,6 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8,
         Clamp = 1,
     }
 
@@ -36,8 +33,8 @@ namespace UnityEngine
         // Always sorted by time.
         readonly List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
+        // Evaluate clamps at both ends, the one wrap mode the game sets.
+        public WrapMode postWrapMode { get; set; }
 
         public AnimationCurve() { }
 
@@ -102,8 +99,6 @@ namespace UnityEngine
             if (count == 1) return m_Keys[0].value;
 
             float start = m_Keys[0].time, end = m_Keys[count - 1].time;
-            if (time < start) time = WrapTime(time, start, end, preWrapMode);
-            else if (time > end) time = WrapTime(time, start, end, postWrapMode);
 
             if (time <= start) return m_Keys[0].value;
             if (time >= end) return m_Keys[count - 1].value;
@@ -111,15 +106,6 @@ namespace UnityEngine
             int i = 1;
             while (i < count - 1 && m_Keys[i].time < time) i++;
             return Interpolate(m_Keys[i - 1], m_Keys[i], time);
-        }
-
-        static float WrapTime(float time, float start, float end, WrapMode mode)
-        {
-            float range = end - start;
-            if (range <= 0f) return start;
-            if (mode == WrapMode.Loop) return start + Mathf.Repeat(time - start, range);
-            if (mode == WrapMode.PingPong) return start + Mathf.PingPong(time - start, range);
-            return time; // Clamp / Once / ClampForever / Default: clamped by the caller
         }
 
         // Cubic Hermite between two keys; a non-finite tangent makes the segment stepped (holds the left value).

@@ -1,5 +1,5 @@
 // Engine stand-in: the player loop. It keeps the live objects, sends the script messages Unity
-// sends (found by name, private too), runs coroutines and invokes, destroys at the end of the
+// sends (found by name, private too), runs coroutines, destroys at the end of the
 // frame, loads scenes through the builders the host registers, and steps simulated time at a
 // fixed rate. Namespace UnityEngine.StandIn is the host's side of the stand-in; Unity has no such API.
 using System;
@@ -16,7 +16,6 @@ namespace UnityEngine.StandIn
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        static readonly List<Invocation> s_Invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> s_Async = new List<AsyncOperation>();
         static readonly Dictionary<string, KeyValuePair<int, Action>> s_Scenes = new Dictionary<string, KeyValuePair<int, Action>>();
@@ -25,7 +24,7 @@ namespace UnityEngine.StandIn
         static AsyncOperation s_PendingOp;
         internal static Scene s_Active;
 
-        internal static float s_Time, s_DeltaTime, s_Unscaled, s_Realtime, s_FixedTime, s_TimeScale = 1f, s_FixedDelta = 0.02f;
+        internal static float s_Time, s_DeltaTime, s_Realtime, s_TimeScale = 1f, s_FixedDelta = 0.02f;
         static float s_FixedAccum;
         internal static int s_Frame;
 
@@ -40,11 +39,6 @@ namespace UnityEngine.StandIn
         public static int FrameCount { get { return s_Frame; } }
 
         public static void RegisterScene(string name, int buildIndex, Action build) { s_Scenes[name] = new KeyValuePair<int, Action>(buildIndex, build); }
-        internal static string SceneName(int buildIndex)
-        {
-            foreach (var kv in s_Scenes) if (kv.Value.Key == buildIndex) return kv.Key;
-            return null;
-        }
 
         public static void Quit()
         {
@@ -247,7 +241,6 @@ namespace UnityEngine.StandIn
         public static void Frame()
         {
             s_Frame++;
-            s_Unscaled = FrameTime;
             s_Realtime += FrameTime;
             s_DeltaTime = FrameTime * s_TimeScale;
             s_Time += s_DeltaTime;
@@ -269,7 +262,6 @@ namespace UnityEngine.StandIn
             while (s_FixedAccum >= s_FixedDelta - 1e-5f)
             {
                 s_FixedAccum -= s_FixedDelta;
-                s_FixedTime += s_FixedDelta;
                 s_InFixed = true;
                 foreach (var mb in Snapshot())
                     if (Runs(mb)) Call(mb, Messages.Of(mb).FixedUpdate);
@@ -279,11 +271,9 @@ namespace UnityEngine.StandIn
 
             foreach (var mb in Snapshot())
                 if (Runs(mb)) Call(mb, Messages.Of(mb).Update);
-            RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (var mb in Snapshot())
                 if (Runs(mb)) Call(mb, Messages.Of(mb).LateUpdate);
-            RunCoroutines(true);
             foreach (var op in s_Async.ToArray()) StepAsync(op);
             ProcessDestroys();
         }
@@ -352,7 +342,7 @@ namespace UnityEngine.StandIn
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        // ---------------------------------------------------------------- coroutines and invokes
+        // ---------------------------------------------------------------- coroutines
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             if (routine == null || !owner.gameObject.activeInHierarchy)
@@ -360,7 +350,7 @@ namespace UnityEngine.StandIn
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return new Coroutine { done = true };
             }
-            var c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             s_Coroutines.Add(c);
             Step(c);
@@ -391,53 +381,29 @@ namespace UnityEngine.StandIn
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.frame = s_Frame;
                 c.wait = y;
-                c.until = y is WaitForSeconds ws ? s_Time + ws.m_Seconds : y is WaitForSecondsRealtime wr ? s_Realtime + wr.m_Seconds : 0f;
+                c.until = y is WaitForSeconds ws ? s_Time + ws.m_Seconds : 0f;
                 return;
             }
         }
 
-        static bool Ready(Coroutine c, bool endOfFrame)
+        static bool Ready(Coroutine c)
         {
             var w = c.wait;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (w is WaitForSeconds) return s_Time >= c.until - 1e-5f;
-            if (w is WaitForSecondsRealtime) return s_Realtime >= c.until - 1e-5f;
             if (w is Coroutine other) return other.done;
             if (w is AsyncOperation op) return op.isDone;
-            if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
             return c.frame < s_Frame;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (var c in s_Coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.m_Destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-                if (Ready(c, endOfFrame)) Step(c);
+                if (Ready(c)) Step(c);
             }
             s_Coroutines.RemoveAll(c => c.done);
-        }
-
-        sealed class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
-
-        internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeat)
-        {
-            s_Invokes.Add(new Invocation { owner = owner, method = method, time = s_Time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method) { s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return s_Invokes.Exists(i => i.owner == owner && i.method == method); }
-
-        static void RunInvokes()
-        {
-            foreach (var i in s_Invokes.ToArray())
-            {
-                if (i.owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
-                if (s_Time < i.time || !i.owner.gameObject.activeInHierarchy) continue;
-                if (i.repeat > 0) i.time += i.repeat; else s_Invokes.Remove(i);
-                Call(i.owner, Messages.FindMethod(i.owner.GetType(), i.method, 0));
-            }
         }
     }
 
@@ -481,21 +447,10 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float m_Seconds; public WaitForSecondsRealtime(float time) { m_Seconds = time; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
@@ -510,9 +465,7 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; private set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Finish() { progress = 1f; isDone = true; completed?.Invoke(this); }
+        internal void Finish() { progress = 1f; isDone = true; }
     }
 }
 

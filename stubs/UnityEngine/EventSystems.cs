@@ -8,9 +8,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
-    public class UIBehaviour : MonoBehaviour { }
-
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
     }
 
@@ -24,8 +22,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public GameObject pointerPress { get; set; }
         public Camera enterEventCamera { get; set; }
     }
 }

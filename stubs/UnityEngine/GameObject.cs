@@ -1,4 +1,4 @@
-// Engine stand-in: GameObject, with components, tags, active flags and Find by name or path.
+// Engine stand-in: GameObject, with components, tags and active flags.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool m_IsPrefab;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
         public GameObject(string name, params Type[] components)
         {
@@ -57,12 +56,10 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                {
-                    if (req == null) continue;
-                    if (req == typeof(RectTransform)) EnsureRectTransform();
-                    else if (req != typeof(Transform) && GetComponent(req) == null) AddComponent(req);
-                }
+            {
+                if (rc.m_Type0 == typeof(RectTransform)) EnsureRectTransform();
+                else if (rc.m_Type0 != typeof(Transform) && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
+            }
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -96,22 +93,11 @@ namespace UnityEngine
             foreach (var c in m_Components) if (c is T t) return t;
             return default(T);
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components) if (c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (var c in m_Components) if (c is T t) list.Add(t);
             return list.ToArray();
-        }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -125,46 +111,6 @@ namespace UnityEngine
             if (!includeInactive && !go.m_Active) return;
             foreach (var c in go.m_Components) if (c is T t) list.Add(t);
             foreach (var ch in go.m_Transform.m_Children) Collect(ch.gameObject, includeInactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        /// <summary>Finds an active object by name, or by a path of names from a root ("Canvas/Menu/btnPlay").</summary>
-        public static GameObject Find(string name)
-        {
-            bool path = name.Contains("/");
-            foreach (var go in Engine.LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (!path) { if (go.name == name) return go; continue; }
-                var root = name.StartsWith("/") ? name.Substring(1) : name;
-                int slash = root.IndexOf('/');
-                if (go.transform.m_Parent == null && go.name == root.Substring(0, slash))
-                {
-                    var t = go.transform.Find(root.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) list.Add(go);
-            return list.ToArray();
         }
     }
 }

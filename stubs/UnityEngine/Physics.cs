@@ -9,7 +9,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Acceleration = 5, VelocityChange = 2 }
 
     public class Rigidbody : Component
     {
@@ -27,7 +27,6 @@ namespace UnityEngine
             {
                 case ForceMode.Force: m_Force += force / mass; break;
                 case ForceMode.Acceleration: m_Force += force; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
                 case ForceMode.VelocityChange: velocity += force; break;
             }
         }
@@ -38,7 +37,6 @@ namespace UnityEngine
             {
                 case ForceMode.Force: m_Torque += torque / inertia; break;
                 case ForceMode.Acceleration: m_Torque += torque; break;
-                case ForceMode.Impulse: angularVelocity += torque / inertia; break;
                 case ForceMode.VelocityChange: angularVelocity += torque; break;
             }
         }
@@ -123,20 +121,20 @@ namespace UnityEngine
 
     public struct WheelFrictionCurve
     {
-        public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+        public float stiffness;
     }
 
     public struct WheelHit
     {
-        public Vector3 point, normal, forwardDir, sidewaysDir;
-        public float force, forwardSlip, sidewaysSlip;
+        public Vector3 point, normal;
+        public float forwardSlip, sidewaysSlip;
     }
 
     /// <summary>A wheel on the ground plane; its body (the Rigidbody above it) turns its torques into motion.</summary>
     public class WheelCollider : Collider
     {
-        public float motorTorque, brakeTorque, steerAngle, radius = 0.35f, suspensionDistance = 0.2f, mass = 20f;
-        public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
+        public float motorTorque, brakeTorque, steerAngle, radius = 0.35f, suspensionDistance = 0.2f;
+        public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { stiffness = 1f };
         [NonSerialized] float m_Rpm, m_SideSlip;
         [NonSerialized] Vector3 m_Up = Vector3.up;
         public float rpm { get { return m_Rpm; } }
@@ -154,10 +152,7 @@ namespace UnityEngine
             {
                 point = transform.position - m_Up * radius,
                 normal = m_Up,
-                forwardDir = transform.forward,
-                sidewaysDir = transform.right,
                 sidewaysSlip = m_SideSlip,
-                force = mass * 9.81f,
             };
             return true;
         }
@@ -175,8 +170,7 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
 
     public struct RaycastHit

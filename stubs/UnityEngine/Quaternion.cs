@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public const float kEpsilon = 0.000001f;
 
@@ -215,8 +215,6 @@ namespace UnityEngine
             float wb = (float)(Math.Sin(t * theta) / sinTheta);
             return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
         }
-
-        public bool Equals(Quaternion other) => x == other.x && y == other.y && z == other.z && w == other.w;
 
         public override string ToString() => ToString("F1");
         public string ToString(string format)

@@ -1,4 +1,5 @@
-// Engine stand-in: Unity's Random, as Unity documents it (repeatable: seeded with 12345 by default).
+// Engine stand-in: Unity's Random. Its seed is fixed here (12345), so runs are repeatable; Unity
+// seeds it at startup.
 
 namespace UnityEngine
 {

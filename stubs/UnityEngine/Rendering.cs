@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         /// <summary>The first enabled camera tagged MainCamera, else the first enabled camera.</summary>
         public static Camera main
         {
@@ -58,7 +56,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend, minDistance = 1f, maxDistance = 500f;
+        public float volume = 1f, pitch = 1f, spatialBlend;
         public bool loop, mute;
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_End;

@@ -10,19 +10,13 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
         public string name { get { return m_Name; } }
         public int buildIndex { get { return m_BuildIndex; } }
-        public bool isLoaded { get { return m_Name != null; } }
-        public bool IsValid() { return m_Name != null; }
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return Engine.s_Active; }
         /// <summary>Like Unity, the scene is replaced at the start of the next frame.</summary>
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.LoadScene(Engine.SceneName(sceneBuildIndex)); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadSceneAsync(sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.LoadSceneAsync(Engine.SceneName(sceneBuildIndex)); }
     }
 }

@@ -45,7 +45,7 @@ namespace UnityEngine
         public static int height { get { return 720; } }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323 }
+    public enum KeyCode { Space = 32 }
 
     /// <summary>The host's typed commands set these: the device tilt, axes, and keys held for a frame.</summary>
     public static class Input

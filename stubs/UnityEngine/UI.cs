@@ -2,12 +2,11 @@
 // command prints the active texts and buttons.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
         public bool raycastTarget = true;
@@ -16,18 +15,16 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Filled = 3 }
         [SerializeField] float m_FillAmount = 1f;
         public Sprite sprite;
         public Type type;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         public int fontSize = 14;
@@ -35,7 +32,7 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         [SerializeField] bool m_Interactable = true;
         public Graphic targetGraphic;
@@ -85,7 +82,7 @@ namespace UnityEngine.UI
     public class Canvas : Behaviour { }
 
     [RequireComponent(typeof(RectTransform))]
-    public class CanvasScaler : UIBehaviour
+    public class CanvasScaler : MonoBehaviour
     {
         public float matchWidthOrHeight;
     }
