@@ -50,7 +50,6 @@ namespace UnityEngine.StandIn
             if (src.transform is RectTransform) dst.EnsureRectTransform();
             dst.m_Active = src.m_Active;
             dst.tag = src.tag;
-            dst.layer = src.layer;
             map[src] = dst;
             map[src.transform] = dst.transform;
             pairs.Add(new KeyValuePair<Component, Component>(src.transform, dst.transform));

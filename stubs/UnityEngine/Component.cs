@@ -145,7 +145,7 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public void SetSiblingIndex(int index)
+        void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
             m_Parent.m_Children.Remove(this);

@@ -25,7 +25,6 @@ namespace UnityEngine
         public static int Max(int a, int b) => a > b ? a : b;
 
         // Unity rounds halves to the even number.
-        public static float Round(float f) => (float)Math.Round(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
 

@@ -83,7 +83,6 @@ namespace UnityEngine
             float m = Mathf.Max(mass, 1f), wheelGrip = m / wheels.Length * MaxGrip;
             foreach (var w in wheels)
             {
-                if (!w.enabled) continue;
                 drive += w.motorTorque / w.radius;
                 float braking = Mathf.Abs(w.brakeTorque) / w.radius;
                 brake += braking;
@@ -115,8 +114,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        [SerializeField] bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
     }
 
     public struct WheelFrictionCurve

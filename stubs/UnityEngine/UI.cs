@@ -60,17 +60,14 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0f, maxValue = 1f;
-        public bool wholeNumbers;
         [SerializeField] float m_Value;
-        /// <summary>Clamped to the range; a change raises onValueChanged, like Unity.</summary>
+        /// <summary>Clamped to 0..1, the range of the game's sliders; a change raises onValueChanged, like Unity.</summary>
         public float value
         {
             get { return m_Value; }
             set
             {
-                var v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
+                var v = Mathf.Clamp01(value);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
