@@ -1,5 +1,4 @@
 // Engine stand-in: Component, Behaviour, MonoBehaviour and the Transform hierarchy.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
