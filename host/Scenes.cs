@@ -334,6 +334,7 @@ namespace Host
                 cars.btnColors[i] = Btn("btnColor" + i, colors);
                 cars.btnColors[i].image.color = Hue(i / 10f);
                 cars.imgColorlocked[i] = Img("imgColorlocked", cars.btnColors[i].transform);
+                cars.imgColorlocked[i].sprite = Sprite("padlock");
             }
             cars.btnApplyColor = Btn("btnApplyColor", colors);
             cars.btnColorInit = Btn("btnColorInit", colors);

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Water.Tests
@@ -72,9 +73,11 @@ namespace Water.Tests
         {
             var run = new GameRun();
             var output = run.Play(Garage + "click btnGetFree\nclick btnColor\nwait 0.5\nclick btnColor5\nclick btnApplyColor\nshow\n"
-                + "click btnColor\nwait 0.5\nclick btnColor3\nclick btnApplyColor\nclick btnColor\nwait 0.5\nclick btnColor5");
+                + "click btnColor\nwait 0.5\nshow\nclick btnColor3\nclick btnApplyColor\nclick btnColor\nwait 0.5\nclick btnColor5");
             Assert.Contains("txtPlayerCoins: 7000", output);
             Assert.Contains(": Success!", output);
+            // A padlock stays on each of the nine slots still to be bought.
+            Assert.Equal(9, Regex.Matches(output.Split("== Garage ==")[2], "imgColorlocked(#\\d)?: \\[padlock\\]").Count);
             Assert.Contains("STR_COLOR0\t0,1,1,1", run.Saved("PreviewLabsPlayerPrefs.txt"));
 
             run.Play(Garage + "click btnColor\nwait 0.5\nclick btnColorInit");

@@ -91,9 +91,11 @@ namespace Water.Tests
         {
             var run = new GameRun();
             SignedBefore(run, 1, DateTime.Now.AddDays(-1).AddHours(-1));
-            var output = run.Play(Garage + "wait 1.5\nshow\nclick btnSign\nshow");
+            var output = run.Play(Garage + "wait 1.5\nshow\nclick btnSign\nshow\ndown DragCamera\ndrag DragCamera 100 0\nup DragCamera\nshow");
             Assert.Contains(" btnSign ", output.Split("== Garage ==")[1]);
-            Assert.Contains("txtPlayerCoins: 11000", GameRun.LastScreen(output));
+            Assert.Contains("txtPlayerCoins: 11000", output.Split("== Garage ==")[2]);
+            // Once the panel closes, a drag turns the camera into the free view again.
+            Assert.DoesNotContain(" btnNext ", GameRun.LastScreen(output));
 
             var seventh = new GameRun();
             SignedBefore(seventh, 6, DateTime.Now.AddDays(-2));
@@ -106,9 +108,12 @@ namespace Water.Tests
         public void SettingsAreKeptAndShownAgainOnANewStart()
         {
             var run = new GameRun();
-            run.Play(Garage + "click btnSet\nslide musicSlider 0.3\nslide soundSlider 0.6\nclick btnClose");
+            run.Play(Garage + "click btnSet\nslide musicSlider 0.3\nslide soundSlider 0.6\nclick btnInCar\nclick btnClose");
             var output = run.Play(Garage + "click btnSet\nshow");
             Assert.Contains("musicSlider: 0.3\nsoundSlider: 0.6", output);
+            // The in-car view is kept (1), and the marker goes on the other button, btnOutCar.
+            Assert.Contains("INT_CAMERATYPE\t1", run.Saved("PreviewLabsPlayerPrefs.txt"));
+            Assert.Contains("imgNoSet1: [marker] at (740.0, 260.0)", output);
         }
 
         [Fact]

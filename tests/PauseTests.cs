@@ -15,7 +15,7 @@ namespace Water.Tests
             Assert.Contains("Android: zanting", output);
             var screens = output.Split("== 0 ==");
             Assert.Contains("musicSlider: 0.4\nsoundSlider: 1", screens[1]);
-            Assert.Contains("imgNoSet1: [marker] at (540.0, 260.0)", screens[1]);
+            Assert.Contains("imgNoSet1: [marker] at (740.0, 260.0)", screens[1]);
             Assert.Contains("buttons: btnResume btnMenu btnRestart", screens[1]);
             Assert.DoesNotContain("txtRank", screens[1]);
             Assert.Contains("pauseAni: [count3]", screens[2]);
@@ -27,7 +27,7 @@ namespace Water.Tests
         public void FromThePauseTheControlCameraAndVolumesChangeAndAreKept()
         {
             var run = GameRun.Tutored();
-            var output = run.Play(RaceTests.FirstMap + "click btnPause\nclick btnArrow\nclick btnOutCar\nslide musicSlider 0.3\nslide soundSlider 0.7\nclick btnResume\nwait 1.5\nshow");
+            var output = run.Play(RaceTests.FirstMap + "click btnPause\nclick btnArrow\nclick btnInCar\nslide musicSlider 0.3\nslide soundSlider 0.7\nclick btnResume\nwait 1.5\nshow");
             Assert.Contains(" btnSteerLeft btnSteerRight ", GameRun.LastScreen(output));
             var saved = run.Saved("PreviewLabsPlayerPrefs.txt");
             Assert.Contains("INT_CONTROLTYPE\t1", saved);

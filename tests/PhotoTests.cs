@@ -18,7 +18,7 @@ namespace Water.Tests
             Assert.Matches("camera: \\(-22.8, 2.0, 121.5\\) \\(0.0, 0.0, 180.0\\)", screens[1]);
             Assert.Matches("camera: \\(-22.8, 2.0, 129.6\\) \\(0.0, 0.0, 180.0\\)", screens[2]);
             Assert.Matches("camera: \\(-22.8, 2.0, 129.6\\) \\(0.0, 20.0, 180.0\\)", screens[3]);
-            Assert.Matches("camera: \\(-22.8, 2.0, 129.6\\) \\(0.0, 20.0, 135.0\\)", screens[4]);
+            Assert.Matches("camera: \\(-22.8, 2.0, 129.6\\) \\(0.0, 20.0, 315.0\\)", screens[4]);
             Assert.Contains(" btnScreenShot ", screens[5]);
             Assert.DoesNotContain("btnScreenShot", GameRun.Tutored().Play(RaceTests.FirstMap + "show"));
         }

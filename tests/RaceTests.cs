@@ -14,8 +14,12 @@ namespace Water.Tests
         public void AWonRaceScoresStarsPaysTheRewardAndOpensTheNextMap()
         {
             var run = GameRun.Tutored();
-            var output = run.Play(FirstMap + "tilt 0.1\nwait 40\n" + Results + "wait 1\nclick btnGetFreeCoins\nclick btnContinue\nwait 1\nshow\nclick btnBack\nwait 0.5\nshow");
-            var results = output.Split("== 0 ==")[1];
+            var output = run.Play(FirstMap + "tilt 0.1\nwait 17.85\nshow\nwait 22.15\n" + Results + "wait 1\nclick btnGetFreeCoins\nclick btnContinue\nwait 1\nshow\nclick btnBack\nwait 0.5\nshow");
+            // The banner has slid by and gone while the win badge is still shown.
+            var banner = output.Split("== 0 ==")[1];
+            Assert.Contains("settleAni: [success]", banner);
+            Assert.DoesNotContain("moveAni", banner);
+            var results = output.Split("== 0 ==")[2];
             Assert.Contains("txtRank: 1", results);
             Assert.Contains("star0: [star]\nstar1: [star]\nstar2: [star]", results);
             Assert.Contains("imgRank: [first]", results);
@@ -93,10 +97,10 @@ namespace Water.Tests
             var run = GameRun.Tutored();
             run.SavePreviewLabs("EPISODE_LOCKED1", "False");
             run.SavePreviewLabs("MAP_LOCKED4", "False");
-            var output = run.Play(FirstMap + "tilt 0.1\ndown btnNosG\nup btnNosG\nwait 24\nshow\ntilt 0.3\ndown btnBrakeG\nwait 2\nshow\nup btnBrakeG\ntilt 0.1\nwait 1\nshow\nwait 1\nshow");
+            var output = run.Play(FirstMap + "tilt 0.1\ndown btnNosG\nup btnNosG\nwait 12\nshow\ntilt 0.3\ndown btnBrakeG\nwait 2\nshow\nup btnBrakeG\ntilt 0.1\nwait 1\nshow\nwait 1\nshow");
             var screens = output.Split("== 0 ==");
             Assert.Contains("imgFuel: 0%", screens[1]);
-            Assert.Matches("imgFuel: 1[0-9]%", screens[2]);
+            Assert.Matches("imgFuel: 3[0-9]%", screens[2]);
             Assert.Equal(Regex.Match(screens[3], "imgFuel: \\d+").Value, Regex.Match(screens[4], "imgFuel: \\d+").Value);
         }
     }

@@ -987,7 +987,7 @@ public class CarsView : PanelBase<CarsView>
             // each slot still to be bought.
             for (int i = 0; i < imgColorlocked.Length; i++)
             {
-                imgColorlocked[i].gameObject.SetActive(!CarManager.Instance.currentCar.colorLockeds[i]);
+                imgColorlocked[i].gameObject.SetActive(CarManager.Instance.currentCar.colorLockeds[i]);
             }
             UIAnimation.Instance.TransfromPosition(imgBottomRct, imgBottomRct.localPosition, new Vector3(imgBottomPos.x, imgBottomPos.y - 400f, imgBottomPos.z), 0.3f, 0f);
             UIAnimation.Instance.ShowOrHideGameObject(imgColor.gameObject, 0.3f, true);

@@ -27,7 +27,8 @@ public class ColorAni : MonoBehaviour
         else
         {
             enabled = false;
-            txt.color = Color.white;
+            if (txt)
+                txt.color = Color.white;
         }
     }
 

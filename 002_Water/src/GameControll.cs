@@ -405,7 +405,7 @@ public class GameControll  {
         useFull = false;
         decliningrate = 0;
         #region 增加氮气
-        int doubleNosAdd = GameContext.gameContext.gameConfig.doubleNosTime ? 1 : 2;
+        int doubleNosAdd = GameContext.gameContext.gameConfig.doubleNosTime ? 2 : 1;
         if (GameContext.gameContext.gameConfig.carPropertyToMax)
         {
             playerCarControll.initialBrakeTorque = CarManager.Instance.currentCar.MaxBrake;

@@ -83,12 +83,12 @@ public class GameInfoView : PanelBase<GameInfoView>
     private void ShowLimitTime(float time,int index)
     {
         // Splits seconds into minutes, whole seconds and the fraction. For 125.37 that gives m=2,
-        // s1=5 and s2 of about 0.37. s2 is below 1, so "00" formats it as "00".
+        // s1=5 and s2 of about 0.37, shown as the hundredths 37.
         int m = ((int)time) / 60;
         float s = time - m * 60;
         int s1 = (int)s;
         float s2 = s - s1;
-        txtOneStar.text = m.ToString("00") + ":" + s1.ToString("00") + ":" + s2.ToString("00");
+        txtOneStar.text = m.ToString("00") + ":" + s1.ToString("00") + ":" + ((int)(s2 * 100)).ToString("00");
         txtOneStar.gameObject.SetActive(true);
     }
    /// <summary>
@@ -97,9 +97,9 @@ public class GameInfoView : PanelBase<GameInfoView>
     public void ShowNiXing()
     {
         show = true;
-        // Started by name, so the coroutine is found through its string. Each call starts another
-        // loop, so calling twice without HideNiXing in between leaves two loops blinking the same
-        // image.
+        // Started by name, so the coroutine is found through its string; a loop left from an
+        // earlier call is stopped first, so only one blinks the image.
+        StopCoroutine("Nixing");
         StartCoroutine("Nixing");
     }
     public void HideNiXing()
@@ -135,9 +135,10 @@ public class GameInfoView : PanelBase<GameInfoView>
     public void ShowtxtOut(string str)
     {
         txtOut.text = str;
-        // Each call starts its own one-second hide. An older timer can hide text that a newer call
-        // just showed.
-        StartCoroutine(HideOut());
+        // Each call restarts the one-second hide, so an older timer cannot hide text that a newer
+        // call just showed.
+        StopCoroutine("HideOut");
+        StartCoroutine("HideOut");
     }
     IEnumerator HideOut()
     {

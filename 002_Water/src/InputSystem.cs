@@ -223,7 +223,7 @@ public class InputSystem : MonoBehaviour
 			carController.SetRacing();
 			brake = false;
 			gas = true;
-			accelSmooth = 2f;
+			accelSmooth = 1;
 		}
 	}
 }

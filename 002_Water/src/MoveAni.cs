@@ -14,7 +14,7 @@ public class MoveAni : CustomAnimation
     void Update()
     {
         timer += Time.deltaTime;
-        if (timer > waitTime)
+        if (timer > waitTime && timer <= aniTime + waitTime)
         {
             // ShowAni has already added waitTime to aniTime, so the divisor is the original
             // duration; with aniTime 1 and waitTime 0.5, t runs from 0 to 1 while the timer goes

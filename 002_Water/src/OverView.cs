@@ -67,9 +67,8 @@ public class OverView : PanelBase<OverView>
     }
     private void Start() 
     {
-        // Start position of the bottom bar, 300 units below where it sits in the layout; the z
-        // component takes the y value, not the z.
-        form = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.y);
+        // Start position of the bottom bar, 300 units below where it sits in the layout.
+        form = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
         // Resting position captured from the layout, so the slide-in always ends where the bar was
         // placed in the editor.
         to = bottom.localPosition;

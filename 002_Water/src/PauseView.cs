@@ -26,8 +26,8 @@ public class PauseView : PanelBase<PauseView>
         RegisterBtn(btnRestart,OnBtnLoadScen,false);
         RegisterBtn(btnGray, OnBtnControllChange,0);
         RegisterBtn(btnArrow, OnBtnControllChange,1);
-        RegisterBtn(btnInCar, OnBtnCameraChange,0);
-        RegisterBtn(btnOutCar, OnBtnCameraChange,1);
+        RegisterBtn(btnInCar, OnBtnCameraChange,1);
+        RegisterBtn(btnOutCar, OnBtnCameraChange,0);
         RegisterBtn(btnGetFreeNos, OnBtnGetFreeNosClick);
         RegisterBtn(btnGetFreeNosP, OnBtnGetFreeNosClick);
         RegisterBtn(btnNosResume, OnBtnResumeClick);
@@ -80,12 +80,12 @@ public class PauseView : PanelBase<PauseView>
         switch (i)
         {
             case 0:
-                // The marker goes on the button opposite to the camera value: 0 marks the out-car
-                // button, 1 the in-car button.
-                imgNoSet1.transform.position = btnOutCar.transform.position;
+                // The marker goes on the button opposite to the camera value: 0 marks the in-car
+                // button, 1 the out-car button.
+                imgNoSet1.transform.position = btnInCar.transform.position;
                 break;
             case 1:
-                imgNoSet1.transform.position = btnInCar.transform.position;
+                imgNoSet1.transform.position = btnOutCar.transform.position;
                 break;
         }
 

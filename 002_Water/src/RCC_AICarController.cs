@@ -674,6 +674,7 @@ public class RCC_AICarController : MonoBehaviour {
                 lap++;
             }
             nextRankWaypoint--;
+            pointNum++;
             currentRankWaypoint--;
             if (nextRankWaypoint < 0)     // If waypoint index is lower than zero...
             {

@@ -480,21 +480,22 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops at the first system that is still playing. Systems after it are not tried, and the
-    /// ones before it all restart at the same point.
+    /// Plays the first system that is not already playing at the contact point; with all of them
+    /// playing, none is moved.
     /// </summary>
     private void CollisionParticles(Vector3 contactPoint)
     {
         for (int i = 0; i < contactSparkeList.Count; i++)
         {
             if (contactSparkeList[i].isPlaying)
-                return;
+                continue;
             else
             {
                 contactSparkeList[i].transform.position = contactPoint;
                 ParticleSystem.EmissionModule emission = contactSparkeList[i].emission;
                 emission.enabled = true;
                 contactSparkeList[i].Play();
+                return;
             }
         }
     }
@@ -644,8 +645,8 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         else
             underSteering = false;
 
-        // Return unless both axles are slipping.
-        if (Mathf.Abs(frontSlip) < ESPThreshold || Mathf.Abs(rearSlip) < ESPThreshold)
+        // Return when neither axle is slipping.
+        if (Mathf.Abs(frontSlip) < ESPThreshold && Mathf.Abs(rearSlip) < ESPThreshold)
             return;
 
         // Applying brake torques, according to the over/under steering conditions.

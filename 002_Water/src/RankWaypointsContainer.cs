@@ -14,6 +14,8 @@ public class RankWaypointsContainer : MonoBehaviour
 	{
 		for (int i = 0; i < waypoints.Count; i++)
 		{
+			if (waypoints[i] == null)
+				continue;
 			Gizmos.color = new Color(0, 1, 1, 0.3f);
 			Gizmos.DrawSphere(waypoints[i].transform.position, 1f);
 			Gizmos.DrawWireSphere(waypoints[i].transform.position, 1f);

@@ -24,13 +24,13 @@ public class SetView : PanelBase<SetView> {
         // SetManager.ControlType.
         RegisterBtn(btnGray, OnBtnControllChange, 0);
         RegisterBtn(btnArrow, OnBtnControllChange, 1);
-        RegisterBtn(btnInCar, OnBtnCameraChange, 0);
-        RegisterBtn(btnOutCar, OnBtnCameraChange, 1);
+        RegisterBtn(btnInCar, OnBtnCameraChange, 1);
+        RegisterBtn(btnOutCar, OnBtnCameraChange, 0);
         RegisterBtn(btnClose, OnBtnCloseClick);
     }
 
     /// <summary>
-    /// Stores the camera index (0 for btnInCar, 1 for btnOutCar) and then moves the marker from the
+    /// Stores the camera index (0 for btnOutCar, 1 for btnInCar) and then moves the marker from the
     /// stored value.
     /// </summary>
     private void OnBtnCameraChange(int camera)
@@ -74,18 +74,18 @@ public class SetView : PanelBase<SetView> {
     }
 
     /// <summary>
-    /// The marker imgNoSet1 goes to the button that is not chosen: 0 puts it on btnOutCar, 1 on
-    /// btnInCar. Any other value leaves it where it is.
+    /// The marker imgNoSet1 goes to the button that is not chosen: 0 puts it on btnInCar, 1 on
+    /// btnOutCar. Any other value leaves it where it is.
     /// </summary>
     private void UpdateCamera(int i)
     {
         switch (i)
         {
             case 0:
-                imgNoSet1.transform.position = btnOutCar.transform.position;
+                imgNoSet1.transform.position = btnInCar.transform.position;
                 break;
             case 1:
-                imgNoSet1.transform.position = btnInCar.transform.position;
+                imgNoSet1.transform.position = btnOutCar.transform.position;
                 break;
         }
     }

@@ -39,6 +39,7 @@ public class SettleAni : CustomAnimation
     {
         // This keeps the image's current RGB, so only alpha is driven by the curve.
         ctemp = img.color;
+        timer = 0;
         gameObject.SetActive(true);
         enabled = true;
     }

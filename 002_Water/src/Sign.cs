@@ -343,6 +343,7 @@ public class Sign : MonoBehaviour
         // session cannot double-claim.
         btnSign.gameObject.SetActive(false);
         gameObject.SetActive(false);
+        PanelBase<CarsView>.Instance.dragCamera.CanWander = true;
 
         PanelBase<CarsView>.Instance.UpdateCoins();
         PanelBase<CarsView>.Instance.UpdateNos();

@@ -30,15 +30,16 @@ public class SteeringWheel : MonoBehaviour, IDragHandler
             a = -a;
         }
         // Because Start sets maxAngle to 180, the first two branches run only when the new angle
-        // is half a turn or more from the stored one.
+        // is half a turn or more from the stored one, that is when it wrapped past +-180; a full
+        // turn is taken off so the stored angle goes on from where it was.
         float offsetAngle = a - moveAngles.z;
         if (offsetAngle >= maxAngle)
         {
-            moveAngles.z += offsetAngle - maxAngle;
+            moveAngles.z += offsetAngle - 360;
         }
         else if (offsetAngle <= -maxAngle)
         {
-            moveAngles.z += offsetAngle + maxAngle;
+            moveAngles.z += offsetAngle + 360;
         }
         else
         {

@@ -8,6 +8,10 @@ public class TimeWJ : MonoBehaviour {
     //计算真实的 时间差 (当作一个公共静态变量使用)
     public float lastTime;
     public static float DeltaTime;
+    void OnEnable()
+    {
+        lastTime = Time.realtimeSinceStartup;
+    }
     void Update()
     {
         // Unlike Time.deltaTime this ignores timeScale, so it keeps counting while the game is
