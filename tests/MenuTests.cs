@@ -92,8 +92,9 @@ namespace Water.Tests
             var run = new GameRun();
             SignedBefore(run, 1, DateTime.Now.AddDays(-1).AddHours(-1));
             var output = run.Play(Garage + "wait 1.5\nshow\nclick btnSign\nshow\ndown DragCamera\ndrag DragCamera 100 0\nup DragCamera\nshow");
-            Assert.Contains(" btnSign ", output.Split("== Garage ==")[1]);
-            Assert.Contains("txtPlayerCoins: 11000", output.Split("== Garage ==")[2]);
+            var screens = output.Split("== Garage ==");
+            Assert.Contains(" btnSign ", screens[1]);
+            Assert.Contains("txtPlayerCoins: 11000", screens[2]);
             // Once the panel closes, a drag turns the camera into the free view again.
             Assert.DoesNotContain(" btnNext ", GameRun.LastScreen(output));
 

@@ -16,10 +16,10 @@ namespace Water.Tests
             var run = GameRun.Tutored();
             var output = run.Play(FirstMap + "tilt 0.1\nwait 17.85\nshow\nwait 22.15\n" + Results + "wait 1\nclick btnGetFreeCoins\nclick btnContinue\nwait 1\nshow\nclick btnBack\nwait 0.5\nshow");
             // The banner has slid by and gone while the win badge is still shown.
-            var banner = output.Split("== 0 ==")[1];
-            Assert.Contains("settleAni: [success]", banner);
-            Assert.DoesNotContain("moveAni", banner);
-            var results = output.Split("== 0 ==")[2];
+            var screens = output.Split("== 0 ==");
+            Assert.Contains("settleAni: [success]", screens[1]);
+            Assert.DoesNotContain("moveAni", screens[1]);
+            var results = screens[2];
             Assert.Contains("txtRank: 1", results);
             Assert.Contains("star0: [star]\nstar1: [star]\nstar2: [star]", results);
             Assert.Contains("imgRank: [first]", results);
