@@ -284,12 +284,13 @@ namespace Host
             cars.dia = Sprite("diamond");
             cars.carLevel = Sprites("C", "B", "A", "S", "SS", "SSS");
 
+            cars.btnBack = Btn("btnBack", ui);
             cars.top = Ui("top", ui);
             var top = cars.top.transform;
             cars.txtPlayerCoins = Txt("txtPlayerCoins", top);
             cars.txtPlayerTickets = Txt("txtPlayerTickets", top);
             cars.txtPlayerNos = Txt("txtPlayerNos", top);
-            foreach (var name in new[] { "btnBack", "btnSet", "btnShop", "btnGetCoins", "btnGetDiamond", "btnGetNos", "btnShowSign", "btnRemoveAds" })
+            foreach (var name in new[] { "btnSet", "btnShop", "btnGetCoins", "btnGetDiamond", "btnGetNos", "btnShowSign", "btnRemoveAds" })
                 typeof(CarsView).GetField(name).SetValue(cars, Btn(name, top));
             cars.btnRemoveAds.gameObject.AddComponent<GoodMono>();
 

@@ -95,13 +95,18 @@ namespace Water.Tests
         }
 
         [Fact]
-        public void BackClosesTheOpenLayerThenLeavesForTheMenu()
+        public void BackClosesTheOpenLayerOrTheFreeCameraThenLeavesForTheMenu()
         {
-            var output = new GameRun().Play(Garage + "click btnUp\nwait 0.5\nclick btnBack\nwait 0.5\nshow\nclick btnBack\nwait 0.5\nshow");
+            var output = new GameRun().Play(Garage + "click btnUp\nwait 0.5\nclick btnBack\nwait 0.5\nshow\n"
+                + "drag DragCamera 50 0\nshow\nclick btnBack\nwait 0.5\nshow\nclick btnBack\nwait 0.5\nshow");
             var screens = output.Split("== Garage ==");
             Assert.DoesNotContain("txtCurrentSpeed", screens[1]);
             Assert.Contains(" btnUp ", screens[1]);
-            Assert.Contains("buttons: btnPlay", screens[2]);
+            Assert.Contains("buttons: btnBack btnBonusStart", screens[2]);
+            Assert.Contains("imgUpSpeed: 38%", screens[3]);
+            Assert.Contains("buttons: btnBack btnSet btnShop", screens[3]);
+            Assert.Contains(" btnGetFree btnBonus btnPreCar btnNextCar btnNext ", screens[3]);
+            Assert.Contains("buttons: btnPlay", screens[4]);
         }
 
         [Fact]
