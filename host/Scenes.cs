@@ -382,7 +382,7 @@ namespace Host
             map.txtExamPrice = Txt("txtExamPrice", map.imgExam.transform);
             map.btnExam = Btn("btnExam", map.imgExam.transform);
 
-            var card = Add<MapSelelct>("mapCard", null);
+            var card = Add<MapSelect>("mapCard", null);
             card.BG = card.gameObject.AddComponent<Image>();
             card.btnClick = Btn("btnClick", card.transform);
             card.mapSprite = Img("mapSprite", card.transform);
@@ -394,7 +394,7 @@ namespace Host
             card.darkStar = Sprite("darkStar");
             card.unlockedSp = Sprite("unlocked");
             card.lockedSp = Sprite("locked");
-            map.mapCard = Prefab(card.gameObject).GetComponent<MapSelelct>();
+            map.mapCard = Prefab(card.gameObject).GetComponent<MapSelect>();
         }
 
         static void BuildSetView(Transform canvas)

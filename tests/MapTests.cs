@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Water.Tests
 {
-    /// <summary>The map screen (MapView with MapSelelct cards) and the loading screen.</summary>
+    /// <summary>The map screen (MapView with MapSelect cards) and the loading screen.</summary>
     public class MapTests
     {
         const string MapScreen = "click btnPlay\nwait 1\nclick btnNext\nwait 0.5\n";

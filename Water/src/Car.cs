@@ -232,11 +232,11 @@ public class Car
     {
         get { return GameDataGet.Instance.GetCarInfoNos(id,(fuelLevel + 1)).isCoins; }
     }
-    public int NextAccCoins
+    public int NextAccPrice
     {
         get { return GameDataGet.Instance.GetCarInfoAcc(id,(accLevel + 1)).price; }
     }
-    public bool NextAccCoinsOrPrice
+    public bool NextAccCoinsOrDiamond
     {
         get { return GameDataGet.Instance.GetCarInfoAcc(id,(accLevel + 1)).isCoins; }
     }

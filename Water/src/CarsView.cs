@@ -98,7 +98,7 @@ public class CarsView : PanelBase<CarsView>
     /// </summary>
     private string Max = "Max";
     /// <summary>
-    /// Gates next and previous car switching. TransfromPos sets it back to true after a move that
+    /// Gates next and previous car switching. TransformPos sets it back to true after a move that
     /// reparents the car.
     /// </summary>
     private bool moveOK = true;
@@ -237,14 +237,14 @@ public class CarsView : PanelBase<CarsView>
         Color c = Color.white;
         // Arrows are set to white first, so the colour animation starts from a known colour.
         btnPreCar.image.color = btnNextCar.image.color = c;
-        UIAnimation.Instance.TransfromColor(btnPreCar.image, c,Color.white,0.5f,0.8f);
-        UIAnimation.Instance.TransfromColor(btnNextCar.image, c, Color.white, 0.5f, 0.8f);
+        UIAnimation.Instance.TransformColor(btnPreCar.image, c,Color.white,0.5f,0.8f);
+        UIAnimation.Instance.TransformColor(btnNextCar.image, c, Color.white, 0.5f, 0.8f);
 
         // The sign button starts flat on the x axis and scales back to full size.
         v = new Vector3(0, 1, 1);
         RectTransform rctSign = btnShowSign.GetComponent<RectTransform>();
         
-        UIAnimation.Instance.TransfromScale(rctSign, v,Vector3.one ,0.3f,0.6f);
+        UIAnimation.Instance.TransformScale(rctSign, v,Vector3.one ,0.3f,0.6f);
         // Rebuilds the preview from the current car, so reopening the panel always shows the
         // selected car with its saved colour.
         ShowCar(CarManager.Instance.currentCar.ID, CarManager.Instance.currentCar);
@@ -364,7 +364,7 @@ public class CarsView : PanelBase<CarsView>
         // A locked car can't be taken to map selection. The player must buy it first.
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Message_Pls_unlock_the_car_firstly));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Message_Pls_unlock_the_car_firstly));
             SoundManager.Instance.PlayAudio("wrong");
         }
         else
@@ -409,7 +409,7 @@ public class CarsView : PanelBase<CarsView>
             // offers the coin shop tab.
             if (!PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.price))
             {
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), "Coins"), 
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), "Coins"), 
                     new UnityAction (()=> { 
                 PanelBase<ShopView>.Instance.ShowShopPanel(2);
                     }));
@@ -422,7 +422,7 @@ public class CarsView : PanelBase<CarsView>
         {
             if (!PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.price))
             {
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), "Diamond"), 
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), "Diamond"), 
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(0);
                     }));
@@ -440,16 +440,16 @@ public class CarsView : PanelBase<CarsView>
         // time, so the popup appears only once across all purchases.
         if (CarManager.Instance.currentCar.carRate != 0)
         {
-            if (!PlayerManager.Instance.Frist_unlocked_level_c)
+            if (!PlayerManager.Instance.First_unlocked_level_c)
             {
                 var RateObj = Instantiate(Rate, UIGameObject.transform);
                 // Placed one unit off the parent's origin in every axis at normal scale.
                 RateObj.transform.localPosition = Vector3.one;
                 RateObj.transform.localScale = Vector3.one;
-                PlayerManager.Instance.Frist_unlocked_level_c = true;
+                PlayerManager.Instance.First_unlocked_level_c = true;
             }
         }
-        MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_car_unlocked), CarManager.Instance.currentCar.carname));
+        MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_car_unlocked), CarManager.Instance.currentCar.carname));
         SoundManager.Instance.PlayAudio("unlock");
     }
 
@@ -495,7 +495,7 @@ public class CarsView : PanelBase<CarsView>
         // numbers must change together.
         PlayerManager.Instance.AddCoins(3000);
         UpdateCoins();
-        MessageWindow.Instance.ShowMessageTusi( TextLuangerManager.GetStringByTag(TextTag.Get) + 3000 + TextLuangerManager.GetStringByTag(TextTag.Coin));
+        MessageWindow.Instance.ShowMessageTusi( TextLanguageManager.GetStringByTag(TextTag.Get) + 3000 + TextLanguageManager.GetStringByTag(TextTag.Coin));
     }
 
     /// <summary>
@@ -529,7 +529,7 @@ public class CarsView : PanelBase<CarsView>
         // Colour editing is refused for a locked car, before any UI changes.
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
@@ -566,8 +566,8 @@ public class CarsView : PanelBase<CarsView>
 
         // Slides the upgrade panel 400 units below its rest point over 0.3 s. The bottom bar
         // returns after a 0.3 s delay, so the two moves don't overlap.
-        UIAnimation.Instance.TransfromPosition(imgUpRct, imgUpRct.localPosition, new Vector3(imgUpPos.x, imgUpPos.y - 400f, imgUpPos.z), 0.3f,.0f);
-        UIAnimation.Instance.TransfromPosition(imgBottomRct, imgBottomRct.localPosition, imgBottomPos,  0.3f,0.3f);
+        UIAnimation.Instance.TransformPosition(imgUpRct, imgUpRct.localPosition, new Vector3(imgUpPos.x, imgUpPos.y - 400f, imgUpPos.z), 0.3f,.0f);
+        UIAnimation.Instance.TransformPosition(imgBottomRct, imgBottomRct.localPosition, imgBottomPos,  0.3f,0.3f);
         // Deactivated after the 0.3 s slide, so the next open finds it inactive and takes the show
         // branch.
         UIAnimation.Instance.ShowOrHideGameObject(imgUpRct.gameObject, 0.3f, false);
@@ -580,7 +580,7 @@ public class CarsView : PanelBase<CarsView>
         // Same lock rule as colour editing.
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
@@ -603,8 +603,8 @@ public class CarsView : PanelBase<CarsView>
             // Starts 400 units below the rest point and slides up after a 0.3 s delay. Meanwhile
             // the bottom bar drops 400 units out of the way.
             imgUpRct.localPosition = new Vector3(imgUpPos.x, imgUpPos.y - 400f, imgUpPos.z);
-            UIAnimation.Instance.TransfromPosition(imgUpRct, imgUpRct.localPosition, imgUpPos,  0.3f,0.3f);
-            UIAnimation.Instance.TransfromPosition(imgBottomRct, imgBottomRct.localPosition, new Vector3(imgBottomPos.x, imgBottomPos.y - 400f, imgBottomPos.z),  0.3f,0f);
+            UIAnimation.Instance.TransformPosition(imgUpRct, imgUpRct.localPosition, imgUpPos,  0.3f,0.3f);
+            UIAnimation.Instance.TransformPosition(imgBottomRct, imgBottomRct.localPosition, new Vector3(imgBottomPos.x, imgBottomPos.y - 400f, imgBottomPos.z),  0.3f,0f);
             dragCamera.CanWander = false;
             CarnameAndrate.gameObject.SetActive(true);
 
@@ -701,7 +701,7 @@ public class CarsView : PanelBase<CarsView>
             CarManager.Instance.currentCar.color = CarManager.Instance.currentColor;
             SoundManager.Instance.PlayAudio("paint");
             UpdateInfo(CarManager.Instance.currentCar);
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Success));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Success));
             UpdateCarColor();
             ShowOrHideColor(false);
             btnNext.gameObject.SetActive(true);
@@ -709,7 +709,7 @@ public class CarsView : PanelBase<CarsView>
         }
         else
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.NOT_Enough_Coins));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.NOT_Enough_Coins));
             PanelBase<ShopView>.Instance.ShowShopPanel(2);
         }
     }
@@ -720,7 +720,7 @@ public class CarsView : PanelBase<CarsView>
     private void OnBtnSetClick()
     {
         //显示界面
-        PanelBase<SetView>.Instance.ShowSeting();
+        PanelBase<SetView>.Instance.ShowSetting();
         SoundManager.Instance.PlayAudio("click");
         dragCamera.CanWander = false;
     }
@@ -795,7 +795,7 @@ public class CarsView : PanelBase<CarsView>
     /// <param name="hide">是否要销毁车</param>
     /// <param name="setParent"></param>
     /// <returns></returns>
-    IEnumerator TransfromPos(Transform obj, Vector3 from, Vector3 to , float time,bool hide, bool setParent)
+    IEnumerator TransformPos(Transform obj, Vector3 from, Vector3 to , float time,bool hide, bool setParent)
     {
         float timer = 0f;
         while (timer < time)
@@ -836,8 +836,8 @@ public class CarsView : PanelBase<CarsView>
 
         txtCarName.text = car.carname;
         txtCarCoin.text = car.price.ToString();
-        UIAnimation.Instance.TransfromPosition(imgLevelRct, imgLevelRct.localPosition, imgLevelPos, 0.3f,0f);
-        UIAnimation.Instance.TransfromPosition(txtCarNameRct, txtCarNameRct.localPosition, txtCarNamePos,  0.3f,0f);
+        UIAnimation.Instance.TransformPosition(imgLevelRct, imgLevelRct.localPosition, imgLevelPos, 0.3f,0f);
+        UIAnimation.Instance.TransformPosition(txtCarNameRct, txtCarNameRct.localPosition, txtCarNamePos,  0.3f,0f);
 
         UpdateBasicsCarInfo(car);
         // carRate is used directly as an index, so it must lie within carLevel.
@@ -879,7 +879,7 @@ public class CarsView : PanelBase<CarsView>
         // Each upgrade's next step has its own currency, which can differ from the car's price
         // currency.
         imgSpeedUpPrice.sprite = car.NextSpeedCoinOrDiamond ? coin : dia;
-        imgAccUpPrice.sprite = car.NextAccCoinsOrPrice ? coin : dia;
+        imgAccUpPrice.sprite = car.NextAccCoinsOrDiamond ? coin : dia;
         imgBrakeUpPrice.sprite = car.NextBrakeCoinsOrDiamond ? coin : dia;
         imgFuelUpPrice.sprite = car.NextFuelCoinsOrDiamond ? coin : dia;
         // The coin and diamond sprites may differ in size, so each icon is resized to its sprite.
@@ -942,7 +942,7 @@ public class CarsView : PanelBase<CarsView>
         {
             txtCurrentAcc.text = car.CurrentAcc.ToString();
             txtNextAcc.text = car.NextAcc.ToString();
-            txtAccUpCoins.text = car.NextAccCoins.ToString();
+            txtAccUpCoins.text = car.NextAccPrice.ToString();
         }
         else
         {
@@ -976,7 +976,7 @@ public class CarsView : PanelBase<CarsView>
             btnNext.gameObject.SetActive(true);
             btnPreCar.gameObject.SetActive(true);
             btnNextCar.gameObject.SetActive(true);
-            UIAnimation.Instance.TransfromPosition(imgBottomRct, imgBottomRct.localPosition, imgBottomPos, 0.3f, 0f);
+            UIAnimation.Instance.TransformPosition(imgBottomRct, imgBottomRct.localPosition, imgBottomPos, 0.3f, 0f);
         }
         else
         {
@@ -989,7 +989,7 @@ public class CarsView : PanelBase<CarsView>
             {
                 imgColorlocked[i].gameObject.SetActive(CarManager.Instance.currentCar.colorLockeds[i]);
             }
-            UIAnimation.Instance.TransfromPosition(imgBottomRct, imgBottomRct.localPosition, new Vector3(imgBottomPos.x, imgBottomPos.y - 400f, imgBottomPos.z), 0.3f, 0f);
+            UIAnimation.Instance.TransformPosition(imgBottomRct, imgBottomRct.localPosition, new Vector3(imgBottomPos.x, imgBottomPos.y - 400f, imgBottomPos.z), 0.3f, 0f);
             UIAnimation.Instance.ShowOrHideGameObject(imgColor.gameObject, 0.3f, true);
         }
         // Camera wandering is off exactly while the picker is open.
@@ -1013,13 +1013,13 @@ public class CarsView : PanelBase<CarsView>
         // directly.
         if (CarManager.Instance.currentCar .Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
         if (CarManager.Instance.currentCar.SpeedMax) 
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Highest_Level));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Highest_Level));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
@@ -1036,13 +1036,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.SpeedLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Coin)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Coin)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(2);
                     }));
@@ -1056,13 +1056,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.SpeedLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n -1, n));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n -1, n));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Diamond)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Diamond)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(0);
                     }));
@@ -1080,14 +1080,14 @@ public class CarsView : PanelBase<CarsView>
     {
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
 
         if (CarManager.Instance.currentCar.BrakeMax) 
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Highest_Level));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Highest_Level));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
@@ -1100,13 +1100,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.BrakeLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Coin)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Coin)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(2);
                     }));
@@ -1120,13 +1120,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.BrakeLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n - 1, n));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n - 1, n));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Diamond)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Diamond)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(0);
                     }));
@@ -1142,14 +1142,14 @@ public class CarsView : PanelBase<CarsView>
     {
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
 
         if (CarManager.Instance.currentCar.FuelMax) 
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Highest_Level));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Highest_Level));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
@@ -1162,13 +1162,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.FuelLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Coin)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Coin)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(2);
                     }));
@@ -1182,13 +1182,13 @@ public class CarsView : PanelBase<CarsView>
                 int n = CarManager.Instance.currentCar.FuelLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Diamond)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Diamond)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(0);
                     }));
@@ -1204,33 +1204,33 @@ public class CarsView : PanelBase<CarsView>
     {
         if (CarManager.Instance.currentCar.Locked)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Locked));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Locked));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
 
         if (CarManager.Instance.currentCar.AccMax) 
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Highest_Level));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Highest_Level));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }
 
-        if (CarManager.Instance.currentCar.NextAccCoinsOrPrice)
+        if (CarManager.Instance.currentCar.NextAccCoinsOrDiamond)
         {
-            if (PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.NextAccCoins))
+            if (PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.NextAccPrice))
             {
                 CarManager.Instance.currentCar.AccLevel += 1;
                 int n = CarManager.Instance.currentCar.AccLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Coin)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Coin)),
                     new UnityAction( ()=> {
                 PanelBase<ShopView>.Instance.ShowShopPanel(2);
                     }));
@@ -1238,19 +1238,19 @@ public class CarsView : PanelBase<CarsView>
         }
         else
         {
-            if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextAccCoins))
+            if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextAccPrice))
             {
                 CarManager.Instance.currentCar.AccLevel += 1;
                 int n = CarManager.Instance.currentCar.AccLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
             {
                 SoundManager.Instance.PlayAudio("wrong");
-                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLuangerManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLuangerManager.GetStringByTag(TextTag.Diamond)),
+                MessageWindow.Instance.ShowMessageTangKuang(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageOneParameter_Insufficient_want_to_buy), TextLanguageManager.GetStringByTag(TextTag.Diamond)),
                     new UnityAction(() => {
                 PanelBase<ShopView>.Instance.ShowShopPanel(0);
                     })) ;

@@ -1,6 +1,6 @@
 /*
  * A language sheet asset in Resources. The texts the data names by number: episode, map, exam and good names and descriptions.
- * Only English is filled in; TextLuangerManager reads that column.
+ * Only English is filled in; TextLanguageManager reads that column.
  */
 using UnityEngine;
 

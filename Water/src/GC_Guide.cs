@@ -37,14 +37,14 @@ public class GC_Guide : GC_Classics
         {
             case 1:
                 PanelBase<GameView>.Instance.InitFullGuideScene();
-                PanelBase<GameView>.Instance.ActiveBntFull();
+                PanelBase<GameView>.Instance.ActiveBtnFull();
                 PanelBase<GuideView>.Instance.ShowHintForBtnFull();
                 break;
             case 2:
                 PanelBase<GuideView>.Instance.ShowHintForBtnBrake();
                 break;
             case 3:
-                PanelBase<GuideView>.Instance.ShowHintForDift();
+                PanelBase<GuideView>.Instance.ShowHintForDrift();
                 break;
         }
     }

@@ -18,7 +18,7 @@ public class GC_LimitTime : GC_Classics
         if (!outTime && minute * 60 + second + millisecond > MapManager.Instance.currentMap.passtimer)
         {
             outTime = true;
-            PanelBase<GameInfoView>.Instance.ShowPlayerOutTime(TextLuangerManager.GetStringByTag(TextTag.Out));
+            PanelBase<GameInfoView>.Instance.ShowPlayerOutTime(TextLanguageManager.GetStringByTag(TextTag.Out));
             GameOver();
         }
     }

@@ -37,7 +37,7 @@ public class GC_WeedOut : GC_Classics
             }
         }
         activeCars.Remove(last);
-        PanelBase<GameInfoView>.Instance.ShowtxtOut(last.racername + " " + TextLuangerManager.GetStringByTag(TextTag.Out));
+        PanelBase<GameInfoView>.Instance.ShowtxtOut(last.racername + " " + TextLanguageManager.GetStringByTag(TextTag.Out));
         if (last == playerAICarControll)
         {
             GameOver();

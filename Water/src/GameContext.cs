@@ -44,7 +44,7 @@ public class GameContext : MonoBehaviour
         new MapManager();
         new CarManager();
         new SetManager();
-        TextLuangerManager.InitDicByLuange(SetManager.Instance.Language);
+        TextLanguageManager.InitDicByLanguage(SetManager.Instance.Language);
 
         SoundManager sound = GetComponent<SoundManager>();
         sound.Init(false, false);

@@ -301,9 +301,9 @@ public class GameControll  {
         // Copies the racer names, then removes random ones until exactly one remains per AI car,
         // so each opponent gets a distinct name; the name list must hold at least as many names as
         // the map has AI cars, or temp[i] is out of range.
-        for (int i = 0; i < TextLuangerManager.aiRacerName.Count; i++)
+        for (int i = 0; i < TextLanguageManager.aiRacerName.Count; i++)
         {
-            temp.Add(TextLuangerManager.aiRacerName[i]);
+            temp.Add(TextLanguageManager.aiRacerName[i]);
         }
         while (temp.Count>MapManager.Instance.currentMap.aiCars.Length)
         {
@@ -705,7 +705,7 @@ public class GameControll  {
                 if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                 {
                   
-                    GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsFINISH);
+                    GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
                     cratefinsih = true;
                 }
             }
@@ -721,7 +721,7 @@ public class GameControll  {
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
-                        GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsLAP2);
+                        GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP2);
 
                         cratelap2 = true;
                     }
@@ -734,7 +734,7 @@ public class GameControll  {
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
-                        GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsFINISH);
+                        GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
                         cratefinsih = true;
                     }
                 }
@@ -749,7 +749,7 @@ public class GameControll  {
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
-                        GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsLAP2);
+                        GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP2);
 
                         cratelap2 = true;
                     }
@@ -762,7 +762,7 @@ public class GameControll  {
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
-                        GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsLAP3);
+                        GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP3);
 
                         cratelap3 = true;
                     }
@@ -775,7 +775,7 @@ public class GameControll  {
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
-                        GamePlay.Instance.CrateobjInGO(GamePlay.Instance.prefabsFINISH);
+                        GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
                         cratefinsih = true;
                     }
                 }
@@ -1167,7 +1167,7 @@ public class GameControll  {
 
     /// <summary>
     /// Facing more than 130 degrees from currentDir for 2 seconds shows the wrong-way warning, and
-    /// still facing wrong 2 seconds later resets the car with RestPos, about 4 seconds in all;
+    /// still facing wrong 2 seconds later resets the car with ResetPos, about 4 seconds in all;
     /// turning back within either span clears both timers and hides the warning.
     /// </summary>
     public void CheckDir()
@@ -1199,7 +1199,7 @@ public class GameControll  {
             nixingTimer += Time.deltaTime;
             if (nixingTimer > 2)
             {
-                playerAICarControll.RestPos();
+                playerAICarControll.ResetPos();
                 nixing = false;
                 nixingTimer = 0;
                 checkDirTime = 0;
@@ -1261,7 +1261,7 @@ public class GameControll  {
         }
         else
         {
-            PanelBase<GameView>.Instance.ActiveBntFull();
+            PanelBase<GameView>.Instance.ActiveBtnFull();
         }
     }
 }

@@ -2,7 +2,7 @@
  * Runs a race scene. In Start, after every Awake of the scene (Level collects its spawn points in
  * Awake), it gives GameMgr the controller for this scene and the current map's mode, sets the race
  * up in order (GameStart, InitPlayer, LoadMaps) and starts it. Each frame it then drives the race
- * clock and boosts, the ranking and the minimap, until GameOver disables it. CrateobjInGO puts the
+ * clock and boosts, the ranking and the minimap, until GameOver disables it. CreateObjInGO puts the
  * lap and finish signs on the start line.
  */
 using UnityEngine;
@@ -57,7 +57,7 @@ public class GamePlay : MonoBehaviour
     /// <summary>
     /// Replaces the sign on the start line with a copy of prefab and shows it.
     /// </summary>
-    public void CrateobjInGO(GameObject prefab)
+    public void CreateObjInGO(GameObject prefab)
     {
         Destroy(currentLevel.currentLAP);
         GameObject sign = Instantiate(prefab, currentLevel.Go.transform);

@@ -122,9 +122,9 @@ public class GameView : PanelBase<GameView>
         AddEventDown(btnFullA1, OnDownOnlyInGameScene);
         AddEventDown(btnFullA2, OnDownOnlyInGameScene);
 
-        AddEventDown(btnNosA1, OnNosDonwClick);
-        AddEventDown(btnNosA2, OnNosDonwClick);
-        AddEventDown(btnNosG, OnNosDonwClick);
+        AddEventDown(btnNosA1, OnNosDownClick);
+        AddEventDown(btnNosA2, OnNosDownClick);
+        AddEventDown(btnNosG, OnNosDownClick);
 
         // Brake and steering report both press and release. Full and Nos fire only on press.
         AddEventAlways(btnBrakeG, OnDownAlwaysInGameScene, OnUpAlwaysInGameScene);
@@ -139,7 +139,7 @@ public class GameView : PanelBase<GameView>
     public void InitInGuideScene()
     {
         //圖片不設為FALSE避免BUTTON消失but也不支援射線
-        AddEventForBrakeFristInGuideScene();
+        AddEventForBrakeFirstInGuideScene();
 
         // The images stay enabled so the buttons remain visible, but they stop receiving touches
         // until a later guide step turns raycasts back on.
@@ -305,29 +305,29 @@ public class GameView : PanelBase<GameView>
     /// <summary>
     /// 在LawSceneOne界面按下 方向盘 时调用
     /// </summary>
-    public void AddEventForSteerFristInGuideScene()
+    public void AddEventForSteerFirstInGuideScene()
     {
-        AddEventAlways(btnSteerLeft, BtnSteerFristDown, BtnSteerFristUp);
-        AddEventAlways(btnSteerRight, BtnSteerFristDown, BtnSteerFristUp);
+        AddEventAlways(btnSteerLeft, BtnSteerFirstDown, BtnSteerFirstUp);
+        AddEventAlways(btnSteerRight, BtnSteerFirstDown, BtnSteerFirstUp);
     }
     /// <summary>
     /// 在LawSceneOne界面按下 方向盘 时调用
     /// </summary>
-    private void BtnSteerFristDown(GameObject go)
+    private void BtnSteerFirstDown(GameObject go)
     {
-        BtnSteerInGuideSceneFrist(go, true);
+        BtnSteerInGuideSceneFirst(go, true);
     }
     /// <summary>
     /// 在LawSceneOne界面抬起 方向盘 时调用
     /// </summary>
-    private void BtnSteerFristUp(GameObject go)
+    private void BtnSteerFirstUp(GameObject go)
     {
-        BtnSteerInGuideSceneFrist(go, false);
+        BtnSteerInGuideSceneFirst(go, false);
     }
     /// <summary>
     /// 在LawSceneOne界面 方向盘 时调用
     /// </summary>
-    private void BtnSteerInGuideSceneFrist(GameObject go, bool b)
+    private void BtnSteerInGuideSceneFirst(GameObject go, bool b)
     {
         string name = go.name;
         switch (name)
@@ -339,7 +339,7 @@ public class GameView : PanelBase<GameView>
                 InputSystem.Instance.right = b;
                 break;
         }
-        PanelBase<GuideView>.Instance.OnBtnStreeClick();
+        PanelBase<GuideView>.Instance.OnBtnSteerClick();
         // The first steering press reports to the guide once, then swaps both steering buttons to
         // the normal guide handlers. Release uses the game-scene handler, which brakes without
         // canDift.
@@ -349,33 +349,33 @@ public class GameView : PanelBase<GameView>
     /// <summary>
     /// 按下 剎車btn
     /// </summary>
-    private void AddEventForBrakeFristInGuideScene()
+    private void AddEventForBrakeFirstInGuideScene()
     {
-        AddEventAlways(btnBrakeA1, BtnBrakeFristDown, BtnBrakeFristUp);
-        AddEventAlways(btnBrakeG, BtnBrakeFristDown, BtnBrakeFristUp);
+        AddEventAlways(btnBrakeA1, BtnBrakeFirstDown, BtnBrakeFirstUp);
+        AddEventAlways(btnBrakeG, BtnBrakeFirstDown, BtnBrakeFirstUp);
     }
     /// <summary>
     /// 按下第三关的BTN剎車
     /// </summary>
     /// <param name="go"></param>
-    private void BtnBrakeFristDown(GameObject go)
+    private void BtnBrakeFirstDown(GameObject go)
     {
-        BtnBrakeInGuideSceneFrist(go, true);
+        BtnBrakeInGuideSceneFirst(go, true);
     }
     /// <summary>
     /// 抬起第三关的BTN剎車
     /// </summary>
     /// <param name="go"></param>
-    private void BtnBrakeFristUp(GameObject go)
+    private void BtnBrakeFirstUp(GameObject go)
     {
-        BtnBrakeInGuideSceneFrist(go, false);
+        BtnBrakeInGuideSceneFirst(go, false);
     }
     /// <summary>
     /// 教程中第一次操作剎車时调用
     /// </summary>
     /// <param name="go"></param>
     /// <param name="b"></param>
-    public void BtnBrakeInGuideSceneFrist(GameObject go, bool b)
+    public void BtnBrakeInGuideSceneFirst(GameObject go, bool b)
     {
         string name = go.name;
         switch (name)
@@ -402,8 +402,8 @@ public class GameView : PanelBase<GameView>
     public void AddEventForSteerSecondInGuideScene()
     {
         AddEventAlways(btnSteerLeft, BtnSteerSecondDown, BtnSteerSecondUp);
-        AddEventAlways(btnBrakeG, BtnBrakeSceondDown, BtnBrakeSceondUp);
-        AddEventAlways(btnBrakeA1, BtnBrakeSceondDown, BtnBrakeSceondUp);
+        AddEventAlways(btnBrakeG, BtnBrakeSecondDown, BtnBrakeSecondUp);
+        AddEventAlways(btnBrakeA1, BtnBrakeSecondDown, BtnBrakeSecondUp);
     }
     private void BtnSteerSecondDown(GameObject go)
     {
@@ -426,11 +426,11 @@ public class GameView : PanelBase<GameView>
                 break;
         }
     }
-    private void BtnBrakeSceondDown(GameObject go)
+    private void BtnBrakeSecondDown(GameObject go)
     {
         BtnBrakeInGuideSceneSecond(go, true);
     }
-    private void BtnBrakeSceondUp(GameObject go)
+    private void BtnBrakeSecondUp(GameObject go)
     {
         BtnBrakeInGuideSceneSecond(go, false);
     }
@@ -462,7 +462,7 @@ public class GameView : PanelBase<GameView>
     {
         GameMgr.Instance.gameControll.UseFullInGame();
     }
-    public void OnNosDonwClick(GameObject go)
+    public void OnNosDownClick(GameObject go)
     {
         GameMgr.Instance.gameControll.UseNosInGame();
     }
@@ -499,7 +499,7 @@ public class GameView : PanelBase<GameView>
         btnFullA2.gameObject.SetActive(false);
         btnFullG.gameObject.SetActive(false);
     }
-    public void ActiveBntFull()
+    public void ActiveBtnFull()
     {
         btnNosA1.gameObject.SetActive(false);
         btnNosA2.gameObject.SetActive(false);

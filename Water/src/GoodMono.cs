@@ -57,7 +57,7 @@ public class GoodMono : MonoBehaviour
                 }
                 else
                 {
-                    MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Message_sorry_we_can));
+                    MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Message_sorry_we_can));
                 }
             });
         }
@@ -82,7 +82,7 @@ public class GoodMono : MonoBehaviour
             GetComponent<Button>().interactable = false;
         }
         PanelBase<ShopView>.Instance.UpdateTopTexts();
-        MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Success));
+        MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Success));
         SoundManager.Instance.PlayAudio("reward");
     }
 }

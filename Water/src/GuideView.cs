@@ -124,7 +124,7 @@ public class GuideView : PanelBase<GuideView> {
         GameView.Instance.btnSteerLeft.image.raycastTarget = true;
         GameView.Instance.btnSteerRight.image.raycastTarget = true;
 
-        GameView.Instance.AddEventForSteerFristInGuideScene();
+        GameView.Instance.AddEventForSteerFirstInGuideScene();
     }
 
     void ShowMessage(string str)
@@ -310,9 +310,9 @@ public class GuideView : PanelBase<GuideView> {
 
     /// <summary>
     /// Drift step. Button control enables left steer and brake and waits on GameView; tilt control
-    /// enables brake and polls CheckInputSteerDift.
+    /// enables brake and polls CheckInputSteerDrift.
     /// </summary>
-    public void ShowHintForDift()
+    public void ShowHintForDrift()
     {
         Time.timeScale = 0f;
 
@@ -338,7 +338,7 @@ public class GuideView : PanelBase<GuideView> {
 
             SetImgHandLeft(true, GameView.Instance.btnBrakeG.transform);
 
-            guideAction = CheckInputSteerDift;
+            guideAction = CheckInputSteerDrift;
         }
 
         GameView.Instance.AddEventForSteerSecondInGuideScene();
@@ -376,7 +376,7 @@ public class GuideView : PanelBase<GuideView> {
         guideAction?.Invoke();
     }
 
-    void CheckInputSteerDift()
+    void CheckInputSteerDrift()
     {
         // 0.05 filters out small tilt noise so only real steering counts.
         if (Mathf.Abs(InputSystem.Instance.carController.steerInput) > 0.05f)
@@ -431,7 +431,7 @@ public class GuideView : PanelBase<GuideView> {
         }
     }
 
-    public void OnBtnStreeClick()
+    public void OnBtnSteerClick()
     {
         ForbiddenBtn();
 

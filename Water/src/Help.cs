@@ -13,7 +13,7 @@ public class OverArgs
     public LapdateArgs[] lapdates;
 
     public int rank;
-    public int fristPassAward;
+    public int firstPassAward;
     public int passAward;
 
     public int star;
@@ -50,7 +50,7 @@ public class OverArgs
     /// <summary>
     /// Meant to follow the constructor, because the first-pass award check reads star.
     /// </summary>
-    public void SetInfo(bool hasBestTime,float besttime,float time,int fristPassAward,int record)
+    public void SetInfo(bool hasBestTime,float besttime,float time,int firstPassAward,int record)
     {
         this.besttime = besttime;
         this.hasBestTime = hasBestTime;
@@ -60,11 +60,11 @@ public class OverArgs
         // earned; otherwise it is zeroed.
         if (!hasBestTime && star > 0)
         {
-            this.fristPassAward = fristPassAward;
+            this.firstPassAward = firstPassAward;
         }
         else
         {
-            this.fristPassAward = 0;
+            this.firstPassAward = 0;
         }
 
         if (time < 0)

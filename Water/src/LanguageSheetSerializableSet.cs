@@ -1,6 +1,6 @@
 /*
  * A language sheet asset in Resources. The static texts, one row per TextTag (languageKey is the tag's value).
- * Only English is filled in; TextLuangerManager reads that column.
+ * Only English is filled in; TextLanguageManager reads that column.
  */
 using UnityEngine;
 

@@ -42,7 +42,7 @@ public class LoadImg : MonoBehaviour
         // Random.Range with ints excludes the maximum, so the tip tag is 58 to 68.
         TextTag tag = (TextTag)UnityEngine.Random.Range(58, 69);
 
-        txtTs.text = TextLuangerManager.GetStringByTag(tag);
+        txtTs.text = TextLanguageManager.GetStringByTag(tag);
     }
 
     void Update()

@@ -1,5 +1,5 @@
 /*
- * The map screen: one episode at a time, its name and its maps as MapSelelct cards with their level
+ * The map screen: one episode at a time, its name and its maps as MapSelect cards with their level
  * name, mode, stars and best time. The arrows move between episodes. An unlocked card makes its map
  * MapManager.currentMap and starts it through the loading scene, or through the Guide scene while
  * the tutorial is not done. An episode with a locked map offers its exam for the exam price; passing
@@ -19,10 +19,10 @@ public class MapView : PanelBase<MapView>
     public Text txtEpisodeName;
     public Text txtExamPrice;
     public GameObject imgExam;
-    public MapSelelct mapCard;
+    public MapSelect mapCard;
     public RectTransform cardParent;
     private int episodeIndex;
-    private List<MapSelelct> cards = new List<MapSelelct>();
+    private List<MapSelect> cards = new List<MapSelect>();
 
     public override void Awake()
     {
@@ -59,7 +59,7 @@ public class MapView : PanelBase<MapView>
         Episode episode = MapManager.Instance.Episodes[index];
         UIWjTextInt episodeName = txtEpisodeName.gameObject.GetOrCreateComponent<UIWjTextInt>();
         episodeName.Init(episode.episode_name);
-        TextLuangerManager.RegisterTextAndUpdate(episodeName);
+        TextLanguageManager.RegisterTextAndUpdate(episodeName);
 
         for (int i = 0; i < cards.Count; i++)
         {
@@ -69,7 +69,7 @@ public class MapView : PanelBase<MapView>
         for (int i = 0; i < episode.maps.Count; i++)
         {
             Map map = episode.maps[i];
-            MapSelelct card = Instantiate(mapCard, cardParent);
+            MapSelect card = Instantiate(mapCard, cardParent);
             card.btnClick.onClick.AddListener(card.OnClick);
             GameMode mode = map.isexam ? GameMode.Exam : (GameMode)map.mode;
             card.Init(i, map.Locked, map.StarNum > 0, map.level_name, Resources.Load<Sprite>("Maps/" + map.sceneId), mode.ToString(),
@@ -103,7 +103,7 @@ public class MapView : PanelBase<MapView>
         bool paid = episode.exam_price_type ? PlayerManager.Instance.GetTickets(episode.exam_price) : PlayerManager.Instance.GetCoins(episode.exam_price);
         if (!paid)
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(episode.exam_price_type ? TextTag.NOT_Enough_Diamond : TextTag.NOT_Enough_Coins));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(episode.exam_price_type ? TextTag.NOT_Enough_Diamond : TextTag.NOT_Enough_Coins));
             SoundManager.Instance.PlayAudio("wrong");
             return;
         }

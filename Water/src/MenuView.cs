@@ -35,7 +35,7 @@ public class MenuView : PanelBase<MenuView> {
     GameObject carclone;
     public override void Awake() {
         base.Awake();
-        TextLuangerManager.Clear();
+        TextLanguageManager.Clear();
         imgLanguages.gameObject.SetActive(false);
         RegisterBtn(btnMore, OnBtnMoreClick);
         RegisterBtn(btnExit, OnBtnExitClick);

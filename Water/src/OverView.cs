@@ -105,8 +105,8 @@ public class OverView : PanelBase<OverView>
         // Pays double allRecond on its own; the LoadGarage call below passes false so the base
         // amount is not added on top.
         PlayerManager.Instance.AddCoins(GameContext.gameContext.allRecond * 2);
-        MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Get)+
-        (GameContext.gameContext.allRecond * 2)+TextLuangerManager.GetStringByTag(TextTag.Coin));
+        MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Get)+
+        (GameContext.gameContext.allRecond * 2)+TextLanguageManager.GetStringByTag(TextTag.Coin));
         // One second delay before the scene change; the buttons are disabled below so no second
         // payout can start during that wait.
         LoadGarage(1, false);
@@ -209,7 +209,7 @@ public class OverView : PanelBase<OverView>
         for (int i = 0; i < starNum; i++)
         {
             UIAnimation.Instance.ShowOrHideGameObject(stars[i].gameObject, 0.5f * i, true);
-            UIAnimation.Instance.TransfromScale(stars[i].rectTransform, Vector3.one*3, Vector3.one, 0.5f, 0.5f * i);
+            UIAnimation.Instance.TransformScale(stars[i].rectTransform, Vector3.one*3, Vector3.one, 0.5f, 0.5f * i);
         }
 
         float height = CarsInfoOverPos.sizeDelta.y;
@@ -225,7 +225,7 @@ public class OverView : PanelBase<OverView>
                 r.img.color = orginColor;
             // Rows slide in from x = -480, each 0.2 s after the one above, stacked downward by the
             // row height.
-            UIAnimation.Instance.TransfromPosition(r.GetComponent<RectTransform>(), new Vector3(-480, -(height * i), 0), new Vector3(0, -(height * i), 0), 0.3f, 0.2f * i);
+            UIAnimation.Instance.TransformPosition(r.GetComponent<RectTransform>(), new Vector3(-480, -(height * i), 0), new Vector3(0, -(height * i), 0), 0.3f, 0.2f * i);
             // If no car is marked as the player, index stays 0 and the first car's data fills the
             // player fields.
             if (overargs.carsArgs[i].isPlayer)
@@ -240,7 +240,7 @@ public class OverView : PanelBase<OverView>
         UIAnimation.Instance.ShowOrHideGameObject(overLapInfoPos.gameObject, overLapAppearTime, true);
         // The bar is moved down before the tween so it never shows at its final spot for a frame.
         bottom.localPosition = form;
-        UIAnimation.Instance.TransfromPosition(bottom, form, to, 0.3f, overLapAppearTime + 0.2f);
+        UIAnimation.Instance.TransformPosition(bottom, form, to, 0.3f, overLapAppearTime + 0.2f);
         SoundManager.Instance.PlayAudio("click", overLapAppearTime + 0.2f);
         height = overLapInfoPos.sizeDelta.y;
         // With several laps, each lap gets its own row; with one lap the single row shows the
@@ -279,17 +279,17 @@ public class OverView : PanelBase<OverView>
         {
             if (overargs.isExam)
             {
-                MessageWindow.Instance.ShowMessageTusi(TextLuangerManager
+                MessageWindow.Instance.ShowMessageTusi(TextLanguageManager
                 .GetStringByTag(TextTag.Youve_passed_the_Exam_and_unlocked_the_Episode));
             }
             // Coins earned are the sum of the three awards times the multiplier, e.g. (100 + 50 +
             // 0) * 2 = 300.
-            int addCoin = (overargs.fristPassAward + overargs.passAward + overargs.record) * overargs.rewadMultiple;
+            int addCoin = (overargs.firstPassAward + overargs.passAward + overargs.record) * overargs.rewadMultiple;
             btnContinue.gameObject.SetActive(false);
             // With no first-pass award its prize row is hidden, and the star and record rows each
             // move up one slot to close the gap; record must move first so it takes star's old
             // position.
-            if (overargs.fristPassAward == 0)
+            if (overargs.firstPassAward == 0)
             {
                 txtFirstPass.text = "Pass";
                 txtFirstPass.color = Color.white;
@@ -352,15 +352,15 @@ public class OverView : PanelBase<OverView>
         Prize.gameObject.SetActive(true);
         float duration = 0.3f;
         int cout = 0;
-        if (overargs.fristPassAward != 0)
+        if (overargs.firstPassAward != 0)
         {
-            txtFirstPassPrize.text = overargs.fristPassAward.ToString();
+            txtFirstPassPrize.text = overargs.firstPassAward.ToString();
             RectTransform rt = txtFirstPassPrize.transform.parent.GetComponent<RectTransform>();
             Vector3 from = new Vector3(rt.localPosition.x + Screen.width, rt.localPosition.y, 0f);
             Vector3 to = rt.localPosition;
             rt.localPosition = from;
             SoundManager.Instance.PlayAudio("open");
-            UIAnimation.Instance.TransfromPosition(rt, from, to, duration, 0);
+            UIAnimation.Instance.TransformPosition(rt, from, to, duration, 0);
             cout++;
         }
         if (overargs.passAward != 0)
@@ -371,10 +371,10 @@ public class OverView : PanelBase<OverView>
             Vector3 from = new Vector3(rt.localPosition.x + Screen.width, rt.localPosition.y, 0f);
             Vector3 to = rt.localPosition;
             rt.localPosition = from;
-            txtForStar.text = string.Format(TextLuangerManager.GetStringByTag(TextTag.For_0_Star), starNum);
+            txtForStar.text = string.Format(TextLanguageManager.GetStringByTag(TextTag.For_0_Star), starNum);
             float delay = cout * duration;
             SoundManager.Instance.PlayAudio("open", delay);
-            UIAnimation.Instance.TransfromPosition(rt, from, to, duration, delay);
+            UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay);
             cout++;
         }
         if (overargs.record != 0)
@@ -388,7 +388,7 @@ public class OverView : PanelBase<OverView>
                 Vector3 to = rt.localPosition;
                 rt.localPosition = from;
                 SoundManager.Instance.PlayAudio("open", delay);
-                UIAnimation.Instance.TransfromPosition(rt, from, to, duration, delay);
+                UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay);
                 cout++;
             }
         }
@@ -400,31 +400,31 @@ public class OverView : PanelBase<OverView>
             Vector3 to = rt.localPosition;
             rt.localPosition = from;
             SoundManager.Instance.PlayAudio("open", delay1);
-            UIAnimation.Instance.TransfromPosition(rt, from, to, duration, delay1);
+            UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay1);
 
         }
         txtAllRecond.text = GameContext.gameContext.allRecond.ToString();
 
         // Uses the class field to, not the local declared inside the earlier blocks.
-        UIAnimation.Instance.TransfromPosition(bottom, form, to, 0.3f, 1);
+        UIAnimation.Instance.TransformPosition(bottom, form, to, 0.3f, 1);
         SoundManager.Instance.PlayAudio("open", 1.3f);
 
         // The rate prompt shows at most once for the first three-star map, or once after a starred
         // race using more than 5 nos; each flag is set so it never repeats.
-        if (MapManager.Instance.OneMapThreeStar() == 3 && !PlayerManager.Instance.Frist_three_star)
+        if (MapManager.Instance.OneMapThreeStar() == 3 && !PlayerManager.Instance.First_three_star)
         {
             GameObject g = Instantiate(Rate, imgSettlement.transform);
             g.transform.localPosition = Vector3.one;
             g.transform.localScale = Vector3.one;
-            PlayerManager.Instance.Frist_three_star = true;
+            PlayerManager.Instance.First_three_star = true;
         }
         else
-        if (starNum > 0 && GameMgr.Instance.gameControll.useNosNum > 5 && !PlayerManager.Instance.Frist_used_nos)
+        if (starNum > 0 && GameMgr.Instance.gameControll.useNosNum > 5 && !PlayerManager.Instance.First_used_nos)
         {
             GameObject g = Instantiate(Rate, imgSettlement.transform);
             g.transform.localPosition = Vector3.one;
             g.transform.localScale = Vector3.one;
-            PlayerManager.Instance.Frist_used_nos = true;
+            PlayerManager.Instance.First_used_nos = true;
         }
         btnContinue.gameObject.SetActive(true);
         if (showRunAgain)

@@ -20,7 +20,7 @@ public class PauseView : PanelBase<PauseView>
     {
         base.Awake();
         // Called here so the pause scene's text starts from a cleared state before any lookups.
-        TextLuangerManager.Clear();
+        TextLanguageManager.Clear();
         RegisterBtn(btnResume,OnBtnResumeClick);
         RegisterBtn(btnMenu,OnBtnLoadScen,true);
         RegisterBtn(btnRestart,OnBtnLoadScen,false);

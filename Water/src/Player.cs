@@ -42,9 +42,9 @@ public class Player
     private int useddia;
 
 
-    private bool frist_three_star;
-    private bool frist_unlocked_level_c;
-    private bool frist_used_nos;
+    private bool first_three_star;
+    private bool first_unlocked_level_c;
+    private bool first_used_nos;
     public Player()
     {
         PlayerInfo playerData = GameDataGet.Instance.GetPlayerInfo();
@@ -63,9 +63,9 @@ public class Player
         guideed = PlayerPrefs.GetBool(STR_GUIDE_ED, false);
         removeAds = PlayerPrefs.GetBool(STR_REMOVE_ADS, false);
 
-        frist_three_star = PlayerPrefs.GetBool(STR_FRIST_THREE, false);
-        frist_unlocked_level_c = PlayerPrefs.GetBool(STR_FRIST_UNLOCKCAR_LEVEL_C, false);
-        frist_used_nos = PlayerPrefs.GetBool(STR_FRIST_USEDNOSNUM, false); ; ;
+        first_three_star = PlayerPrefs.GetBool(STR_FRIST_THREE, false);
+        first_unlocked_level_c = PlayerPrefs.GetBool(STR_FRIST_UNLOCKCAR_LEVEL_C, false);
+        first_used_nos = PlayerPrefs.GetBool(STR_FRIST_USEDNOSNUM, false); ; ;
     }
 
     public int Tickets
@@ -192,41 +192,41 @@ public class Player
         }
     }
 
-    public bool Frist_three_star
+    public bool First_three_star
     {
         get
         {
-            return frist_three_star;
+            return first_three_star;
         }
         set
         {
-            frist_three_star = value;
+            first_three_star = value;
             PlayerPrefs.SetBool(STR_FRIST_THREE, value);
         }
     }
 
-    public bool Frist_unlocked_level_c
+    public bool First_unlocked_level_c
     {
         get
         {
-            return frist_unlocked_level_c;
+            return first_unlocked_level_c;
         }
         set
         {
-            frist_unlocked_level_c = value;
+            first_unlocked_level_c = value;
             PlayerPrefs.SetBool(STR_FRIST_UNLOCKCAR_LEVEL_C, value);
         }
     }
 
-    public bool Frist_used_nos
+    public bool First_used_nos
     {
         get
         {
-            return frist_used_nos;
+            return first_used_nos;
         }
         set
         {
-            frist_used_nos = value;
+            first_used_nos = value;
             PlayerPrefs.SetBool(STR_FRIST_USEDNOSNUM, value);
         }
     }

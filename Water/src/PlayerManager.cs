@@ -204,44 +204,44 @@ public class PlayerManager
     /// <summary>
     /// 成就:一局比赛获得三星与
     /// </summary>
-    public bool Frist_three_star
+    public bool First_three_star
     {
         get
         {
-            return player.Frist_three_star;
+            return player.First_three_star;
         }
         set
         {
-            player.Frist_three_star = value;
+            player.First_three_star = value;
             
         }
     }
     /// <summary>
     /// 成就:解锁C级车
     /// </summary>
-    public bool Frist_unlocked_level_c
+    public bool First_unlocked_level_c
     {
         get
         {
-            return player.Frist_unlocked_level_c;
+            return player.First_unlocked_level_c;
         }
         set
         {
-            player.Frist_unlocked_level_c = value;
+            player.First_unlocked_level_c = value;
         }
     }
     /// <summary>
     /// 成就:累积使用nos
     /// </summary>
-    public bool Frist_used_nos
+    public bool First_used_nos
     {
         get
         {
-            return player.Frist_used_nos;
+            return player.First_used_nos;
         }
         set
         {
-            player.Frist_used_nos = value;
+            player.First_used_nos = value;
         }
     }
 }

@@ -783,7 +783,7 @@ public class RCC_AICarController : MonoBehaviour {
     /// <summary>
     /// 重置位置
     /// </summary>
-    public void RestPos()
+    public void ResetPos()
     {
         rigid.velocity = Vector3.zero;
         if (isForward)

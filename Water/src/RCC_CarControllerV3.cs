@@ -977,7 +977,7 @@ public class RCC_CarControllerV3 : MonoBehaviour {
                 resetTime += Time.deltaTime;
                 if (resetTime > 1f)
                 {
-                    aiCarController.RestPos();
+                    aiCarController.ResetPos();
                     resetTime = 0f;
                 }
             }

@@ -90,7 +90,7 @@ public class SetManager
         {
             language = value;
             PreviewLabs.PlayerPrefs.SetInt(INT_LANGUAGE, (int)value);
-            TextLuangerManager.ChangeLuanage(value);
+            TextLanguageManager.ChangeLanguage(value);
         }
     }
 }

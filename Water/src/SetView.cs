@@ -63,7 +63,7 @@ public class SetView : PanelBase<SetView> {
     /// Marker positions are set before the slider values; setting a value fires the slider
     /// handlers, so the audio sources take the stored volumes right away.
     /// </summary>
-    public void ShowSeting()
+    public void ShowSetting()
     {
         SoundManager.Instance.PlayAudio("confirm");
         UIGameObject.SetActive(true);

@@ -160,7 +160,7 @@ public class ShopView : PanelBase<ShopView>
         }
         else
         {
-            MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.NOT_Enough_Diamond));
+            MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.NOT_Enough_Diamond));
             SoundManager.Instance.PlayAudio("wrong");
         }
     }

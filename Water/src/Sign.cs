@@ -113,7 +113,7 @@ public class Sign : MonoBehaviour
             float TimeOffsetCount = 0.15f * i;
             // Each reward card flips in from -90 degrees, staggered 0.15 s apart, so day 7 starts
             // 0.9 s after day 1.
-            UIAnimation.Instance.TransfromRatote(Geteds[i].transform.parent, Endangel, Vector3.zero, 0.2f, TimeOffsetCount);
+            UIAnimation.Instance.TransformRotate(Geteds[i].transform.parent, Endangel, Vector3.zero, 0.2f, TimeOffsetCount);
             if (i < signNum)
             {
                 Geteds[i].gameObject.SetActive(true);
@@ -222,7 +222,7 @@ public class Sign : MonoBehaviour
                 {
                     // Day 7 grants no currency; it unlocks the car at index 6 of CarManager.cars.
                     CarManager.Instance.cars[6].Locked = false;
-                    MessageWindow.Instance.ShowMessageTusi(TextLuangerManager.GetStringByTag(TextTag.Log_in_7_days_to_get_Vortex));
+                    MessageWindow.Instance.ShowMessageTusi(TextLanguageManager.GetStringByTag(TextTag.Log_in_7_days_to_get_Vortex));
                     break;
                 }
 

@@ -1,6 +1,6 @@
 /*
  * Labels a UI Text with one or more numeric string ids; on Start it registers with
- * TextLuangerManager, which writes back the joined string.
+ * TextLanguageManager, which writes back the joined string.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +32,7 @@ public class UIWjTextInt : MonoBehaviour
 
     void Start()
     {
-        TextLuangerManager.RegisterTextAndUpdate(this);
+        TextLanguageManager.RegisterTextAndUpdate(this);
     }
 
     public void UpdateText(string str)

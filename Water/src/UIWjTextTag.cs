@@ -1,6 +1,6 @@
 /*
  * Binds a UI Text to one TextTag. Unless startRegister is cleared, Start registers it with
- * TextLuangerManager, which sets its text and refreshes it later.
+ * TextLanguageManager, which sets its text and refreshes it later.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +19,7 @@ public class UIWjTextTag : MonoBehaviour
     {
         if (startRegister)
         {
-            TextLuangerManager.RegisterTextAndUpdate(this);
+            TextLanguageManager.RegisterTextAndUpdate(this);
         }
     }
 

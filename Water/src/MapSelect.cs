@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Scripting;
 using System;
 
-public class MapSelelct : MonoBehaviour, IClick
+public class MapSelect : MonoBehaviour, IClick
 {
     public Action<int> Click;
     public int index;

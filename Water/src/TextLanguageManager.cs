@@ -1,19 +1,19 @@
 /*
  * Holds the current localized strings in static lookups and keeps a registry of UI text components
- * so they can be rewritten together. InitDicByLuange must run before any component registers,
+ * so they can be rewritten together. InitDicByLanguage must run before any component registers,
  * because registering reads the dictionaries at once. Components register themselves from Start.
- * ChangeLuanage rebuilds the lookups and then rewrites every registered component. aiRacerName is
+ * ChangeLanguage rebuilds the lookups and then rewrites every registered component. aiRacerName is
  * filled in the same pass for opponent names.
  */
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class TextLuangerManager : MonoBehaviour
+public class TextLanguageManager : MonoBehaviour
 {
 
-    public static Dictionary<TextTag, string> LuangeTagDictionary;          //用来存doge这些字段的string库
-    public static Dictionary<int, string> LuangeIntDictionary;
+    public static Dictionary<TextTag, string> LanguageTagDictionary;          //用来存doge这些字段的string库
+    public static Dictionary<int, string> LanguageIntDictionary;
     public static List<string> aiRacerName;                                 //ai赛车选手
 
     public const string huanhang = "\n";//动态文本换行符  
@@ -32,10 +32,10 @@ public class TextLuangerManager : MonoBehaviour
     }
 
     // 切换语言
-    public static void ChangeLuanage(LanguageType lt)
+    public static void ChangeLanguage(LanguageType lt)
     {
         // The dictionaries are rebuilt first so the loops below read the new strings.
-        InitDicByLuange(lt);    
+        InitDicByLanguage(lt);    
         for (int i = 0; i < _textTag.Count; i++)
         {
             UpdateTextTag(_textTag[i]);
@@ -47,14 +47,14 @@ public class TextLuangerManager : MonoBehaviour
     }
 
     // 根据语言设置字典
-    public static void InitDicByLuange(LanguageType lt)
+    public static void InitDicByLanguage(LanguageType lt)
     {
         //加载资源
         aiRacerName = new List<string>();
         // New instances replace the old ones, so each call starts empty; a repeated languageKey
         // within one sheet makes Add throw.
-        LuangeTagDictionary = new Dictionary<TextTag, string>();
-        LuangeIntDictionary = new Dictionary<int, string>(); 
+        LanguageTagDictionary = new Dictionary<TextTag, string>();
+        LanguageIntDictionary = new Dictionary<int, string>(); 
         LanguageSheetSerializableSet resourceSet = Resources.Load("LanguageSheetSerializableSet") as LanguageSheetSerializableSet;     //静态文本
         DynamicLanguageSheetSerializableSet dynamicsResourceSet = Resources.Load("DynamicLanguageSheetSerializableSet") as DynamicLanguageSheetSerializableSet;  //动态文本
         AiCarNameSheetSerializableSet aiCarResours = Resources.Load("AiCarNameSheetSerializableSet") as AiCarNameSheetSerializableSet;
@@ -62,12 +62,12 @@ public class TextLuangerManager : MonoBehaviour
         for (var i = 0; i < resourceSet.Languages.Length; ++i)
         {
             // Only process English ones!
-            LuangeTagDictionary.Add((TextTag)resourceSet.Languages[i].languageKey, resourceSet.Languages[i].English);
+            LanguageTagDictionary.Add((TextTag)resourceSet.Languages[i].languageKey, resourceSet.Languages[i].English);
         }
         for (var i = 0; i < dynamicsResourceSet.DynamicLanguages.Length; ++i)
         {
             // Only process English ones!
-            LuangeIntDictionary.Add((int)dynamicsResourceSet.DynamicLanguages[i].languageKey, dynamicsResourceSet.DynamicLanguages[i].English);
+            LanguageIntDictionary.Add((int)dynamicsResourceSet.DynamicLanguages[i].languageKey, dynamicsResourceSet.DynamicLanguages[i].English);
         }
         for (var i = 0; i < aiCarResours.AiCarNames.Length; ++i)
         {
@@ -99,7 +99,7 @@ public class TextLuangerManager : MonoBehaviour
         // throws KeyNotFoundException, and an empty Key array sets the text to null.
         if (item.Key.Length == 1)
         {
-            item.UpdateText(LuangeIntDictionary[item.Key[0]]);
+            item.UpdateText(LanguageIntDictionary[item.Key[0]]);
         }
         else
         {
@@ -109,11 +109,11 @@ public class TextLuangerManager : MonoBehaviour
             {
                 if (i != item.Key.Length - 1)
                 {
-                    str += LuangeIntDictionary[item.Key[i]] + huanhang;
+                    str += LanguageIntDictionary[item.Key[i]] + huanhang;
                 }
                 else
                 {
-                    str += LuangeIntDictionary[item.Key[i]];
+                    str += LanguageIntDictionary[item.Key[i]];
                 }
             }
             item.UpdateText(str);
@@ -132,25 +132,25 @@ public class TextLuangerManager : MonoBehaviour
     private static void UpdateTextTag(UIWjTextTag item)
     {
         // The indexer throws KeyNotFoundException when the tag is absent, unlike GetStringByTag.
-        item.UpdateText(LuangeTagDictionary[item.Tag]);
+        item.UpdateText(LanguageTagDictionary[item.Tag]);
     }
 
     public static string GetStringByTag(TextTag tt)
     {
-        // Returns null instead of throwing when the tag is absent; it still needs InitDicByLuange
+        // Returns null instead of throwing when the tag is absent; it still needs InitDicByLanguage
         // to have run.
-        if (LuangeTagDictionary.ContainsKey(tt))
+        if (LanguageTagDictionary.ContainsKey(tt))
         {
-            return LuangeTagDictionary[tt];
+            return LanguageTagDictionary[tt];
         }
         return null;
     }
 
     public static string GetStringById(int lid)
     {
-        if (LuangeIntDictionary.ContainsKey(lid))
+        if (LanguageIntDictionary.ContainsKey(lid))
         {
-            return LuangeIntDictionary[lid];
+            return LanguageIntDictionary[lid];
         }
         return null;
     }
