@@ -106,7 +106,7 @@ public class CarsView : PanelBase<CarsView>
     /// PlayerPrefs key. A missing key reads as 1, and ShowPanel writes 2, so only showings after
     /// the first can open the sign-in window automatically.
     /// </summary>
-    private string str = "isfristfrist";
+    private string firstVisitKey = "isfristfrist";
     public Image imgBottom;
     public Vector3 imgBottomPos ;
     private RectTransform imgBottomRct;
@@ -163,9 +163,9 @@ public class CarsView : PanelBase<CarsView>
 
         // Shop tab indexes. 0 is the diamond tab and 2 is the coin tab, the same tabs the
         // failed-purchase dialogs below open.
-        RegisterBtn(btnGetDiamond, OnOpenShowPanel,0);
-        RegisterBtn(btnGetCoins, OnOpenShowPanel,2 );
-        RegisterBtn(btnGetNos, OnOpenShowPanel, 3);
+        RegisterBtn(btnGetDiamond, OnOpenShopPanel,0);
+        RegisterBtn(btnGetCoins, OnOpenShopPanel,2 );
+        RegisterBtn(btnGetNos, OnOpenShopPanel, 3);
 
         RegisterBtn(btnColor, OnBtnColorClick);
         RegisterBtn(btnUp, OnBtnShowUpClick);
@@ -233,18 +233,18 @@ public class CarsView : PanelBase<CarsView>
         UpdateTickets();
         UpdateNos();
         imgColor.gameObject.SetActive(false);
-        Vector3 v = Vector3.zero;
-        Color c = Color.white;
+        Vector3 signStartScale = Vector3.zero;
+        Color arrowColor = Color.white;
         // Arrows are set to white first, so the colour animation starts from a known colour.
-        btnPreCar.image.color = btnNextCar.image.color = c;
-        UIAnimation.Instance.TransformColor(btnPreCar.image, c,Color.white,0.5f,0.8f);
-        UIAnimation.Instance.TransformColor(btnNextCar.image, c, Color.white, 0.5f, 0.8f);
+        btnPreCar.image.color = btnNextCar.image.color = arrowColor;
+        UIAnimation.Instance.TransformColor(btnPreCar.image, arrowColor,Color.white,0.5f,0.8f);
+        UIAnimation.Instance.TransformColor(btnNextCar.image, arrowColor, Color.white, 0.5f, 0.8f);
 
         // The sign button starts flat on the x axis and scales back to full size.
-        v = new Vector3(0, 1, 1);
+        signStartScale = new Vector3(0, 1, 1);
         RectTransform rctSign = btnShowSign.GetComponent<RectTransform>();
         
-        UIAnimation.Instance.TransformScale(rctSign, v,Vector3.one ,0.3f,0.6f);
+        UIAnimation.Instance.TransformScale(rctSign, signStartScale,Vector3.one ,0.3f,0.6f);
         // Rebuilds the preview from the current car, so reopening the panel always shows the
         // selected car with its saved colour.
         ShowCar(CarManager.Instance.currentCar.ID, CarManager.Instance.currentCar);
@@ -263,13 +263,13 @@ public class CarsView : PanelBase<CarsView>
         {
             // Automatic sign-in prompt. It needs both an available sign-in and a key that has
             // already been written, so the very first visit never triggers it.
-            if (UnityEngine.PlayerPrefs.GetInt(str, 1) != 1) 
+            if (UnityEngine.PlayerPrefs.GetInt(firstVisitKey, 1) != 1) 
             {
                 PanelBase<MenuView>.Instance.sign.ShowSign();
             }
         }
         // Written on every showing, which marks the first visit as done.
-        UnityEngine.PlayerPrefs.SetInt(str, 2);
+        UnityEngine.PlayerPrefs.SetInt(firstVisitKey, 2);
     }
 
     public void HidePanel()
@@ -304,10 +304,10 @@ public class CarsView : PanelBase<CarsView>
         dragCamera.CanWander = false;
     }
 
-    private void OnOpenShowPanel(int i)
+    private void OnOpenShopPanel(int tab)
     {
         SoundManager.Instance.PlayAudio("click");
-        PanelBase<ShopView>.Instance.ShowShopPanel(i);
+        PanelBase<ShopView>.Instance.ShowShopPanel(tab);
     }
 
     public void OnBonusBtnClose()
@@ -501,11 +501,11 @@ public class CarsView : PanelBase<CarsView>
     /// <summary>
     /// 升级
     /// </summary>
-    /// <param name="i"></param>
-    private void OnUpClick(int i)
+    /// <param name="statIndex"></param>
+    private void OnUpClick(int statIndex)
     {
         // Indexes come from the registrations in Awake. Any other value does nothing.
-        switch (i)
+        switch (statIndex)
         {
             case 0:
                 UpSpeed();
@@ -633,19 +633,19 @@ public class CarsView : PanelBase<CarsView>
     /// 改变颜色
     /// </summary>
     /// <param name="currentBtn">点击的那个按钮</param>
-    /// <param name="i">第几个按钮</param>
-    private void ColorChange(Button currentBtn, int i)
+    /// <param name="colorIndex">第几个按钮</param>
+    private void ColorChange(Button currentBtn, int colorIndex)
     {
         // Remembered so OnBtnApplyColorClick knows which slot to unlock.
-        currentcolorid = i;
+        currentcolorid = colorIndex;
         ///点击已经购买过的 要升级的 前面三个颜色 / 将颜色设为保存好的
-        if (CarManager.Instance.currentCar.colorLockeds[i]) 
+        if (CarManager.Instance.currentCar.colorLockeds[colorIndex]) 
         {
             btnApplyColor.gameObject.SetActive(true);
         }
         else
         {
-            PreviewLabs.PlayerPrefs.SetColor("STR_COLOR" + CarManager.Instance.currentCar.ID, currentBtn.image.color);
+            PreviewLabs.PlayerPrefs.SetColor(Car.STR_COLOR + CarManager.Instance.currentCar.ID, currentBtn.image.color);
             CarManager.Instance.currentCar.color = currentBtn.image.color;
         }
 
@@ -671,7 +671,7 @@ public class CarsView : PanelBase<CarsView>
         btnApplyColor.gameObject.SetActive(false);
         // Resets both the saved PlayerPrefs colour and the live preview to the car's initColor, at
         // no cost.
-        PreviewLabs.PlayerPrefs.SetColor("STR_COLOR" + CarManager.Instance.currentCar.ID, CarManager.Instance.currentCar.initColor);
+        PreviewLabs.PlayerPrefs.SetColor(Car.STR_COLOR + CarManager.Instance.currentCar.ID, CarManager.Instance.currentCar.initColor);
 
         if (playShare.bodyMaterial)
         {
@@ -696,7 +696,7 @@ public class CarsView : PanelBase<CarsView>
             // The slot stays unlocked for this car, so later picks of it apply without payment.
             CarManager.Instance.currentCar.UnColorLocked(currentcolorid);
             // Persisted under a per-car key: "STR_COLOR" followed by the car ID.
-            PreviewLabs.PlayerPrefs.SetColor("STR_COLOR" + CarManager.Instance.currentCar.ID, CarManager.Instance.currentColor);
+            PreviewLabs.PlayerPrefs.SetColor(Car.STR_COLOR + CarManager.Instance.currentCar.ID, CarManager.Instance.currentColor);
             UpdateCoins();
             CarManager.Instance.currentCar.color = CarManager.Instance.currentColor;
             SoundManager.Instance.PlayAudio("paint");
@@ -760,8 +760,8 @@ public class CarsView : PanelBase<CarsView>
     }
     public void UpdateNosWithAni(float waitTime)
     {
-        int currentCoins = int.Parse(txtPlayerNos.text);
-        UIAnimation.Instance.TransFontNum(txtPlayerNos, currentCoins, PlayerManager.Instance.Nos, 1f, waitTime);
+        int currentNos = int.Parse(txtPlayerNos.text);
+        UIAnimation.Instance.TransFontNum(txtPlayerNos, currentNos, PlayerManager.Instance.Nos, 1f, waitTime);
     }
     //* 钻石数量更新
     public void UpdateTickets()
@@ -770,8 +770,8 @@ public class CarsView : PanelBase<CarsView>
     }
     public void UpdateTicWithAni(float waitTime)
     {
-        int currentCoins = int.Parse(txtPlayerTickets.text);
-        UIAnimation.Instance.TransFontNum(txtPlayerTickets, currentCoins, PlayerManager.Instance.Tickets, 1f, waitTime);
+        int currentTickets = int.Parse(txtPlayerTickets.text);
+        UIAnimation.Instance.TransFontNum(txtPlayerTickets, currentTickets, PlayerManager.Instance.Tickets, 1f, waitTime);
     }
     //* 展示车
     public void ShowCar(int id)
@@ -788,14 +788,14 @@ public class CarsView : PanelBase<CarsView>
     /// <summary>
     /// 汽车坐标转换
     /// </summary>
-    /// <param name="obj"></param>
+    /// <param name="target"></param>
     /// <param name="from"></param>
     /// <param name="to"></param>
     /// <param name="time"></param>
     /// <param name="hide">是否要销毁车</param>
     /// <param name="setParent"></param>
     /// <returns></returns>
-    IEnumerator TransformPos(Transform obj, Vector3 from, Vector3 to , float time,bool hide, bool setParent)
+    IEnumerator TransformPos(Transform target, Vector3 from, Vector3 to , float time,bool hide, bool setParent)
     {
         float timer = 0f;
         while (timer < time)
@@ -806,7 +806,7 @@ public class CarsView : PanelBase<CarsView>
             timer += Time.deltaTime;
             // timer / time goes past 1 on the last step, and Vector3.Lerp clamps it, so the object
             // ends exactly at to.
-            obj.position = Vector3.Lerp(from, to, timer / time);
+            target.position = Vector3.Lerp(from, to, timer / time);
         }
         // With hide set, the current car model is removed once the move ends.
         if (hide)
@@ -817,7 +817,7 @@ public class CarsView : PanelBase<CarsView>
         // switching is allowed again.
         if (setParent)
         {
-            CurrCarObj = obj.gameObject;
+            CurrCarObj = target.gameObject;
             CurrCarObj.transform.parent = CarPos;
             moveOK = true;
         }
@@ -847,10 +847,10 @@ public class CarsView : PanelBase<CarsView>
         imgColor.gameObject.SetActive(false);
         // The price icons follow the car's currency: coin when CoinsOrDia is true, diamond
         // otherwise.
-        Sprite c = car.CoinsOrDia ? coin : dia;
+        Sprite priceIcon = car.CoinsOrDia ? coin : dia;
         for (int i = 0; i < ConisOrDia.Length; i++)
         {
-            ConisOrDia[i].sprite = c;
+            ConisOrDia[i].sprite = priceIcon;
         }
 
         Lock = car.Locked;
@@ -1033,10 +1033,10 @@ public class CarsView : PanelBase<CarsView>
                 // The level rises only after payment succeeds, then the panel and balance labels
                 // are refreshed from the new level.
                 CarManager.Instance.currentCar.SpeedLevel += 1;
-                int n = CarManager.Instance.currentCar.SpeedLevel;
+                int level = CarManager.Instance.currentCar.SpeedLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1053,10 +1053,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextSpeedPrice))
             {
                 CarManager.Instance.currentCar.SpeedLevel += 1;
-                int n = CarManager.Instance.currentCar.SpeedLevel;
+                int level = CarManager.Instance.currentCar.SpeedLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n -1, n));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level -1, level));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1097,10 +1097,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.NextBrakePrice))
             {
                 CarManager.Instance.currentCar.BrakeLevel += 1;
-                int n = CarManager.Instance.currentCar.BrakeLevel;
+                int level = CarManager.Instance.currentCar.BrakeLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1117,10 +1117,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextBrakePrice))
             {
                 CarManager.Instance.currentCar.BrakeLevel += 1;
-                int n = CarManager.Instance.currentCar.BrakeLevel;
+                int level = CarManager.Instance.currentCar.BrakeLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n - 1, n));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level - 1, level));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1159,10 +1159,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.NextFuelPrice))
             {
                 CarManager.Instance.currentCar.FuelLevel += 1;
-                int n = CarManager.Instance.currentCar.FuelLevel;
+                int level = CarManager.Instance.currentCar.FuelLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1179,10 +1179,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextFuelPrice))
             {
                 CarManager.Instance.currentCar.FuelLevel += 1;
-                int n = CarManager.Instance.currentCar.FuelLevel;
+                int level = CarManager.Instance.currentCar.FuelLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1221,10 +1221,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetCoins(CarManager.Instance.currentCar.NextAccPrice))
             {
                 CarManager.Instance.currentCar.AccLevel += 1;
-                int n = CarManager.Instance.currentCar.AccLevel;
+                int level = CarManager.Instance.currentCar.AccLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateCoins();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1241,10 +1241,10 @@ public class CarsView : PanelBase<CarsView>
             if (PlayerManager.Instance.GetTickets(CarManager.Instance.currentCar.NextAccPrice))
             {
                 CarManager.Instance.currentCar.AccLevel += 1;
-                int n = CarManager.Instance.currentCar.AccLevel;
+                int level = CarManager.Instance.currentCar.AccLevel;
                 UpdateBasicsCarInfo(CarManager.Instance.currentCar);
                 UpdateTickets();
-                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), n, n + 1));
+                MessageWindow.Instance.ShowMessageTusi(string.Format(TextLanguageManager.GetStringByTag(TextTag.MessageTwoParameter_Succeed_in_upgrading_to_level), level, level + 1));
                 SoundManager.Instance.PlayAudio("upgrade");
             }
             else
@@ -1325,7 +1325,7 @@ public class CarsView : PanelBase<CarsView>
         btnGetFree.gameObject.SetActive(false);
         btnBonus.gameObject.SetActive(false);
         top.SetActive(false);
-        dragCamera.gameObject.GetComponent<RectTransform>().SetAsLastSibling(); ;
+        dragCamera.gameObject.GetComponent<RectTransform>().SetAsLastSibling();
     }
     /// <summary>
     /// Undoes EnterCameraWander. Moving the drag layer to the front of the sibling list puts it

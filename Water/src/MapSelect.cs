@@ -37,8 +37,8 @@ public class MapSelect : MonoBehaviour, IClick
         sceneName.text = modename;
 
         // Adds a new component on each call, so calling Init twice on one card stacks them.
-        UIWjTextInt cs = levelName.gameObject.AddComponent<UIWjTextInt>();
-        cs.Init(levelname);
+        UIWjTextInt levelNameText = levelName.gameObject.AddComponent<UIWjTextInt>();
+        levelNameText.Init(levelname);
 
         // Hides the best-time panel for unplayed levels; the unplayed branch below repeats this.
         txtBestTime.transform.parent.gameObject.SetActive(played);

@@ -43,7 +43,7 @@ public class MenuView : PanelBase<MenuView> {
         {
             Application.OpenURL("https://www.racing-games.example/");
         });
-        RegisterBtn(btnSelecteLanguage, OnBtnSelecteLanguageClick);
+        RegisterBtn(btnSelecteLanguage, OnBtnSelectLanguageClick);
         RegisterBtn(btnPlay, OnBtnPlayClick);
         // Play stays disabled until Start's coroutine re-enables it half a second later.
         btnPlay.interactable = false;
@@ -93,19 +93,19 @@ public class MenuView : PanelBase<MenuView> {
     void Start() {
         GameContext.gameContext.gameConfig.Reset();
         ShowPanel();
-        StartCoroutine(SetBtnPaly(true));
+        StartCoroutine(SetBtnPlay(true));
     }
     /// <summary>
     /// Re-enables play after half a second so repeated taps cannot start play twice.
     /// </summary>
-    IEnumerator SetBtnPaly(bool b) {
+    IEnumerator SetBtnPlay(bool interactable) {
         yield return new WaitForSeconds(.5f);
-        btnPlay.interactable = b;
+        btnPlay.interactable = interactable;
     }
     void OnBtnPlayClick() {
         // Disabled at once and re-enabled by the coroutine, which blocks double taps.
         btnPlay.interactable = false;
-        StartCoroutine(SetBtnPaly(true));
+        StartCoroutine(SetBtnPlay(true));
         SoundManager.Instance.PlayAudio("start");
         HidePanel();
         dragCamera.OutCameraWander();
@@ -137,7 +137,7 @@ public class MenuView : PanelBase<MenuView> {
     /// </summary>
     void UpdateImgLanguage() {
         // Grey used to mark the selected language button.
-        Color c = new Color32(109,109,109, 255);
+        Color selectedColor = new Color32(109,109,109, 255);
         btnLgGerman.image.color = Color.white;
         btnLgFrench.image.color = Color.white;
         btnLgSpainish.image.color = Color.white;
@@ -151,43 +151,43 @@ public class MenuView : PanelBase<MenuView> {
         switch (SetManager.Instance.Language) {
             case LanguageType.English:
                 imgCurrentLanguage.sprite = btnLgEnglish.image.sprite;
-                btnLgEnglish.image.color = c;
+                btnLgEnglish.image.color = selectedColor;
                 break;
             case LanguageType.Chinese:
                 imgCurrentLanguage.sprite = btnLgEnglish.image.sprite;
-                btnLgEnglish.image.color = c;
+                btnLgEnglish.image.color = selectedColor;
                 break;
             case LanguageType.French:
                 imgCurrentLanguage.sprite = btnLgFrench.image.sprite;
-                btnLgFrench.image.color = c;
+                btnLgFrench.image.color = selectedColor;
                 break;
             case LanguageType.Spainish:
                 imgCurrentLanguage.sprite = btnLgSpainish.image.sprite;
-                btnLgSpainish.image.color = c;
+                btnLgSpainish.image.color = selectedColor;
                 break;
             case LanguageType.Portuguese:
                 imgCurrentLanguage.sprite = btnLgPortuguese.image.sprite;
-                btnLgPortuguese.image.color = c;
+                btnLgPortuguese.image.color = selectedColor;
                 break;
             case LanguageType.German:
                 imgCurrentLanguage.sprite = btnLgGerman.image.sprite;
-                btnLgGerman.image.color = c;
+                btnLgGerman.image.color = selectedColor;
                 break;
             case LanguageType.Russian:
                 imgCurrentLanguage.sprite = btnLgRussian.image.sprite;
-                btnLgRussian.image.color = c;
+                btnLgRussian.image.color = selectedColor;
                 break;
             case LanguageType.Arabic:
                 imgCurrentLanguage.sprite = btnLgArabic.image.sprite;
-                btnLgArabic.image.color = c;
+                btnLgArabic.image.color = selectedColor;
                 break;
             case LanguageType.Japanese:
                 imgCurrentLanguage.sprite = btnLgJapanese.image.sprite;
-                btnLgJapanese.image.color = c;
+                btnLgJapanese.image.color = selectedColor;
                 break;
             case LanguageType.Korean:
                 imgCurrentLanguage.sprite = btnLgKorean.image.sprite;
-                btnLgKorean.image.color = c;
+                btnLgKorean.image.color = selectedColor;
                 break;
             default:
                 imgCurrentLanguage.sprite = btnLgEnglish.image.sprite;
@@ -199,10 +199,10 @@ public class MenuView : PanelBase<MenuView> {
         SetManager.Instance.Language = lt;
         UpdateImgLanguage();
         // Toggles the list, so choosing a language also closes it.
-        OnBtnSelecteLanguageClick();
+        OnBtnSelectLanguageClick();
     }
 
-    void OnBtnSelecteLanguageClick() {
+    void OnBtnSelectLanguageClick() {
         imgLanguages.gameObject.SetActive(!imgLanguages.gameObject.activeSelf);
         SoundManager.Instance.PlayAudio("click");
     }

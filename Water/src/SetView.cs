@@ -22,8 +22,8 @@ public class SetView : PanelBase<SetView> {
         soundSlider.onValueChanged = soundSliderValueChange;
         // Control mode index: 0 selects btnGray, 1 selects btnArrow; the same index is stored in
         // SetManager.ControlType.
-        RegisterBtn(btnGray, OnBtnControllChange, 0);
-        RegisterBtn(btnArrow, OnBtnControllChange, 1);
+        RegisterBtn(btnGray, OnBtnControllChange, ControlType.G);
+        RegisterBtn(btnArrow, OnBtnControllChange, ControlType.A);
         RegisterBtn(btnInCar, OnBtnCameraChange, 1);
         RegisterBtn(btnOutCar, OnBtnCameraChange, 0);
         RegisterBtn(btnClose, OnBtnCloseClick);
@@ -40,11 +40,11 @@ public class SetView : PanelBase<SetView> {
         UpdateCamera(SetManager.Instance.CameraType);
     }
 
-    private void OnBtnControllChange(int i)
+    private void OnBtnControllChange(int controlType)
     {
         SoundManager.Instance.PlayAudio("confirm");
-        SetManager.Instance.ControlType = i;
-        UpdateImageControll(i);
+        SetManager.Instance.ControlType = controlType;
+        UpdateImageControll(controlType);
     }
 
     /// <summary>
@@ -77,9 +77,9 @@ public class SetView : PanelBase<SetView> {
     /// The marker imgNoSet1 goes to the button that is not chosen: 0 puts it on btnInCar, 1 on
     /// btnOutCar. Any other value leaves it where it is.
     /// </summary>
-    private void UpdateCamera(int i)
+    private void UpdateCamera(int cameraType)
     {
-        switch (i)
+        switch (cameraType)
         {
             case 0:
                 imgNoSet1.transform.position = btnInCar.transform.position;
@@ -94,14 +94,14 @@ public class SetView : PanelBase<SetView> {
     /// Same rule as UpdateCamera: 0 puts imgNoSet0 on btnArrow, 1 on btnGray, and other values
     /// change nothing.
     /// </summary>
-    private void UpdateImageControll(int i)
+    private void UpdateImageControll(int controlType)
     {
-        switch (i)
+        switch (controlType)
         {
-            case 0:
+            case ControlType.G:
                 imgNoSet0.transform.position = btnArrow.transform.position;
                 break;
-            case 1:
+            case ControlType.A:
                 imgNoSet0.transform.position = btnGray.transform.position;
                 break;
         }
@@ -117,13 +117,13 @@ public class SetView : PanelBase<SetView> {
         SetManager.Instance.MusicVolume = musicSlider.value;   
     }
 
-    private void MusicSliderValueChange(float f)
+    private void MusicSliderValueChange(float volume)
     {
-        SoundManager.Instance.BgmAudioSource.volume =f;
+        SoundManager.Instance.BgmAudioSource.volume =volume;
     }
 
-    private void SoundSliderValueChange(float f)
+    private void SoundSliderValueChange(float volume)
     {
-        SoundManager.Instance.ButtonAudioSoure.volume = f;
+        SoundManager.Instance.ButtonAudioSoure.volume = volume;
     }
 }

@@ -54,10 +54,10 @@ public class ShopView : PanelBase<ShopView>
         RegisterBtn(btnShowNos, () => { SoundManager.Instance.PlayAudio("click"); ShowNos(); }
         );
         RegisterBtn(btnClose, OnBtnCloseClick);
-        RegisterBtn(btnCancel, OnBtnCanelClick);
+        RegisterBtn(btnCancel, OnBtnCancelClick);
     }
 
-    private void OnBtnCanelClick()
+    private void OnBtnCancelClick()
     {
         imgCarGift.gameObject.SetActive(false);
         SoundManager.Instance.PlayAudio("confirm");
@@ -141,10 +141,10 @@ public class ShopView : PanelBase<ShopView>
         }
         for (int i=0;i<GoodParent.Length;i++)
         {
-            GoodMono[] a = GoodParent[i].GetComponentsInChildren<GoodMono>(true);
+            GoodMono[] goods = GoodParent[i].GetComponentsInChildren<GoodMono>(true);
             // The width fits two rows of 163.2-wide cells; for example, 5 goods give 5 * 163.2 / 2
             // = 408 units.
-            GoodParent[i].sizeDelta = new Vector2(a.Length* 163.2f/2, 329.2f);
+            GoodParent[i].sizeDelta = new Vector2(goods.Length* 163.2f/2, 329.2f);
         }
     }
     /// <summary>
@@ -219,11 +219,11 @@ public class ShopView : PanelBase<ShopView>
     /// </summary>
     public void UpdateTopTextWithAni(float waitTime=0)
     {
-        int a = int.Parse(txtPlayerCoins.text);
-        int b = int.Parse(txtPlayerTickets.text);
-        int c = int.Parse(txtPlayerNos.text);
-        UIAnimation.Instance.TransFontNum(txtPlayerCoins, a, PlayerManager.Instance.Coins, 1, waitTime);
-        UIAnimation.Instance.TransFontNum(txtPlayerTickets, b, PlayerManager.Instance.Tickets, 1, waitTime);
-        UIAnimation.Instance.TransFontNum(txtPlayerNos, c, PlayerManager.Instance.Nos, 1, waitTime);
+        int startCoins = int.Parse(txtPlayerCoins.text);
+        int startTickets = int.Parse(txtPlayerTickets.text);
+        int startNos = int.Parse(txtPlayerNos.text);
+        UIAnimation.Instance.TransFontNum(txtPlayerCoins, startCoins, PlayerManager.Instance.Coins, 1, waitTime);
+        UIAnimation.Instance.TransFontNum(txtPlayerTickets, startTickets, PlayerManager.Instance.Tickets, 1, waitTime);
+        UIAnimation.Instance.TransFontNum(txtPlayerNos, startNos, PlayerManager.Instance.Nos, 1, waitTime);
     }
 }

@@ -76,7 +76,7 @@ public class Sign : MonoBehaviour
     private void OnBtnSignClick()
     {
         // Grants the reward, saves progress and closes the panel before the Android call.
-        GetArardAndUplastSign();
+        GetAwardAndUpdateLastSign();
         Singlezy<CallAndroid>.GetInstance.CallingAndroid("JniInit");
     }
     /// <summary>
@@ -106,14 +106,14 @@ public class Sign : MonoBehaviour
 
         btnSign.gameObject.SetActive(false);
 
-        Vector3 Endangel = new Vector3(0, -90, 0);
+        Vector3 startAngle = new Vector3(0, -90, 0);
         //遍历 已领奖的ui 界面
         for (int i = 0; i < Geteds.Length; i++)
         {
             float TimeOffsetCount = 0.15f * i;
             // Each reward card flips in from -90 degrees, staggered 0.15 s apart, so day 7 starts
             // 0.9 s after day 1.
-            UIAnimation.Instance.TransformRotate(Geteds[i].transform.parent, Endangel, Vector3.zero, 0.2f, TimeOffsetCount);
+            UIAnimation.Instance.TransformRotate(Geteds[i].transform.parent, startAngle, Vector3.zero, 0.2f, TimeOffsetCount);
             if (i < signNum)
             {
                 Geteds[i].gameObject.SetActive(true);
@@ -157,14 +157,11 @@ public class Sign : MonoBehaviour
     /// <returns></returns>
     IEnumerator UpdateTime()
     {
-        string z = "00";
-        string m = ":";
         while (true)
         {
             // Polls once a second and shows the button as soon as the calendar day or month
             // differs from the last sign.
-            TimeSpan ts = (System.DateTime.Now - lastSign);
-            if (ts.Days > 1 || (System.DateTime.Now.Day != lastSign.Day || System.DateTime.Now.Month != lastSign.Month ))
+            if ((System.DateTime.Now - lastSign).Days > 1 || (System.DateTime.Now.Day != lastSign.Day || System.DateTime.Now.Month != lastSign.Month ))
             {
                 btnSign.gameObject.SetActive(true);
                 yield break;
@@ -177,7 +174,7 @@ public class Sign : MonoBehaviour
     /// <summary>
     /// 签到并且更更新UI
     /// </summary>
-    private void GetArardAndUplastSign()
+    private void GetAwardAndUpdateLastSign()
     {
         //判断签到
         switch (signNum)
