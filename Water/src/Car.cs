@@ -36,7 +36,7 @@ public class Car
     /// Top upgrade level: the number of info rows for this car minus one. For example, 6 rows gives
     /// levels 0 to 5.
     /// </summary>
-    private int level;
+    private int maxLevel;
 
     private bool locked;
 
@@ -44,7 +44,7 @@ public class Car
     private int speedLevel;
     private int brakeLevel;
     private int accLevel;
-    private bool isfrist;
+    private bool initColorSaved;
     public Color initColor;
     public Color color;
     /// <summary>
@@ -55,11 +55,11 @@ public class Car
     private bool coinsOrDia;
     public int price;
 
-    public Car(int id, Color c)
+    public Car(int id, Color defaultColor)
     {
         this.id = id;
         this.carname = GameContext.gameContext.prefabs[id].name;
-        level = GameDataGet.Instance.GetCarInfos(id).Count - 1;
+        maxLevel = GameDataGet.Instance.GetCarInfos(id).Count - 1;
         carRate = GameDataGet.Instance.GetCarInfoRate(id);
         coinsOrDia = GameDataGet.Instance.GetCarInfoCoinOrDiaAndPrice(id).isCoins;
         this.price = GameDataGet.Instance.GetCarInfoCoinOrDiaAndPrice(id).price;
@@ -70,18 +70,18 @@ public class Car
         brakeLevel = PreviewLabs.PlayerPrefs.GetInt(INT_BRAKELEVEL + id, 0);
         fuelLevel = PreviewLabs.PlayerPrefs.GetInt(INT_FUELLEVEL + id, 0);
         accLevel = PreviewLabs.PlayerPrefs.GetInt(INT_ACCLEVEL + id, 0);
-        // A saved colour takes precedence. c is used only when no colour has been stored.
-        color = PreviewLabs.PlayerPrefs.GetColor(STR_COLOR + id, c);
+        // A saved colour takes precedence. defaultColor is used only when no colour has been stored.
+        color = PreviewLabs.PlayerPrefs.GetColor(STR_COLOR + id, defaultColor);
 
-        isfrist = PreviewLabs.PlayerPrefs.GetBool(STR_FRIST_SET_COLOR + id, false);
-        // The first construction for this id records c as the car's initial colour and sets the
-        // flag. Later runs keep that first colour even if a different c is passed.
-        if (!isfrist)
+        initColorSaved = PreviewLabs.PlayerPrefs.GetBool(STR_FRIST_SET_COLOR + id, false);
+        // The first construction for this id records defaultColor as the car's initial colour and sets the
+        // flag. Later runs keep that first colour even if a different defaultColor is passed.
+        if (!initColorSaved)
         {
-            PreviewLabs.PlayerPrefs.SetColor(STR_INIT_COLOR + id, c);
+            PreviewLabs.PlayerPrefs.SetColor(STR_INIT_COLOR + id, defaultColor);
             PreviewLabs.PlayerPrefs.SetBool(STR_FRIST_SET_COLOR + id, true);
         }
-        initColor = PreviewLabs.PlayerPrefs.GetColor(STR_INIT_COLOR + id, c);
+        initColor = PreviewLabs.PlayerPrefs.GetColor(STR_INIT_COLOR + id, defaultColor);
 
         for (int i = 0; i < colorLockeds.Length; i++)
         {
@@ -169,21 +169,21 @@ public class Car
     }
 
     /// <summary>
-    /// Becomes true once the track's level reaches the top level. For example, with level 5, a
+    /// Becomes true once the track's level reaches the top level. For example, with maxLevel 5, a
     /// speedLevel of 5 is maxed.
     /// </summary>
     public bool SpeedMax
     {
         get
         {
-            return speedLevel >= level;
+            return speedLevel >= maxLevel;
         }
     }
     public bool FuelMax
     {
         get
         {
-            return fuelLevel >= level;
+            return fuelLevel >= maxLevel;
         }
     }
 
@@ -192,14 +192,14 @@ public class Car
     {
         get
         {
-            return brakeLevel >= level;
+            return brakeLevel >= maxLevel;
         }
     }
     public bool AccMax
     {
         get
         {
-            return accLevel >= level;
+            return accLevel >= maxLevel;
         }
     }
 
@@ -256,7 +256,7 @@ public class Car
     /// </summary>
     public float MaxSpeed
     {
-        get { return GameDataGet.Instance.GetCarInfoSpeed(id,level).theValue; }
+        get { return GameDataGet.Instance.GetCarInfoSpeed(id,maxLevel).theValue; }
     }
     /// <summary>
     ///   <para>Current Brake force.</para>
@@ -277,7 +277,7 @@ public class Car
     /// </summary>
     public float MaxBrake
     {
-        get { return GameDataGet.Instance.GetCarInfoBrake(id,level).theValue; }
+        get { return GameDataGet.Instance.GetCarInfoBrake(id,maxLevel).theValue; }
     }
     /// <summary>
     ///   <para>Current Fuel force.</para>
@@ -298,7 +298,7 @@ public class Car
     /// </summary>
     public float MaxFuel
     {
-        get { return GameDataGet.Instance.GetCarInfoNos(id,level).theValue; }
+        get { return GameDataGet.Instance.GetCarInfoNos(id,maxLevel).theValue; }
     }
     /// <summary>
     ///   <para>Current Acc force.</para>
@@ -319,7 +319,7 @@ public class Car
     /// </summary>
     public float MaxAcc
     {
-        get { return GameDataGet.Instance.GetCarInfoAcc(id,level).theValue; }
+        get { return GameDataGet.Instance.GetCarInfoAcc(id,maxLevel).theValue; }
     }
 
     public bool CoinsOrDia
@@ -328,7 +328,7 @@ public class Car
     }
     public int Level
     {
-        get { return level; }
+        get { return maxLevel; }
     }
 
     /// <summary>

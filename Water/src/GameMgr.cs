@@ -63,12 +63,12 @@ public class GameMgr
     /// <summary>
     /// 游戏暂停
     /// </summary>
-    /// <param name="isPause"></param>
-    public void GamePause(bool isPause)
+    /// <param name="resume"></param>
+    public void GamePause(bool resume)
     {
         // true shows the race panels and sets timeScale to 1; false hides them and freezes time
         // with timeScale 0.
-        if (isPause)
+        if (resume)
         {
             PanelBase<GameView>.Instance.ShowPanel();
             PanelBase<GameInfoView>.Instance.UIGameObject.SetActive(true);
@@ -96,9 +96,9 @@ public class GameMgr
     {
         // Toggles between modes 0 and 1, starting from the value GameStart read from SetManager.
         inputControll++;
-        if (inputControll > 1)
+        if (inputControll > ControlType.A)
         {
-            inputControll = 0;
+            inputControll = ControlType.G;
         }
         InputSystem.Instance.SwitchController(inputControll);
     }

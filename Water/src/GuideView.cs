@@ -34,7 +34,7 @@ public class GuideView : PanelBase<GuideView> {
     /// Seconds of held steering input, accumulated from TimeWJ.DeltaTime rather than
     /// Time.deltaTime, which is zero while the game is paused.
     /// </summary>
-    float t;
+    float holdTime;
 
     public override void Awake()
     {
@@ -127,9 +127,9 @@ public class GuideView : PanelBase<GuideView> {
         GameView.Instance.AddEventForSteerFirstInGuideScene();
     }
 
-    void ShowMessage(string str)
+    void ShowMessage(string message)
     {
-        txtDes.text = str;
+        txtDes.text = message;
 
         txtDes.transform.parent.gameObject.SetActive(true);
     }
@@ -298,7 +298,7 @@ public class GuideView : PanelBase<GuideView> {
 
             GameView.Instance.btnBrakeA1.interactable = false;
 
-            (GameView.Instance.btnBrakeA1.image).raycastTarget = false;
+            GameView.Instance.btnBrakeA1.image.raycastTarget = false;
         }
         else if(InputSystem.Instance.gControll.activeSelf)
         {
@@ -356,9 +356,9 @@ public class GuideView : PanelBase<GuideView> {
 
         if (InputSystem.Instance.aControll.activeSelf)
         {
-            (GameView.Instance.btnBrakeA1.image).raycastTarget = true;
-            (GameView.Instance.btnSteerLeft.image).raycastTarget = true;
-            (GameView.Instance.btnSteerRight.image).raycastTarget = true;
+            GameView.Instance.btnBrakeA1.image.raycastTarget = true;
+            GameView.Instance.btnSteerLeft.image.raycastTarget = true;
+            GameView.Instance.btnSteerRight.image.raycastTarget = true;
 
             GameView.Instance.btnBrakeA1.interactable = true;
             GameView.Instance.btnSteerLeft.interactable = true;
@@ -396,11 +396,11 @@ public class GuideView : PanelBase<GuideView> {
             {
                 Time.timeScale = 0f;
 
-                // The brake must be held for more than 0.5 s of unscaled time; t is not reset
+                // The brake must be held for more than 0.5 s of unscaled time; holdTime is not reset
                 // here, so time from an earlier step carries over.
-                t += TimeWJ.DeltaTime;
+                holdTime += TimeWJ.DeltaTime;
 
-                if(t>0.5f)
+                if(holdTime>0.5f)
                 {
                     Time.timeScale = 1f;
 
@@ -416,9 +416,9 @@ public class GuideView : PanelBase<GuideView> {
         // adds up across separate presses and is never cleared by release.
         if (Mathf.Abs(InputSystem.Instance.carController.steerInput) > 0.05f)
         {
-            t += TimeWJ.DeltaTime;
+            holdTime += TimeWJ.DeltaTime;
 
-            if (t > 0.5f)
+            if (holdTime > 0.5f)
             {
                 Time.timeScale = 1f;
 
@@ -426,7 +426,7 @@ public class GuideView : PanelBase<GuideView> {
 
                 guideAction = null;
 
-                t = 0;
+                holdTime = 0;
             }
         }
     }

@@ -24,11 +24,11 @@ public class Level : MonoBehaviour
         // Find returns null for any missing "StartPoint/i" child, so that slot stays empty.
         aiSpawnPoint = new Transform[8];
         Go =transform.Find("START/Font_GO").gameObject;
-        GameObject sn = Instantiate(GamePlay.Instance.prefabsGo, Go.transform);
-        sn.transform.localPosition = Vector3.zero;
-        sn.transform.localScale = Vector3.one*3;
-        sn.transform.localEulerAngles = Vector3.zero;
-        currentLAP = sn;
+        GameObject sign = Instantiate(GamePlay.Instance.prefabsGo, Go.transform);
+        sign.transform.localPosition = Vector3.zero;
+        sign.transform.localScale = Vector3.one*3;
+        sign.transform.localEulerAngles = Vector3.zero;
+        currentLAP = sign;
        
         // The tag is set before Start adds the MapMarker, because the MapMarker's Start reads this
         // tag to pick the start-line icon.

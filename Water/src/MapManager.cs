@@ -70,11 +70,11 @@ public class MapManager
     /// Writes through ref directly into the episode's field. Later matches overwrite earlier ones,
     /// so the highest qualifying index wins.
     /// </summary>
-    void InitIndex(Episode episodes,ref int index)
+    void InitIndex(Episode episode,ref int index)
     {
-        for (int i = 0; i < episodes.maps.Count; i++)
+        for (int i = 0; i < episode.maps.Count; i++)
         {
-            if (!episodes.maps[i].Locked&&episodes.maps[i].isexam==false)
+            if (!episode.maps[i].Locked&&episode.maps[i].isexam==false)
             {
                 index = i;
             }
@@ -124,10 +124,10 @@ public class MapManager
     public int GetCurrentMapInEpisodeIndex()
     {
         // Also falls back to 0 when currentMap is not found in the chosen episode.
-        int c = GetCurrentMapInEpisode();
-        for (int i = 0; i < Episodes[c].maps.Count; i++)
+        int episodeIndex = GetCurrentMapInEpisode();
+        for (int i = 0; i < Episodes[episodeIndex].maps.Count; i++)
         {
-            if (Episodes[c].maps[i]== currentMap)
+            if (Episodes[episodeIndex].maps[i]== currentMap)
             {
                 return i;
             }

@@ -65,7 +65,7 @@ public class Player
 
         first_three_star = PlayerPrefs.GetBool(STR_FRIST_THREE, false);
         first_unlocked_level_c = PlayerPrefs.GetBool(STR_FRIST_UNLOCKCAR_LEVEL_C, false);
-        first_used_nos = PlayerPrefs.GetBool(STR_FRIST_USEDNOSNUM, false); ; ;
+        first_used_nos = PlayerPrefs.GetBool(STR_FRIST_USEDNOSNUM, false);
     }
 
     public int Tickets

@@ -28,26 +28,26 @@ public class PlayerManager
     /// <summary>
     /// 增加氮气
     /// </summary>
-    /// <param name="num"></param>
-    public void AddNos(int num)
+    /// <param name="amount"></param>
+    public void AddNos(int amount)
     {
-        // num is added exactly as given, with no range check.
-        player.Nos += num;
+        // amount is added exactly as given, with no range check.
+        player.Nos += amount;
     }
 
     /// <summary>
     /// 使用氮气
     /// </summary>
-    /// <param name="num"></param>
+    /// <param name="amount"></param>
     /// <returns></returns>
-    public bool GetNos(int num)
+    public bool GetNos(int amount)
     {
         // Example: with Nos 5, GetNos(3) leaves 2 and adds 3 to Usednos. GetNos(6) returns false
         // and changes nothing.
-        if (num <= player.Nos)
+        if (amount <= player.Nos)
         {
-            player.Nos -= num;
-            player.Usednos += num;
+            player.Nos -= amount;
+            player.Usednos += amount;
             return true;
         }
         return false;
@@ -56,24 +56,24 @@ public class PlayerManager
     /// <summary>
     /// 增加金币
     /// </summary>
-    /// <param name="num"></param>
-    public void AddCoins(int num)
+    /// <param name="amount"></param>
+    public void AddCoins(int amount)
     {
-        player.Coins += num;
+        player.Coins += amount;
         // Getcoins is the running total of coins ever earned. GetCoins does not reduce it.
-        player.Getcoins += num;
+        player.Getcoins += amount;
     }
 
     /// <summary>
     /// 花费金币
     /// </summary>
-    /// <param name="num"></param>
+    /// <param name="amount"></param>
     /// <returns></returns>
-    public bool GetCoins(int num)
+    public bool GetCoins(int amount)
     {
-        if (num <= player.Coins)
+        if (amount <= player.Coins)
         {
-            player.Coins -= num;
+            player.Coins -= amount;
             return true;
         }
         return false;
@@ -110,18 +110,18 @@ public class PlayerManager
         get { return player.Useddia; }
     }
 
-    public void AddTickets(int num)
+    public void AddTickets(int amount)
     {
         // Adding tickets leaves the Useddia total unchanged.
-        player.Tickets += num;
+        player.Tickets += amount;
     }
-    public bool GetTickets(int num)
+    public bool GetTickets(int amount)
     {
-        if (num <= player.Tickets)
+        if (amount <= player.Tickets)
         {
-            player.Tickets -= num;
+            player.Tickets -= amount;
             // Spent tickets are tallied in Useddia, which the UsedDia property exposes.
-            player.Useddia += num;
+            player.Useddia += amount;
             return true;
         }
         return false;
