@@ -57,17 +57,17 @@ public class InputSystem : MonoBehaviour
 	/// An argument of 0 selects tilt and 1 selects arrows; any other value clears both flags, so
 	/// mobile steering stops updating.
 	/// </summary>
-	public void SwitchController(int i)
+	public void SwitchController(int controlType)
 	{
 		arrowInput = false;
 		accelInput = false;
-		if (i == 0)
+		if (controlType == ControlType.G)
 		{
 			aControll.SetActive(false);
 			gControll.SetActive(true);
 			accelInput = true;
 		}
-		if (i == 1)
+		if (controlType == ControlType.A)
 		{
 			aControll.SetActive(true);
 			gControll.SetActive(false);
@@ -201,12 +201,12 @@ public class InputSystem : MonoBehaviour
 
 		}
 	}
-	public void Brake(bool state, bool guideCanDift)
+	public void Brake(bool state, bool guideCanDrift)
 	{
 		if (state)
 		{
 			brake = true;
-			if (guideCanDift)
+			if (guideCanDrift)
 			{
 				carController.SetDrift();
 				accelSmooth = 2.5f;

@@ -49,7 +49,7 @@ public class RCC_AICarController : MonoBehaviour {
     public TextMesh carRank;
     public TextMesh racerName;
   
-    private Vector3 v = new Vector3(0f, 0f, 1f);
+    private Vector3 localForward = new Vector3(0f, 0f, 1f);
     [HideInInspector]
     public bool isPlayer = false;
 
@@ -74,9 +74,9 @@ public class RCC_AICarController : MonoBehaviour {
     private GameObject navigatorObject;     // Navigator holder object.
 
 
-    private bool isfrist=true;
-    private int ranktemp = -1;
-    private int lapTemp = 0;
+    private bool isFirst=true;
+    private int shownRank = -1;
+    private int lastLap = 0;
     void Awake()
     {
         rigid = GetComponent<Rigidbody>();
@@ -158,11 +158,11 @@ public class RCC_AICarController : MonoBehaviour {
     void Update()
     {
         //Update Naviator posiotion.
-        Vector3 ro = Vector3.zero;
-        ro.x = 0;
-        ro.y = carController.FrontLeftWheelCollider.transform.localPosition.y;
-        ro.z = carController.FrontLeftWheelCollider.transform.localPosition.z;
-        navigator.transform.localPosition = ro;
+        Vector3 navigatorPosition = Vector3.zero;
+        navigatorPosition.x = 0;
+        navigatorPosition.y = carController.FrontLeftWheelCollider.transform.localPosition.y;
+        navigatorPosition.z = carController.FrontLeftWheelCollider.transform.localPosition.z;
+        navigator.transform.localPosition = navigatorPosition;
     }
     void FixedUpdate()
     {
@@ -174,12 +174,12 @@ public class RCC_AICarController : MonoBehaviour {
         ApplyTorques();     //輪胎施加扭矩
         Resetting();        //重置位置
 
-        if (usefulling)
+        if (isBoosting)
         {
-            usedFullTimer -= Time.deltaTime;
-            if (usedFullTimer <= 0)
+            boostTimer -= Time.deltaTime;
+            if (boostTimer <= 0)
             {
-                usefulling = false; ;
+                isBoosting = false;
                 carController.AIUseFullOver();
             }
         }
@@ -192,7 +192,7 @@ public class RCC_AICarController : MonoBehaviour {
     {
          // Lateral part of the agent's desired velocity in car space, scaled by 1.5 so small
          // offsets already steer strongly. It is clamped to the steer range.
-         float sign = Mathf.Clamp(transform.InverseTransformDirection(navigator.desiredVelocity).x * 1.5f, -1f, 1f);
+         float navigatorInput = Mathf.Clamp(transform.InverseTransformDirection(navigator.desiredVelocity).x * 1.5f, -1f, 1f);
 
         switch (_AIType)
         {
@@ -218,7 +218,7 @@ public class RCC_AICarController : MonoBehaviour {
         {
             if (!ignoreWaypointNow)
             {
-                steerInput = Mathf.Clamp(sign + rayInput, -1f, 1f);
+                steerInput = Mathf.Clamp(navigatorInput + rayInput, -1f, 1f);
             }
 
             else
@@ -230,7 +230,7 @@ public class RCC_AICarController : MonoBehaviour {
         {
             // When reversing, the steering is inverted so the car still turns its nose toward the
             // path.
-            steerInput = Mathf.Clamp(-sign - rayInput, -1f, 1f);
+            steerInput = Mathf.Clamp(-navigatorInput - rayInput, -1f, 1f);
         }
         
         if (!inBrakeZone)
@@ -255,7 +255,7 @@ public class RCC_AICarController : MonoBehaviour {
                 {
                     // Throttle is eased by steering and sensors but never drops below 0.75 above
                     // 10 speed.
-                    gasInput = Mathf.Clamp(1f - (Mathf.Abs(sign / 10f) - Mathf.Abs(rayInput / 10f)), .75f, 1f);
+                    gasInput = Mathf.Clamp(1f - (Mathf.Abs(navigatorInput / 10f) - Mathf.Abs(rayInput / 10f)), .75f, 1f);
                 }
                 else
                 {
@@ -340,7 +340,7 @@ public class RCC_AICarController : MonoBehaviour {
     /// </summary>
     void FixedRaycasts()
     {
-        var forward = transform.TransformDirection(v);      // Forward vector.
+        var forward = transform.TransformDirection(localForward);      // Forward vector.
         Vector3 raySensorPos = transform.localPosition;     // Center sensor position.
         raySensorPos.y = carController.FrontLeftWheelCollider.transform.position.y;
 
@@ -606,12 +606,12 @@ public class RCC_AICarController : MonoBehaviour {
             // up from the second pass onward.
             if (nextRankWaypoint == startRank)
             {
-                if (!isfrist)
+                if (!isFirst)
                 {
                     lap++;
                 }
 
-                isfrist = false;
+                isFirst = false;
 
             }
             nextRankWaypoint++;
@@ -631,12 +631,12 @@ public class RCC_AICarController : MonoBehaviour {
             nextRankWayTrans = rankWaypointsContainer.waypoints[nextRankWaypoint];
             currentDir = rankWaypointsContainer.waypoints[nextRankWaypoint].position - rankWaypointsContainer.waypoints[currentRankWaypoint].position;
 
-            if (lapTemp != lap)
+            if (lastLap != lap)
             {
-                lapTemp = lap;
+                lastLap = lap;
                 // Timing stops once lap reaches the map's lap count. The backward pass uses a
                 // strict greater-than here instead.
-                if (lapTemp >= MapManager.Instance.currentMap.lap)
+                if (lastLap >= MapManager.Instance.currentMap.lap)
                 {
                     starttime = false;
                 }
@@ -686,10 +686,10 @@ public class RCC_AICarController : MonoBehaviour {
             }
             nextRankWayTrans = rankWaypointsContainer.waypoints[nextRankWaypoint];
             currentDir = rankWaypointsContainer.waypoints[nextRankWaypoint].position - rankWaypointsContainer.waypoints[currentRankWaypoint].position;
-            if (lapTemp != lap)
+            if (lastLap != lap)
             {
-                lapTemp = lap;
-                if (lapTemp > MapManager.Instance.currentMap.lap)
+                lastLap = lap;
+                if (lastLap > MapManager.Instance.currentMap.lap)
                 {
                     starttime = false;
                 }
@@ -737,9 +737,9 @@ public class RCC_AICarController : MonoBehaviour {
         }
         // The text is only rewritten when the rank changes, and never for the player, whose car
         // has no rank label.
-        if (ranktemp != rank && !isPlayer)
+        if (shownRank != rank && !isPlayer)
         {
-            ranktemp = rank;
+            shownRank = rank;
             carRank.text = rank.ToString();
         }
     }
@@ -749,7 +749,7 @@ public class RCC_AICarController : MonoBehaviour {
     /// <param name="cars"></param>
     public void CalculateRankBack(List<RCC_AICarController> cars)
     {
-        int temp = 1;
+        int newRank = 1;
         for (int i = 0; i < cars.Count; i++)
         {
            
@@ -759,25 +759,25 @@ public class RCC_AICarController : MonoBehaviour {
             }
             if (cars[i].lap > lap)
             {
-                temp++;
+                newRank++;
             }
             else if (cars[i].lap==lap)
             {
                 if (cars[i].pointNum > pointNum)
                 {
-                    temp++;
+                    newRank++;
                 }
                 else if (cars[i].currentRankWaypoint == currentRankWaypoint && cars[i].distance >= distance)
                 {
-                    temp++;
+                    newRank++;
                     
                 }
             }
         }
 
-        if (rank != temp)
+        if (rank != newRank)
         {
-            rank = temp;
+            rank = newRank;
         }
     }
     /// <summary>
@@ -824,19 +824,19 @@ public class RCC_AICarController : MonoBehaviour {
         }
        
     }
-    bool usefulling = false;
-    float usedFullTimer = 4f;
+    bool isBoosting = false;
+    float boostTimer = 4f;
 
     /// <summary>
     /// ai使用道具
     /// </summary>
     public void UseFull()
     {
-        if (usefulling) return;
-        usefulling = true;
+        if (isBoosting) return;
+        isBoosting = true;
         // Boost lasts 5 s. A new pickup during a boost does not extend it, because UseFull returns
         // early.
-        usedFullTimer = 5;
+        boostTimer = 5;
         carController.AIUseFull();
     }
 

@@ -131,7 +131,7 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     public float damageMultiplier = 1f;
 
     private GameObject allContactParticles;
-    private List<ParticleSystem> contactSparkeList = new List<ParticleSystem>();
+    private List<ParticleSystem> contactSparkleList = new List<ParticleSystem>();
     public int maximumContactSparkle = 5;
 
     public bool ABS = true;
@@ -449,12 +449,12 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     /// </summary>
     public IEnumerator StartEngine()
     {
-        WaitForSeconds temp = new WaitForSeconds(0.5f);
+        WaitForSeconds halfSecond = new WaitForSeconds(0.5f);
         engineRunning = false;
         engineStarting = true;
-        yield return temp;
+        yield return halfSecond;
         engineRunning = true;
-        yield return temp;
+        yield return halfSecond;
 
         engineStarting = false;
     }
@@ -469,12 +469,12 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         {
             for (int i = 0; i < maximumContactSparkle; i++)
             {
-                GameObject clone = (GameObject)PoolManager.Instance.GetObject("Contact Sparkles 1");
+                GameObject clone = PoolManager.Instance.GetObject("Contact Sparkles 1");
                 clone.transform.position = transform.position;
                 clone.transform.SetParent(allContactParticles.transform);
-                contactSparkeList.Add(clone.GetComponent<ParticleSystem>());
-                ParticleSystem.EmissionModule emission1 = clone.GetComponent<ParticleSystem>().emission;
-                emission1.enabled = false;
+                contactSparkleList.Add(clone.GetComponent<ParticleSystem>());
+                ParticleSystem.EmissionModule emission = clone.GetComponent<ParticleSystem>().emission;
+                emission.enabled = false;
             }
         }
     }
@@ -485,16 +485,16 @@ public class RCC_CarControllerV3 : MonoBehaviour {
     /// </summary>
     private void CollisionParticles(Vector3 contactPoint)
     {
-        for (int i = 0; i < contactSparkeList.Count; i++)
+        for (int i = 0; i < contactSparkleList.Count; i++)
         {
-            if (contactSparkeList[i].isPlaying)
+            if (contactSparkleList[i].isPlaying)
                 continue;
             else
             {
-                contactSparkeList[i].transform.position = contactPoint;
-                ParticleSystem.EmissionModule emission = contactSparkeList[i].emission;
+                contactSparkleList[i].transform.position = contactPoint;
+                ParticleSystem.EmissionModule emission = contactSparkleList[i].emission;
                 emission.enabled = true;
-                contactSparkeList[i].Play();
+                contactSparkleList[i].Play();
                 return;
             }
         }
@@ -622,7 +622,7 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         // The gear curve is evaluated at wheel speed in the travel direction and multiplied by
         // direction again, so reverse torque is negative. Curves clamp past the last key, so
         // negative speeds read the first key value.
-        wc.wheelCollider.motorTorque = torque * (1 - clutchInput) * (_gasinput) * ((float)engineTorqueCurve[currentGear].Evaluate(wc.wheelRPMToSpeed * direction) * direction);
+        wc.wheelCollider.motorTorque = torque * (1 - clutchInput) * (_gasinput) * (engineTorqueCurve[currentGear].Evaluate(wc.wheelRPMToSpeed * direction) * direction);
     }
 
     private void ESPCheck(float velocity, float steering)
@@ -787,10 +787,9 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         if (FrontLeftWheelCollider.wheelHit.normal == Vector3.zero || FrontRightWheelCollider.wheelHit.normal == Vector3.zero || RearLeftWheelCollider.wheelHit.normal == Vector3.zero || RearRightWheelCollider.wheelHit.normal == Vector3.zero)
             return; // a wheel isnt on the ground so dont realign the rigidbody velocity
 
-        Vector3 _vel = rigid.angularVelocity;
         // Yaw rate in degrees per second, scaled by forward speed clamped to ±1 m/s, so it fades
         // out near standstill and flips in reverse.
-        velocityAngle = _vel.y * Mathf.Clamp(transform.InverseTransformDirection(rigid.velocity).z, -1f, 1f) * Mathf.Rad2Deg;
+        velocityAngle = rigid.angularVelocity.y * Mathf.Clamp(transform.InverseTransformDirection(rigid.velocity).z, -1f, 1f) * Mathf.Rad2Deg;
 
         // Velocity direction.
         velocityDirection.localRotation = Quaternion.Lerp(velocityDirection.localRotation, Quaternion.AngleAxis(Mathf.Clamp(velocityAngle / 3f, -45f, 45f), Vector3.up), Time.fixedDeltaTime * 20f);
@@ -1238,9 +1237,9 @@ public class RCC_CarControllerV3 : MonoBehaviour {
         behaviorType = BehaviorType.Simulator;
     }
 
-    public void Run(bool b)
+    public void Run(bool run)
     {
-        if (b)
+        if (run)
         {
             FrontLeftWheelCollider.wheelCollider.brakeTorque = 0;
             FrontRightWheelCollider.wheelCollider.brakeTorque = 0;

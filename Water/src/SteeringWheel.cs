@@ -24,15 +24,15 @@ public class SteeringWheel : MonoBehaviour, IDragHandler
         RectTransformUtility.ScreenPointToWorldPointInRectangle(transform as RectTransform, eventData.position, eventData.enterEventCamera, out Vector3 moveWorldPos);
         // Vector2.Angle gives 0 to 180 from straight up; the right side is made negative, so the
         // angle runs from -180 to 180.
-        float a = Vector2.Angle(Vector2.up, (moveWorldPos - centerPoint.position).normalized);
+        float dragAngle = Vector2.Angle(Vector2.up, (moveWorldPos - centerPoint.position).normalized);
         if (moveWorldPos.x - centerPoint.position.x > 0)
         {
-            a = -a;
+            dragAngle = -dragAngle;
         }
         // Because Start sets maxAngle to 180, the first two branches run only when the new angle
         // is half a turn or more from the stored one, that is when it wrapped past +-180; a full
         // turn is taken off so the stored angle goes on from where it was.
-        float offsetAngle = a - moveAngles.z;
+        float offsetAngle = dragAngle - moveAngles.z;
         if (offsetAngle >= maxAngle)
         {
             moveAngles.z += offsetAngle - 360;
@@ -43,7 +43,7 @@ public class SteeringWheel : MonoBehaviour, IDragHandler
         }
         else
         {
-            moveAngles.z = a;
+            moveAngles.z = dragAngle;
         }
     }
     public float GetAngle()
