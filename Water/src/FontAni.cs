@@ -7,13 +7,13 @@ using UnityEngine;
 public class FontAni : MonoBehaviour
 {
     public float speed;
-    private float f;
+    private float elapsed;
 
     private Vector3 currentScale;
 
 	void Start ()
     {
-        f = 0;
+        elapsed = 0;
 
         currentScale = transform.localScale;
         transform.localScale = Vector3.zero;
@@ -21,8 +21,8 @@ public class FontAni : MonoBehaviour
 	
 	void Update ()
     {
-        f += Time.deltaTime;
+        elapsed += Time.deltaTime;
 
-        transform.localScale = Vector3.Lerp(Vector3.zero, currentScale, f);
+        transform.localScale = Vector3.Lerp(Vector3.zero, currentScale, elapsed);
 	}
 }

@@ -34,9 +34,9 @@ public class OverArgs
 
     public int rewadMultiple;
 
-    public OverArgs(OverRankInfoArgs[] o,LapdateArgs[] l,int stars,int currentmapid,bool isExam,int examname,int rank,int rewadMultiple){
-        carsArgs = o;
-        lapdates = l;
+    public OverArgs(OverRankInfoArgs[] rankArgs,LapdateArgs[] lapArgs,int stars,int currentmapid,bool isExam,int examname,int rank,int rewadMultiple){
+        carsArgs = rankArgs;
+        lapdates = lapArgs;
         star = stars;
         this.currentmapid = currentmapid;
         // Any nonzero star count is a win; zero stars is a loss.
@@ -127,12 +127,12 @@ public class LapdateArgs
     public int useNosNum;
     public int crashNum;
 
-    public LapdateArgs(int lap, float time,int uN,int cN)
+    public LapdateArgs(int lap, float time,int useNosNum,int crashNum)
     {
         this.lap = lap;
         this.time = time;
-        this.useNosNum = uN;
-        this.crashNum = cN;
+        this.useNosNum = useNosNum;
+        this.crashNum = crashNum;
     }
 
 }
@@ -160,30 +160,27 @@ public static class Help
         // and hundredths 50, shown as 01:05.50. Minutes are not wrapped, so 100 minutes print as
         // 100.
         int t = (int)(elapsed * 100f);
-        int cc = t / 100 % 60;
-        int dd = t % 100;
+        int seconds = t / 100 % 60;
+        int hundredths = t % 100;
         int min = t / 6000;
-        return string.Format("{0:00}:{1:00}.{2:00}", min, cc, dd);
+        return string.Format("{0:00}:{1:00}.{2:00}", min, seconds, hundredths);
     }
     public static int Minutes(float elapsed)
     {
         int t = (int)(elapsed * 100f);
         // Equal to t / 6000: whole minutes, not wrapped at an hour.
-        int min = t / 100 / 60;
-        return min;
+        return t / 100 / 60;
     }
     public static int Seconds(float elapsed)
     {
         int t = (int)(elapsed * 100f);
          // Seconds within the current minute, 0 to 59, matching the seconds part of FormatSeconds.
-         int cc = t % 6000 / 100;
-        return cc;
+        return t % 6000 / 100;
     }
     public static int Hundredths(float elapsed)
     {
         int t = (int)(elapsed * 100f);
         // The last two digits of the hundredths count, 0 to 99.
-        int dd = t % 100;
-        return dd;
+        return t % 100;
     }
 }

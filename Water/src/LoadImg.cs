@@ -26,11 +26,11 @@ public class LoadImg : MonoBehaviour
 
     void Start()
     {
-        var a = txtName.gameObject.AddComponent<UIWjTextInt>();
-        a.Init(MapManager.Instance.currentMap.level_name);
+        var label = txtName.gameObject.AddComponent<UIWjTextInt>();
+        label.Init(MapManager.Instance.currentMap.level_name);
 
-        a = txtDesc.gameObject.AddComponent<UIWjTextInt>();
-        a.Init(MapManager.Instance.currentMap.des);
+        label = txtDesc.gameObject.AddComponent<UIWjTextInt>();
+        label.Init(MapManager.Instance.currentMap.des);
 
         // Shows the third award entry, so award needs at least three items.
         txtPrice.text = MapManager.Instance.currentMap.award[2].ToString();

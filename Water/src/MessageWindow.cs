@@ -51,11 +51,11 @@ public class MessageWindow : MonoBehaviour {
     public void ShowMessageTusi(string mes) {
         // Each notice is a new copy placed beside the window, so notices show even while the
         // window is hidden.
-        MessageAni obj = Instantiate(tusi, transform.parent);
-        obj.transform.localScale = Vector3.one;
-        obj.transform.localPosition = Vector3.zero;
-        obj.gameObject.SetActive(true);
-        obj.SetText(mes);
+        MessageAni notice = Instantiate(tusi, transform.parent);
+        notice.transform.localScale = Vector3.one;
+        notice.transform.localPosition = Vector3.zero;
+        notice.gameObject.SetActive(true);
+        notice.SetText(mes);
     }
 
     void Hide() {

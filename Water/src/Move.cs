@@ -45,8 +45,8 @@ public class Move : MonoBehaviour
     }
     public void Drag(float x, float y)
     {
-        float y2 = transform.parent.localEulerAngles.y + x * sensitivityR;//绕y轴旋转
-        transform.parent.localEulerAngles = new Vector3(0, y2, 0);
+        float yaw = transform.parent.localEulerAngles.y + x * sensitivityR;//绕y轴旋转
+        transform.parent.localEulerAngles = new Vector3(0, yaw, 0);
         rotationY += y * sensitivityR;//y轴旋转(上下看,绕x轴)
         transform.localEulerAngles = new Vector3(-rotationY, 0, 0);
        

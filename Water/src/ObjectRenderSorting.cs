@@ -34,9 +34,9 @@ public class ObjectRenderSorting : MonoBehaviour
     {
         // Writing sharedMaterial changes the queue for every renderer that uses that material, not
         // just this one.
-        if (((bool) ((UnityEngine.Object) ((Component) this).GetComponent<Renderer>())) && ((bool) ((UnityEngine.Object) ((Component) this).GetComponent<Renderer>().sharedMaterial)) && !applyToChildren)
+        if (((bool) GetComponent<Renderer>()) && ((bool) GetComponent<Renderer>().sharedMaterial) && !applyToChildren)
         {
-            ((Component) this).GetComponent<Renderer>().sharedMaterial.renderQueue = queue;
+            GetComponent<Renderer>().sharedMaterial.renderQueue = queue;
         }
         else
         {
@@ -44,22 +44,22 @@ public class ObjectRenderSorting : MonoBehaviour
             {
                 // Enumerating a Transform yields only its direct children, so grandchildren are
                 // left unchanged.
-                IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Component) this).transform);
+                IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
                 while (enumerator.MoveNext())
                 {
-                    object obj2 = enumerator.Current;
-                    if (!(obj2 is Transform))
+                    object current = enumerator.Current;
+                    if (!(current is Transform))
                     {
-                        obj2 = RuntimeServices.Coerce(obj2, typeof (Transform));
+                        current = RuntimeServices.Coerce(current, typeof (Transform));
                     }
-                    Transform transform = (Transform) obj2;
-                    Renderer childRenderer = ((Component) transform).GetComponent<Renderer>();
+                    Transform child = (Transform) current;
+                    Renderer childRenderer = child.GetComponent<Renderer>();
                     // Children that have no renderer or material are skipped without any message.
                     if (childRenderer != null && childRenderer.sharedMaterial != null)
                     {
                         childRenderer.sharedMaterial.renderQueue = queue;
                     }
-                    UnityRuntimeServices.Update(enumerator, transform);
+                    UnityRuntimeServices.Update(enumerator, child);
                 }
             }
             else

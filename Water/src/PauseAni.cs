@@ -12,21 +12,21 @@ public class PauseAni : MonoBehaviour
     public Image img;
 
     float t;
-    int num;
+    int digit;
     int fontsize = 50;
     public Sprite[] daosu;
 
-    public void Show(System.Action a)
+    public void Show(System.Action onFinished)
     {
         SoundManager.Instance.ButtonAudioSoure.enabled = true;
         SoundManager.Instance.PlayAudio("go1");
         fontsize = 150;
-        action = a;
+        action = onFinished;
         t = 0;
-        num = 3;
+        digit = 3;
 
-        // daosu is indexed by num - 1, so it needs three sprites, with the 3 at index 2.
-        img.sprite = daosu[num - 1];
+        // daosu is indexed by digit - 1, so it needs three sprites, with the 3 at index 2.
+        img.sprite = daosu[digit - 1];
 
         gameObject.SetActive(true);
     }
@@ -40,9 +40,9 @@ public class PauseAni : MonoBehaviour
         if (t >= 1)
         {
             transform.localScale = Vector3.one;
-            num--;
+            digit--;
             t = 0;
-            if (num == 0)
+            if (digit == 0)
             {
                 // The action is cleared after use, so it fires only once per Show.
                 if (action != null)
@@ -55,7 +55,7 @@ public class PauseAni : MonoBehaviour
             }
             else
             {
-                img.sprite = daosu[num - 1];
+                img.sprite = daosu[digit - 1];
                 SoundManager.Instance.PlayAudio("go1");
             }
         }

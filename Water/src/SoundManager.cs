@@ -55,12 +55,12 @@ public class SoundManager : MonoBehaviour
         AddSource(GameSoundSource);
     }
 
-    public void PlayBackGroundMusic(string bgmClicp)
+    public void PlayBackGroundMusic(string bgmClip)
     {
         // Returns while muted, so unmuting later does not start music until this is called again.
         if (BgmAudioSource.mute) { return; }
         // Throws KeyNotFoundException for a name that is not in allClips.
-        BgmAudioSource.clip = SoundsDict[bgmClicp];
+        BgmAudioSource.clip = SoundsDict[bgmClip];
         BgmAudioSource.Play();
     }
 

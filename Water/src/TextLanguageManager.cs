@@ -57,7 +57,7 @@ public class TextLanguageManager : MonoBehaviour
         LanguageIntDictionary = new Dictionary<int, string>(); 
         LanguageSheetSerializableSet resourceSet = Resources.Load("LanguageSheetSerializableSet") as LanguageSheetSerializableSet;     //静态文本
         DynamicLanguageSheetSerializableSet dynamicsResourceSet = Resources.Load("DynamicLanguageSheetSerializableSet") as DynamicLanguageSheetSerializableSet;  //动态文本
-        AiCarNameSheetSerializableSet aiCarResours = Resources.Load("AiCarNameSheetSerializableSet") as AiCarNameSheetSerializableSet;
+        AiCarNameSheetSerializableSet aiCarResourceSet = Resources.Load("AiCarNameSheetSerializableSet") as AiCarNameSheetSerializableSet;
 
         for (var i = 0; i < resourceSet.Languages.Length; ++i)
         {
@@ -67,18 +67,18 @@ public class TextLanguageManager : MonoBehaviour
         for (var i = 0; i < dynamicsResourceSet.DynamicLanguages.Length; ++i)
         {
             // Only process English ones!
-            LanguageIntDictionary.Add((int)dynamicsResourceSet.DynamicLanguages[i].languageKey, dynamicsResourceSet.DynamicLanguages[i].English);
+            LanguageIntDictionary.Add(dynamicsResourceSet.DynamicLanguages[i].languageKey, dynamicsResourceSet.DynamicLanguages[i].English);
         }
-        for (var i = 0; i < aiCarResours.AiCarNames.Length; ++i)
+        for (var i = 0; i < aiCarResourceSet.AiCarNames.Length; ++i)
         {
             // 添加赛车名字
-            aiRacerName.Add(aiCarResours.AiCarNames[i].English);
+            aiRacerName.Add(aiCarResourceSet.AiCarNames[i].English);
         }
         // The text has already been copied into the dictionaries, so the sheet assets can be
         // released.
         Resources.UnloadAsset(resourceSet);
         Resources.UnloadAsset(dynamicsResourceSet);
-        Resources.UnloadAsset(aiCarResours);
+        Resources.UnloadAsset(aiCarResourceSet);
     }
 
     public static void RegisterTextAndUpdate(UIWjTextInt item)
@@ -135,13 +135,13 @@ public class TextLanguageManager : MonoBehaviour
         item.UpdateText(LanguageTagDictionary[item.Tag]);
     }
 
-    public static string GetStringByTag(TextTag tt)
+    public static string GetStringByTag(TextTag tag)
     {
         // Returns null instead of throwing when the tag is absent; it still needs InitDicByLanguage
         // to have run.
-        if (LanguageTagDictionary.ContainsKey(tt))
+        if (LanguageTagDictionary.ContainsKey(tag))
         {
-            return LanguageTagDictionary[tt];
+            return LanguageTagDictionary[tag];
         }
         return null;
     }
