@@ -22,8 +22,8 @@ public class GameControll  {
     public bool start;
 
     /// <summary>
-    /// True while either boost is active; PlayerUseFull clears it once both usefulltime and
-    /// usenostime are false.
+    /// True while either boost is active; PlayerUseFull clears it once both usingFullTime and
+    /// usingNosTime are false.
     /// </summary>
     public bool useFull;
     public int star;
@@ -41,11 +41,11 @@ public class GameControll  {
     /// <summary>
     /// Small boost flag: while set, fullTime drains at decliningrate units per second.
     /// </summary>
-    public bool usefulltime;
+    public bool usingFullTime;
     /// <summary>
     /// Big boost flag: while set, nosTime counts down from 8 seconds.
     /// </summary>
-    public bool usenostime;
+    public bool usingNosTime;
     /// <summary>
     /// Fuel for the small boost, capped by AddFull at playerCarControll.initialFuel; drifting
     /// refills it and the small boost drains it.
@@ -113,14 +113,14 @@ public class GameControll  {
     /// Radial blur on the race camera, enabled by a boost when the blur setting is on and disabled
     /// when the boost ends.
     /// </summary>
-    public RadialBlur fbp;
+    public RadialBlur radialBlur;
 
     public int currentMapid;
 
     /// <summary>
     /// Time.time of the last rank voice check, used to space those checks at least 3 seconds apart.
     /// </summary>
-    private float lastPlyaAuidoTime;
+    private float lastPlayAudioTime;
 
     /// <summary>
     /// Makes the fire object on one-lap maps activate only once.
@@ -130,9 +130,9 @@ public class GameControll  {
     /// <summary>
     /// Each flag makes its lap or finish prop spawn only once per race.
     /// </summary>
-    private bool cratelap2;
-    private bool cratelap3;
-    private bool cratefinsih;
+    private bool createdLap2;
+    private bool createdLap3;
+    private bool createdFinish;
 
     /// <summary>
     /// Voice clips picked at random when the player's rank improves; rank_DownMusicName is used
@@ -182,7 +182,7 @@ public class GameControll  {
     /// Ramp from 0 to 1 over half a second of boosting that fades in the camera shake; reset when
     /// the boost ends.
     /// </summary>
-    float t;
+    float shakeFade;
     /// <summary>
     /// Seconds the player has kept facing more than 130 degrees away from the track direction.
     /// </summary>
@@ -198,12 +198,12 @@ public class GameControll  {
     /// Timer for AiNos; starting at 6 puts the first opponent boost roll about 2 seconds into the
     /// calls, then every 8 seconds.
     /// </summary>
-    float tempFulltime;
+    float aiNosTimer;
 
     /// <summary>
     /// Reused rotation for the camera shake; only its x component is changed.
     /// </summary>
-    Vector3 temp2 = Vector3.zero;
+    Vector3 shakeEuler = Vector3.zero;
 
     string s = "0.0";
 
@@ -234,19 +234,19 @@ public class GameControll  {
         time = 0;
         txtUpdateTimer = 0;
 
-        usefulltime = false;
-        usenostime = false;
+        usingFullTime = false;
+        usingNosTime = false;
 
-        int b = 1;
+        int examMultiplier = 1;
         if(MapManager.Instance.currentMap.isexam)
         {
-            b = 2;
+            examMultiplier = 2;
         }
-        probability0 = 75 * b;
-        probability1 = 75 * b;
-        probability2 = 75 * b;
+        probability0 = 75 * examMultiplier;
+        probability1 = 75 * examMultiplier;
+        probability2 = 75 * examMultiplier;
         
-        tempFulltime = 6;
+        aiNosTimer = 6;
     }
     /// <summary>
     /// Returns the guide controller before the guide view is disabled, so the guide scene keeps
@@ -296,32 +296,32 @@ public class GameControll  {
 
         #region 模拟选手
       
-        List<string> temp = new List<string>();
+        List<string> racerNames = new List<string>();
 
         // Copies the racer names, then removes random ones until exactly one remains per AI car,
         // so each opponent gets a distinct name; the name list must hold at least as many names as
-        // the map has AI cars, or temp[i] is out of range.
+        // the map has AI cars, or racerNames[i] is out of range.
         for (int i = 0; i < TextLanguageManager.aiRacerName.Count; i++)
         {
-            temp.Add(TextLanguageManager.aiRacerName[i]);
+            racerNames.Add(TextLanguageManager.aiRacerName[i]);
         }
-        while (temp.Count>MapManager.Instance.currentMap.aiCars.Length)
+        while (racerNames.Count>MapManager.Instance.currentMap.aiCars.Length)
         {
-            temp.RemoveAt(Random.Range(0, temp.Count));
+            racerNames.RemoveAt(Random.Range(0, racerNames.Count));
         }
 
         for (int i = 0; i < MapManager.Instance.currentMap.aiCars.Length; i++)
         {
 
             GameObject go =
-               Object.Instantiate(GameContext.gameContext.GetAICarByName(MapManager.Instance.currentMap.aiCars[i].carname), aiSpawnPoint[i].position, aiSpawnPoint[i].rotation) as GameObject;
+               Object.Instantiate(GameContext.gameContext.GetAICarByName(MapManager.Instance.currentMap.aiCars[i].carname), aiSpawnPoint[i].position, aiSpawnPoint[i].rotation);
             RCC_AICarController aiRCCAICarController = go.GetComponent<RCC_AICarController>();
 
             // Several opponents may end up on the same randomly chosen route.
             aiRCCAICarController.waypointsContainer = points[Random.Range(0, points.Length)];
             aiRCCAICarController.isRaycast = true;
             AiCardData aicar = MapManager.Instance.currentMap.aiCars[i];
-            aiRCCAICarController.SetAiInfo(aicar.id, temp[i], aicar.carname, aicar.cl, aicar.maxspeed,
+            aiRCCAICarController.SetAiInfo(aicar.id, racerNames[i], aicar.carname, aicar.cl, aicar.maxspeed,
                 aicar.acc);
 
 
@@ -335,7 +335,7 @@ public class GameControll  {
         #region 仿制玩家
 
         GameObject player =
-            Object.Instantiate(GameContext.gameContext.prefabs[CarManager.Instance.currentCar.ID].gameObject, GamePlay.Instance.currentLevel.playerSpawnPoint.position, GamePlay.Instance.currentLevel.playerSpawnPoint.rotation) as GameObject;
+            Object.Instantiate(GameContext.gameContext.prefabs[CarManager.Instance.currentCar.ID].gameObject, GamePlay.Instance.currentLevel.playerSpawnPoint.position, GamePlay.Instance.currentLevel.playerSpawnPoint.rotation);
     
         playerCarControll = player.GetComponent<RCC_CarControllerV3>();
 
@@ -377,7 +377,7 @@ public class GameControll  {
         playerCarControll.enabled = false;
         playerCarControll.rigid.isKinematic = false;
 
-        fbp = RCC_Camera.Instance.cam.GetComponent<RadialBlur>();
+        radialBlur = RCC_Camera.Instance.cam.GetComponent<RadialBlur>();
         //将Cars里的对象加入到ActiveCars列表中
         for (int i = 0; i < cars.Count; i++)
         {
@@ -394,7 +394,7 @@ public class GameControll  {
         rankTemp = activeCars.Count;
         CalcuCarsDisAndRank();
         #endregion
-        temp = null;
+        racerNames = null;
     }
     /// <summary>
     /// 玩家相关初始化:提速等等
@@ -514,9 +514,9 @@ public class GameControll  {
 
         start = false;
         float oldTime = MapManager.Instance.currentMap.BestTime;
-        // newRecord is true whenever the map already has a nonzero BestTime; alltime - oldTime is
+        // hasBestTime is true whenever the map already has a nonzero BestTime; alltime - oldTime is
         // passed along with it.
-        bool newRecord = !(oldTime == 0);
+        bool hasBestTime = !(oldTime == 0);
         #region 计时
         alltime = (minute * 60);
         alltime += second;
@@ -553,7 +553,7 @@ public class GameControll  {
         #endregion
         #region 数据初始化
         OverArgs oa =this.Settlement();
-        oa.SetInfo(newRecord,oldTime,alltime-oldTime,MapManager.Instance.currentMap.first_price, MapManager.Instance.currentMap.record);
+        oa.SetInfo(hasBestTime,oldTime,alltime-oldTime,MapManager.Instance.currentMap.first_price, MapManager.Instance.currentMap.record);
        
         // The reward is read at index star - 1, so award needs an entry for each possible star
         // count; zero stars gives no reward and no unlock.
@@ -588,10 +588,10 @@ public class GameControll  {
     /// <summary>
     /// 补充氮气
     /// </summary>
-    /// <param name="ft"></param>
-    public void AddFull(int ft)
+    /// <param name="fuel"></param>
+    public void AddFull(int fuel)
     {
-        fullTime += ft;
+        fullTime += fuel;
 
         if (fullTime > playerCarControll.initialFuel)
         {
@@ -636,9 +636,9 @@ public class GameControll  {
             // A rank voice is considered at most every 3 seconds and plays 7 times in 10, since
             // Random.Range(0, 10) returns 0 to 9 and only 3 to 9 pass; rankTemp and the HUD update
             // either way.
-            if ((Time.time - lastPlyaAuidoTime) > 3)
+            if ((Time.time - lastPlayAudioTime) > 3)
             {
-                lastPlyaAuidoTime = Time.time;
+                lastPlayAudioTime = Time.time;
                 if (Random.Range(0, 10)>2)
                 {
                     if (playerAICarControll.rank < rankTemp)
@@ -683,7 +683,7 @@ public class GameControll  {
         }
         #endregion
 
-        #region 终点线Prefbas
+        #region 终点线Prefabs
 
         // Each prop spawns once when the player's next rank waypoint is showEndPos: the fire and
         // FINISH prop on one-lap maps; on longer maps LAP2, then LAP3 on three-lap maps, then
@@ -700,13 +700,13 @@ public class GameControll  {
                 }
             }
            
-            if (!cratefinsih)
+            if (!createdFinish)
             {
                 if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                 {
                   
                     GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
-                    cratefinsih = true;
+                    createdFinish = true;
                 }
             }
            
@@ -717,25 +717,25 @@ public class GameControll  {
             if (playerAICarControll.lap == 0)
             {
                 //第二圈
-                if (!cratelap2)
+                if (!createdLap2)
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
                         GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP2);
 
-                        cratelap2 = true;
+                        createdLap2 = true;
                     }
                 }
             }
             else if (playerAICarControll.lap == 1)
             {
                 //最后一圈
-                if (!cratefinsih)
+                if (!createdFinish)
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
                         GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
-                        cratefinsih = true;
+                        createdFinish = true;
                     }
                 }
             }
@@ -745,38 +745,38 @@ public class GameControll  {
             if (playerAICarControll.lap == 0)
             {
                 //第二圈
-                if (!cratelap2)
+                if (!createdLap2)
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
                         GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP2);
 
-                        cratelap2 = true;
+                        createdLap2 = true;
                     }
                 }
             }
             else if (playerAICarControll.lap == 1)
             {
                 //第三圈
-                if (!cratelap3)
+                if (!createdLap3)
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
                         GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsLAP3);
 
-                        cratelap3 = true;
+                        createdLap3 = true;
                     }
                 }
             }
             else if (playerAICarControll.lap == 2)
             {
                 //最后一圈
-                if (!cratefinsih)
+                if (!createdFinish)
                 {
                     if (playerAICarControll.nextRankWaypoint == GamePlay.Instance.currentLevel.showEndPos)
                     {
                         GamePlay.Instance.CreateObjInGO(GamePlay.Instance.prefabsFINISH);
-                        cratefinsih = true;
+                        createdFinish = true;
                     }
                 }
             }
@@ -804,18 +804,18 @@ public class GameControll  {
 
         for (int i = 0; i < cars.Count; i++)
         {
-            OverRankInfoArgs or;
+            OverRankInfoArgs rankInfo;
             if (cars[i] != playerAICarControll)
             {
-                or = new OverRankInfoArgs(cars[i].rank, cars[i].racername, cars[i].cl, cars[i].carname, cars[i].alltime, cars[i].isPlayer, cars[i].lap);
+                rankInfo = new OverRankInfoArgs(cars[i].rank, cars[i].racername, cars[i].cl, cars[i].carname, cars[i].alltime, cars[i].isPlayer, cars[i].lap);
             }
             else
             {
-                or = new OverRankInfoArgs(cars[i].rank, cars[i].racername, cars[i].cl, cars[i].carname, alltime, cars[i].isPlayer, cars[i].lap);
+                rankInfo = new OverRankInfoArgs(cars[i].rank, cars[i].racername, cars[i].cl, cars[i].carname, alltime, cars[i].isPlayer, cars[i].lap);
             }
           
-            ranks.Add(or);
-            sb.Append((or.rank) + "_");
+            ranks.Add(rankInfo);
+            sb.Append((rankInfo.rank) + "_");
         }
         for (int i = 0; i < ranks.Count; i++)
         {
@@ -848,13 +848,11 @@ public class GameControll  {
 
         // The results carry the sorted ranks, the player's lap records, the stars from
         // CalculateStar, map and episode info, the player's rank and the reward multiplier.
-        OverArgs oa = new OverArgs(rankarray, lapdates.ToArray(), star,
+        return new OverArgs(rankarray, lapdates.ToArray(), star,
             MapManager.Instance.currentMap.Id,
             MapManager.Instance.currentMap.isexam,
             MapManager.Instance.Episodes[MapManager.Instance.GetCurrentMapInEpisode()].episode_name,
             playerAICarControll.rank,GameContext.gameContext.gameConfig.rewadMultiple);
-
-        return oa;
     }
     /// <summary>
     /// Shows the win or lose banner with a small drag on the car, waits 1.2 seconds, switches the
@@ -942,12 +940,12 @@ public class GameControll  {
     {
         if (useFull)
         {
-            if (usefulltime)
+            if (usingFullTime)
             {
                 #region 震动
                 // The shake needs the rear-left wheel grounded, speed above 100 and the TPS
-                // camera; its angle is up to ±0.3 degrees per decliningrate, faded in by t and
-                // scaled by speed over maxspeed, e.g. a big boost at full speed with t at 1 tilts
+                // camera; its angle is up to ±0.3 degrees per decliningrate, faded in by shakeFade and
+                // scaled by speed over maxspeed, e.g. a big boost at full speed with shakeFade at 1 tilts
                 // up to 0.6 degrees.
                 if (playerCarControll.RearLeftWheelCollider.isGround)
                 {
@@ -955,10 +953,10 @@ public class GameControll  {
                     {
                         if (RCC_Camera.Instance.cameraMode == RCC_Camera.CameraMode.TPS)
                         {
-                            t += Time.deltaTime * 2;
-                            t = Mathf.Clamp01(t);
-                            temp2.x = Random.Range(-0.3f * decliningrate, 0.3f * decliningrate) * t;
-                            RCC_Camera.Instance.cam.transform.localEulerAngles = temp2 * playerCarControll.CurrentSpeed / playerCarControll.maxspeed;
+                            shakeFade += Time.deltaTime * 2;
+                            shakeFade = Mathf.Clamp01(shakeFade);
+                            shakeEuler.x = Random.Range(-0.3f * decliningrate, 0.3f * decliningrate) * shakeFade;
+                            RCC_Camera.Instance.cam.transform.localEulerAngles = shakeEuler * playerCarControll.CurrentSpeed / playerCarControll.maxspeed;
 
                         }
                     }
@@ -970,14 +968,14 @@ public class GameControll  {
                 // With decliningrate 1, the 5 fuel a small boost needs lasts about 5 seconds.
                 fullTime -= Time.deltaTime * decliningrate;
                 PanelBase<GameInfoView>.Instance.imgFuel.fillAmount = fullTime / playerCarControll.initialFuel;
-                // Running dry only clears usefulltime; the shared reset below ends the boost.
+                // Running dry only clears usingFullTime; the shared reset below ends the boost.
                 if (fullTime <= 0)
                 {
-                    usefulltime = false;
+                    usingFullTime = false;
                     BtnNOSFULL_Set();
                 }
             }
-            else if (usenostime)
+            else if (usingNosTime)
             {
                 #region 震动
                 if (playerCarControll.RearLeftWheelCollider.isGround)
@@ -986,10 +984,10 @@ public class GameControll  {
                     {
                         if (RCC_Camera.Instance.cameraMode == RCC_Camera.CameraMode.TPS)
                         {
-                            t += Time.deltaTime * 2;
-                            t = Mathf.Clamp01(t);
-                            temp2.x = Random.Range(-0.3f * decliningrate, 0.3f * decliningrate) * t;
-                            RCC_Camera.Instance.cam.transform.localEulerAngles = temp2 * playerCarControll.CurrentSpeed / playerCarControll.maxspeed;
+                            shakeFade += Time.deltaTime * 2;
+                            shakeFade = Mathf.Clamp01(shakeFade);
+                            shakeEuler.x = Random.Range(-0.3f * decliningrate, 0.3f * decliningrate) * shakeFade;
+                            RCC_Camera.Instance.cam.transform.localEulerAngles = shakeEuler * playerCarControll.CurrentSpeed / playerCarControll.maxspeed;
 
                         }
                     }
@@ -999,15 +997,15 @@ public class GameControll  {
                 useFullTime += Time.deltaTime;
                 nosTime -= Time.deltaTime;
                 // nosTime starts at 8, so the three time bars show the fraction left.
-                float k = nosTime / 8f;
+                float nosFraction = nosTime / 8f;
                 for (int i = 0; i < 3; i++)
                 {
-                    PanelBase<GameInfoView>.Instance.imgNostime[i].fillAmount = k;
+                    PanelBase<GameInfoView>.Instance.imgNostime[i].fillAmount = nosFraction;
                 }
                 RCC_Camera.Instance.maximumFOV = Mathf.Lerp(RCC_Camera.Instance.maximumFOV, cameraMaxFov, Time.deltaTime * 5f);
                 if (nosTime <= 0)
                 {
-                    usenostime = false;
+                    usingNosTime = false;
                     // When the big boost ends, the bars refill only if nitro items remain and stay
                     // empty otherwise.
                     if (PlayerManager.Instance.Nos > 0)
@@ -1021,12 +1019,12 @@ public class GameControll  {
             }
             // Shared exit for both boosts: resetting to the initial values undoes the +20 speed,
             // +1000 RPM and +3000 torque the boost added.
-            if (!usenostime && !usefulltime)
+            if (!usingNosTime && !usingFullTime)
             {
               
-                t = 0;
+                shakeFade = 0;
                 useFull = false;
-                fbp.enabled = false;
+                radialBlur.enabled = false;
                 decliningrate = 0;
                 playerCarControll.maxspeed = playerCarControll.initialMaxSpeed;
                 playerCarControll.engineTorque = playerCarControll.initialEngineTorque;
@@ -1089,12 +1087,12 @@ public class GameControll  {
            
             #endregion
             useFull = true;
-            usefulltime = true;
+            usingFullTime = true;
             if (SetManager.Instance.Blur)
             {
-                if (!fbp.enabled)
+                if (!radialBlur.enabled)
                 {
-                    fbp.enabled = true;
+                    radialBlur.enabled = true;
                 }
             }
             playerCarControll.NOSSound.volume = SetManager.Instance.SoundVolume;
@@ -1133,12 +1131,12 @@ public class GameControll  {
 
                 #endregion
                 useFull = true;
-                usenostime = true;
+                usingNosTime = true;
                 if (SetManager.Instance.Blur)
                 {
-                    if (!fbp.enabled)
+                    if (!radialBlur.enabled)
                     {
-                        fbp.enabled = true;
+                        radialBlur.enabled = true;
                     }
                 }
 
@@ -1213,10 +1211,10 @@ public class GameControll  {
     /// </summary>
     public void AiNos()
     {
-        tempFulltime += Time.deltaTime;
-        if (tempFulltime > 8)
+        aiNosTimer += Time.deltaTime;
+        if (aiNosTimer > 8)
         {
-            tempFulltime = 0;
+            aiNosTimer = 0;
             for (int i = 0; i < activeCars.Count; i++)
             {
                 if (activeCars[i] != playerAICarControll)

@@ -82,13 +82,13 @@ public class GameInfoView : PanelBase<GameInfoView>
     /// </summary>
     private void ShowLimitTime(float time,int index)
     {
-        // Splits seconds into minutes, whole seconds and the fraction. For 125.37 that gives m=2,
-        // s1=5 and s2 of about 0.37, shown as the hundredths 37.
-        int m = ((int)time) / 60;
-        float s = time - m * 60;
-        int s1 = (int)s;
-        float s2 = s - s1;
-        txtOneStar.text = m.ToString("00") + ":" + s1.ToString("00") + ":" + ((int)(s2 * 100)).ToString("00");
+        // Splits seconds into minutes, whole seconds and the fraction. For 125.37 that gives minutes=2,
+        // wholeSeconds=5 and fraction of about 0.37, shown as the hundredths 37.
+        int minutes = ((int)time) / 60;
+        float seconds = time - minutes * 60;
+        int wholeSeconds = (int)seconds;
+        float fraction = seconds - wholeSeconds;
+        txtOneStar.text = minutes.ToString("00") + ":" + wholeSeconds.ToString("00") + ":" + ((int)(fraction * 100)).ToString("00");
         txtOneStar.gameObject.SetActive(true);
     }
    /// <summary>
@@ -171,8 +171,7 @@ public class GameInfoView : PanelBase<GameInfoView>
         if (!isInstance)
         {
             isInstance = true;
-            RankAni obj = Instantiate<RankAni>(rankAni, rankAniPos);
-            rankAni = obj;
+            rankAni = Instantiate<RankAni>(rankAni, rankAniPos);
         }
         rankAni.ShowAni();
         rankAni.SetImg(rank);

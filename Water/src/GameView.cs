@@ -79,7 +79,7 @@ public class GameView : PanelBase<GameView>
     /// </summary>
     [HideInInspector]
     public bool btnBrakeGDown = false;
-    private int isDownNum = 0;
+    private int fullPressCount = 0;
 
     static Dictionary<string, int> dw;
 
@@ -202,16 +202,16 @@ public class GameView : PanelBase<GameView>
         // Listeners are cleared before being assigned, so each call replaces the earlier handlers
         // instead of adding to them. The guide steps depend on this to swap behaviour partway
         // through a press.
-        EventTriggerListener ectl = EventTriggerListener.Get(btn.gameObject);
-        ectl.onDown = null;
-        ectl.onUp = null;
-        ectl.onDown = (GameObject obj) =>
+        EventTriggerListener listener = EventTriggerListener.Get(btn.gameObject);
+        listener.onDown = null;
+        listener.onUp = null;
+        listener.onDown = (GameObject buttonObject) =>
         {
-            OnDown(obj);
+            OnDown(buttonObject);
         };
-        ectl.onUp = (GameObject obj) =>
+        listener.onUp = (GameObject buttonObject) =>
         {
-            OnUp(obj);
+            OnUp(buttonObject);
         };
     }
     /// <summary>
@@ -219,11 +219,11 @@ public class GameView : PanelBase<GameView>
     /// </summary>
     private void AddEventDown(Button btn, VoidDelegate OnDown)
     {
-        EventTriggerListener ectl = EventTriggerListener.Get(btn.gameObject);
-        ectl.onDown = null;
-        ectl.onDown = (GameObject obj) =>
+        EventTriggerListener listener = EventTriggerListener.Get(btn.gameObject);
+        listener.onDown = null;
+        listener.onDown = (GameObject buttonObject) =>
         {
-            OnDown(obj);
+            OnDown(buttonObject);
         };
     }
 
@@ -241,33 +241,32 @@ public class GameView : PanelBase<GameView>
     {
         BtnAlwaysInGameScene(go, true);
     }
-    private void BtnAlwaysInGameScene(GameObject go, bool b)
+    private void BtnAlwaysInGameScene(GameObject go, bool pressed)
     {
         // Input is routed by GameObject name, so renaming a button in the scene silently stops its
         // input. Names that don't match here are ignored.
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnSteerLeft":
-                InputSystem.Instance.left = b;
+                InputSystem.Instance.left = pressed;
                 break;
             case "btnSteerRight":
-                InputSystem.Instance.right = b;
+                InputSystem.Instance.right = pressed;
                 break;
             case "btnBrakeW":
-                InputSystem.Instance.Brake(b);
+                InputSystem.Instance.Brake(pressed);
                 break;
             case "btnBrakeG":
-                InputSystem.Instance.Brake(b);
+                InputSystem.Instance.Brake(pressed);
                 break;
             case "btnBrakeG2":
-                InputSystem.Instance.Brake(b);
+                InputSystem.Instance.Brake(pressed);
                 break;
             case "btnBrakeA1":
-                InputSystem.Instance.Brake(b);
+                InputSystem.Instance.Brake(pressed);
                 break;
             case "btnBrakeA2":
-                InputSystem.Instance.Brake(b);
+                InputSystem.Instance.Brake(pressed);
                 break;
         }
     }
@@ -277,28 +276,27 @@ public class GameView : PanelBase<GameView>
     {
         BtnAlwaysInGuideScene(go, true);
     }
-    private void BtnAlwaysInGuideScene(GameObject go, bool b)
+    private void BtnAlwaysInGuideScene(GameObject go, bool pressed)
     {
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnSteerLeft":
-                InputSystem.Instance.left = b;
+                InputSystem.Instance.left = pressed;
                 break;
             case "btnSteerRight":
-                InputSystem.Instance.right = b;
+                InputSystem.Instance.right = pressed;
                 break;
             case "btnBrakeW":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
             case "btnBrakeG":
-                InputSystem.Instance.Brake(b,canDift);
+                InputSystem.Instance.Brake(pressed,canDift);
                 break;
             case "btnBrakeA1":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
             case "btnBrakeA2":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
         }
     }
@@ -327,16 +325,15 @@ public class GameView : PanelBase<GameView>
     /// <summary>
     /// 在LawSceneOne界面 方向盘 时调用
     /// </summary>
-    private void BtnSteerInGuideSceneFirst(GameObject go, bool b)
+    private void BtnSteerInGuideSceneFirst(GameObject go, bool pressed)
     {
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnSteerLeft":
-                InputSystem.Instance.left = b;
+                InputSystem.Instance.left = pressed;
                 break;
             case "btnSteerRight":
-                InputSystem.Instance.right = b;
+                InputSystem.Instance.right = pressed;
                 break;
         }
         PanelBase<GuideView>.Instance.OnBtnSteerClick();
@@ -374,23 +371,22 @@ public class GameView : PanelBase<GameView>
     /// 教程中第一次操作剎車时调用
     /// </summary>
     /// <param name="go"></param>
-    /// <param name="b"></param>
-    public void BtnBrakeInGuideSceneFirst(GameObject go, bool b)
+    /// <param name="pressed"></param>
+    public void BtnBrakeInGuideSceneFirst(GameObject go, bool pressed)
     {
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnBrakeW":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
             case "btnBrakeG":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
             case "btnBrakeA1":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
             case "btnBrakeA2":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
         }
         PanelBase<GuideView>.Instance.OnBtnBrakeClick();
@@ -413,16 +409,15 @@ public class GameView : PanelBase<GameView>
     {
         BtnSteerInGuideSceneSecond(go, false);
     }
-    private void BtnSteerInGuideSceneSecond(GameObject go, bool b)
+    private void BtnSteerInGuideSceneSecond(GameObject go, bool pressed)
     {
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnSteerLeft":
-                InputSystem.Instance.left = b;
+                InputSystem.Instance.left = pressed;
                 // In this step, holding left is what enables drifting. Releasing left clears it
                 // again.
-                canDift = b;
+                canDift = pressed;
                 break;
         }
     }
@@ -434,22 +429,21 @@ public class GameView : PanelBase<GameView>
     {
         BtnBrakeInGuideSceneSecond(go, false);
     }
-    private void BtnBrakeInGuideSceneSecond(GameObject go, bool b)
+    private void BtnBrakeInGuideSceneSecond(GameObject go, bool pressed)
     {
-        string name = go.name;
-        switch (name)
+        switch (go.name)
         {
             case "btnBrakeG":
-                InputSystem.Instance.Brake(b, canDift);
-                btnBrakeGDown = b;
+                InputSystem.Instance.Brake(pressed, canDift);
+                btnBrakeGDown = pressed;
                 break;
             case "btnBrakeA1":
-                InputSystem.Instance.Brake(b, canDift);
+                InputSystem.Instance.Brake(pressed, canDift);
                 break;
         }
         // The hint ends only when the brake is pressed while left is held. All four buttons then
         // go back to the normal guide handlers.
-        if (canDift && b)
+        if (canDift && pressed)
         {
             PanelBase<GuideView>.Instance.HintOver();
             AddEventAlways(btnSteerRight, OnDownAlwaysInGuideScene, OnUpAlwaysInGameScene);
@@ -471,12 +465,12 @@ public class GameView : PanelBase<GameView>
         GameMgr.Instance.gameControll.UseFullInGuide();
         // Counts every Full press in the guide and never resets. The guide callbacks fire only on
         // the first and second press; later presses just use Full.
-        isDownNum++;
-        if (isDownNum == 1)
+        fullPressCount++;
+        if (fullPressCount == 1)
         {
             PanelBase<GuideView>.Instance.OnFullClickOnce();
         }
-        if (isDownNum == 2)
+        if (fullPressCount == 2)
         {
             PanelBase<GuideView>.Instance.OnFullClickTwice();
         }
@@ -486,8 +480,8 @@ public class GameView : PanelBase<GameView>
     /// <summary>
     /// 打开或关闭增速按钮的光特效
     /// </summary>
-    /// <param name="b"></param>
-    public void ShowOrHideColorAAni(bool b)
+    /// <param name="show"></param>
+    public void ShowOrHideColorAAni(bool show)
     {
     }
     public void ActiveBtnNos()

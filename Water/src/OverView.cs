@@ -49,7 +49,7 @@ public class OverView : PanelBase<OverView>
     public Sprite[] ranksprites;
 
     public OverArgs overargs;
-    Vector3 form, to;
+    Vector3 bottomFrom, bottomTo;
     /// <summary>
     /// Buttons are wired here in Awake so they are live before Start runs; the free-coins button
     /// and prize block stay hidden until ShowGetPrize reveals them after a win.
@@ -68,10 +68,10 @@ public class OverView : PanelBase<OverView>
     private void Start() 
     {
         // Start position of the bottom bar, 300 units below where it sits in the layout.
-        form = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
+        bottomFrom = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
         // Resting position captured from the layout, so the slide-in always ends where the bar was
         // placed in the editor.
-        to = bottom.localPosition;
+        bottomTo = bottom.localPosition;
     }
     void OnBtnGetFreeCoinsClick()
     {
@@ -116,9 +116,9 @@ public class OverView : PanelBase<OverView>
         btnGetFreeCoins.interactable = false;
         btnNext.interactable = false;
     }
-    void LoadGarage(float time, bool adCoins)
+    void LoadGarage(float time, bool addCoins)
     {
-        if (adCoins)
+        if (addCoins)
         {
             PlayerManager.Instance.AddCoins(GameContext.gameContext.allRecond);
         }
@@ -151,9 +151,9 @@ public class OverView : PanelBase<OverView>
         btnNext.gameObject.SetActive(false);
         ShowSomeThing();
     }
-    public void ShowSuccess(bool b)
+    public void ShowSuccess(bool win)
     {
-        if (b)
+        if (win)
         {
             settleAni.img.sprite = successorfail[0];
             moveAni.img.sprite = successorfail[2];
@@ -213,24 +213,24 @@ public class OverView : PanelBase<OverView>
         }
 
         float height = CarsInfoOverPos.sizeDelta.y;
-        int index = 0;
-        Color orginColor = Color.white;
-        orginColor.a = 0;
+        int playerIndex = 0;
+        Color transparentColor = Color.white;
+        transparentColor.a = 0;
         for (int i = 0; i < overargs.carsArgs.Length; i++)
         {
-            OverRankInfo r = Instantiate(CarsInfoOver, CarsInfoOverPos);
-            r.Show(overargs.carsArgs[i]);
+            OverRankInfo rankRow = Instantiate(CarsInfoOver, CarsInfoOverPos);
+            rankRow.Show(overargs.carsArgs[i]);
             // Every other row gets a transparent background, giving an alternating striped list.
             if (i % 2 == 0)
-                r.img.color = orginColor;
+                rankRow.img.color = transparentColor;
             // Rows slide in from x = -480, each 0.2 s after the one above, stacked downward by the
             // row height.
-            UIAnimation.Instance.TransformPosition(r.GetComponent<RectTransform>(), new Vector3(-480, -(height * i), 0), new Vector3(0, -(height * i), 0), 0.3f, 0.2f * i);
-            // If no car is marked as the player, index stays 0 and the first car's data fills the
+            UIAnimation.Instance.TransformPosition(rankRow.GetComponent<RectTransform>(), new Vector3(-480, -(height * i), 0), new Vector3(0, -(height * i), 0), 0.3f, 0.2f * i);
+            // If no car is marked as the player, playerIndex stays 0 and the first car's data fills the
             // player fields.
             if (overargs.carsArgs[i].isPlayer)
             {
-                index = i;
+                playerIndex = i;
             }
         }
 
@@ -239,8 +239,8 @@ public class OverView : PanelBase<OverView>
         float overLapAppearTime = overargs.carsArgs.Length * 0.2f + 0.3f;
         UIAnimation.Instance.ShowOrHideGameObject(overLapInfoPos.gameObject, overLapAppearTime, true);
         // The bar is moved down before the tween so it never shows at its final spot for a frame.
-        bottom.localPosition = form;
-        UIAnimation.Instance.TransformPosition(bottom, form, to, 0.3f, overLapAppearTime + 0.2f);
+        bottom.localPosition = bottomFrom;
+        UIAnimation.Instance.TransformPosition(bottom, bottomFrom, bottomTo, 0.3f, overLapAppearTime + 0.2f);
         SoundManager.Instance.PlayAudio("click", overLapAppearTime + 0.2f);
         height = overLapInfoPos.sizeDelta.y;
         // With several laps, each lap gets its own row; with one lap the single row shows the
@@ -249,24 +249,24 @@ public class OverView : PanelBase<OverView>
         {
             for (int i = 0; i < overargs.lapdates.Length; i++)
             {
-                OverLapInfo o = Instantiate(overLapInfo, overLapInfoPos);
-                o.transform.localPosition = new Vector3(0, -(height * i), 0);
-                o.Show(overargs.lapdates[i]);
+                OverLapInfo lapRow = Instantiate(overLapInfo, overLapInfoPos);
+                lapRow.transform.localPosition = new Vector3(0, -(height * i), 0);
+                lapRow.Show(overargs.lapdates[i]);
             }
         }
         else if(overargs.lapdates.Length>0)
         {
-            OverLapInfo o = Instantiate(overLapInfo, overLapInfoPos);
-            o.transform.localPosition = new Vector3(0, -(height * 0), 0);
-            o.Show(overargs.lapdates[0]);
-            o.time.text = overargs.carsArgs[index].time;
+            OverLapInfo lapRow = Instantiate(overLapInfo, overLapInfoPos);
+            lapRow.transform.localPosition = new Vector3(0, -(height * 0), 0);
+            lapRow.Show(overargs.lapdates[0]);
+            lapRow.time.text = overargs.carsArgs[playerIndex].time;
         }
-        txtToatl.text = "Total   " + overargs.carsArgs[index].time;
+        txtToatl.text = "Total   " + overargs.carsArgs[playerIndex].time;
         // The total sits right below the last lap row, e.g. with 3 laps at 3 * height.
         txtToatl.transform.localPosition = new Vector3(0, -(height * overargs.lapdates.Length), 0);
 
-        txtRank.text = overargs.carsArgs[index].rank.ToString();
-        txtTime.text = overargs.carsArgs[index].time;
+        txtRank.text = overargs.carsArgs[playerIndex].rank.ToString();
+        txtTime.text = overargs.carsArgs[playerIndex].time;
         txtRecord.gameObject.SetActive(overargs.hasBestTime);
         txtBestTime.text = Help.FormatSeconds(overargs.besttime);
         // A negative difference means faster than the best time and shows green; zero or positive
@@ -337,21 +337,21 @@ public class OverView : PanelBase<OverView>
         btnContinue.gameObject.SetActive(true);
         btnRunAgain.gameObject.SetActive(true);
     }
-    IEnumerator ShowPrize(float time, bool showRunAgain, int rewadMultiple)
+    IEnumerator ShowPrize(float time, bool showRunAgain, int rewardMultiple)
     {
         yield return new WaitForSeconds(time);
-        ShowGetPrize(showRunAgain, rewadMultiple);
+        ShowGetPrize(showRunAgain, rewardMultiple);
     }
     /// <summary>
     /// Slides each nonzero prize row in from the right, one after another 0.3 s apart, then the
-    /// total row last; cout counts the rows shown so the delays stay gap-free.
+    /// total row last; shownRows counts the rows shown so the delays stay gap-free.
     /// </summary>
-    void ShowGetPrize(bool showRunAgain, int rewadMultiple)
+    void ShowGetPrize(bool showRunAgain, int rewardMultiple)
     {
         btnGetFreeCoins.gameObject.SetActive(true);
         Prize.gameObject.SetActive(true);
         float duration = 0.3f;
-        int cout = 0;
+        int shownRows = 0;
         if (overargs.firstPassAward != 0)
         {
             txtFirstPassPrize.text = overargs.firstPassAward.ToString();
@@ -361,7 +361,7 @@ public class OverView : PanelBase<OverView>
             rt.localPosition = from;
             SoundManager.Instance.PlayAudio("open");
             UIAnimation.Instance.TransformPosition(rt, from, to, duration, 0);
-            cout++;
+            shownRows++;
         }
         if (overargs.passAward != 0)
         {
@@ -372,14 +372,14 @@ public class OverView : PanelBase<OverView>
             Vector3 to = rt.localPosition;
             rt.localPosition = from;
             txtForStar.text = string.Format(TextLanguageManager.GetStringByTag(TextTag.For_0_Star), starNum);
-            float delay = cout * duration;
+            float delay = shownRows * duration;
             SoundManager.Instance.PlayAudio("open", delay);
             UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay);
-            cout++;
+            shownRows++;
         }
         if (overargs.record != 0)
         {
-            float delay = cout * duration;
+            float delay = shownRows * duration;
             {
                 txtRecondPrize.text = overargs.record.ToString();
                 RectTransform rt = txtRecondPrize.transform.parent.GetComponent<RectTransform>();
@@ -389,41 +389,41 @@ public class OverView : PanelBase<OverView>
                 rt.localPosition = from;
                 SoundManager.Instance.PlayAudio("open", delay);
                 UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay);
-                cout++;
+                shownRows++;
             }
         }
-        float delay1 = cout * duration;
+        float totalRowDelay = shownRows * duration;
         {
             RectTransform rt = txtAllRecond.transform.parent.GetComponent<RectTransform>();
 
             Vector3 from = new Vector3(rt.localPosition.x + Screen.width, rt.localPosition.y, 0f);
             Vector3 to = rt.localPosition;
             rt.localPosition = from;
-            SoundManager.Instance.PlayAudio("open", delay1);
-            UIAnimation.Instance.TransformPosition(rt, from, to, duration, delay1);
+            SoundManager.Instance.PlayAudio("open", totalRowDelay);
+            UIAnimation.Instance.TransformPosition(rt, from, to, duration, totalRowDelay);
 
         }
         txtAllRecond.text = GameContext.gameContext.allRecond.ToString();
 
-        // Uses the class field to, not the local declared inside the earlier blocks.
-        UIAnimation.Instance.TransformPosition(bottom, form, to, 0.3f, 1);
+        // Uses the class field bottomTo, not the local declared inside the earlier blocks.
+        UIAnimation.Instance.TransformPosition(bottom, bottomFrom, bottomTo, 0.3f, 1);
         SoundManager.Instance.PlayAudio("open", 1.3f);
 
         // The rate prompt shows at most once for the first three-star map, or once after a starred
         // race using more than 5 nos; each flag is set so it never repeats.
         if (MapManager.Instance.OneMapThreeStar() == 3 && !PlayerManager.Instance.First_three_star)
         {
-            GameObject g = Instantiate(Rate, imgSettlement.transform);
-            g.transform.localPosition = Vector3.one;
-            g.transform.localScale = Vector3.one;
+            GameObject ratePrompt = Instantiate(Rate, imgSettlement.transform);
+            ratePrompt.transform.localPosition = Vector3.one;
+            ratePrompt.transform.localScale = Vector3.one;
             PlayerManager.Instance.First_three_star = true;
         }
         else
         if (starNum > 0 && GameMgr.Instance.gameControll.useNosNum > 5 && !PlayerManager.Instance.First_used_nos)
         {
-            GameObject g = Instantiate(Rate, imgSettlement.transform);
-            g.transform.localPosition = Vector3.one;
-            g.transform.localScale = Vector3.one;
+            GameObject ratePrompt = Instantiate(Rate, imgSettlement.transform);
+            ratePrompt.transform.localPosition = Vector3.one;
+            ratePrompt.transform.localScale = Vector3.one;
             PlayerManager.Instance.First_used_nos = true;
         }
         btnContinue.gameObject.SetActive(true);

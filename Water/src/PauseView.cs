@@ -22,42 +22,42 @@ public class PauseView : PanelBase<PauseView>
         // Called here so the pause scene's text starts from a cleared state before any lookups.
         TextLanguageManager.Clear();
         RegisterBtn(btnResume,OnBtnResumeClick);
-        RegisterBtn(btnMenu,OnBtnLoadScen,true);
-        RegisterBtn(btnRestart,OnBtnLoadScen,false);
-        RegisterBtn(btnGray, OnBtnControllChange,0);
-        RegisterBtn(btnArrow, OnBtnControllChange,1);
+        RegisterBtn(btnMenu,OnBtnLoadScene,true);
+        RegisterBtn(btnRestart,OnBtnLoadScene,false);
+        RegisterBtn(btnGray, OnBtnControllChange,ControlType.G);
+        RegisterBtn(btnArrow, OnBtnControllChange,ControlType.A);
         RegisterBtn(btnInCar, OnBtnCameraChange,1);
         RegisterBtn(btnOutCar, OnBtnCameraChange,0);
         RegisterBtn(btnGetFreeNos, OnBtnGetFreeNosClick);
         RegisterBtn(btnGetFreeNosP, OnBtnGetFreeNosClick);
         RegisterBtn(btnNosResume, OnBtnResumeClick);
-        float standardHeight = 1280;
-        float standardWidth = 720;
-        float nowheight = 0;
-        float nowwidth = 0;
+        float referenceWidth = 1280;
+        float referenceHeight = 720;
+        float screenHeight = 0;
+        float screenWidth = 0;
         float result = 0;
-        nowwidth = Screen.width;
-        nowheight = Screen.height;
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
 
         // Reference aspect is 1280/720, about 1.78. Screens wider than that ratio leave result at
         // 0 and match height; narrower ones match width.
-        float _standerWHParams = standardHeight / standardWidth;
-        float _nowWHParams = (nowwidth / nowheight);
+        float referenceAspect = referenceWidth / referenceHeight;
+        float screenAspect = (screenWidth / screenHeight);
         // E.g. a 720x1280 screen gives 0.5625, below 1.78, so result becomes about 3.16 and width
         // is matched.
-        if (_nowWHParams < _standerWHParams)
+        if (screenAspect < referenceAspect)
         {
-            result = _standerWHParams / _nowWHParams;
+            result = referenceAspect / screenAspect;
         }
         // Requires the panel's parent to hold a CanvasScaler.
-        CanvasScaler ss = transform.parent.GetComponent<CanvasScaler>();
+        CanvasScaler scaler = transform.parent.GetComponent<CanvasScaler>();
         if (result == 0)
         {
-            ss.matchWidthOrHeight = 1;
+            scaler.matchWidthOrHeight = 1;
         }
         else
         {
-            ss.matchWidthOrHeight = 0;
+            scaler.matchWidthOrHeight = 0;
         }
     }
     public void Init()
@@ -67,17 +67,17 @@ public class PauseView : PanelBase<PauseView>
         btnNos2.Init(16);
         btnNos3.Init(17);
     }
-    void OnBtnControllChange(int i)
+    void OnBtnControllChange(int controlType)
     {
-        SetManager.Instance.ControlType = i;
-        UpdateImageControll(i);
+        SetManager.Instance.ControlType = controlType;
+        UpdateImageControll(controlType);
         InputSystem.Instance.SwitchController(SetManager.Instance.ControlType);
     }
-    void UpdateCamera(int i)
+    void UpdateCamera(int cameraType)
     {
 
 
-        switch (i)
+        switch (cameraType)
         {
             case 0:
                 // The marker goes on the button opposite to the camera value: 0 marks the in-car
@@ -125,21 +125,21 @@ public class PauseView : PanelBase<PauseView>
         SoundManager.Instance.PlayAudio("confirm");
         Singlezy<CallAndroid>.GetInstance.CallingAndroid("JniInit");
     }
-    void OnBtnLoadScen(bool b)
+    void OnBtnLoadScene(bool toGarage)
     {
         SetManager.Instance.SoundVolume = soundSlider.value;
         SetManager.Instance.MusicVolume = musicSlider.value;
         // Time scale is reset and all audio re-enabled before the scene change, since the pause
         // had stopped both.
         Time.timeScale = 1;
-        AudioSource[] auas = Object.FindObjectsOfType<AudioSource>();
-        for (int i = 0; i < auas.Length; i++)
+        AudioSource[] audioSources = Object.FindObjectsOfType<AudioSource>();
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            auas[i].enabled = true;
+            audioSources[i].enabled = true;
         }
         // The engine sound is turned off so it does not carry into the scene change.
         GameMgr.Instance.gameControll.playerCarControll.engineSoundOn.enabled = false;
-        if (b)
+        if (toGarage)
             SceneManager.LoadScene("Garage");
         else
         {
@@ -164,10 +164,10 @@ public class PauseView : PanelBase<PauseView>
         UIGameObject.SetActive(true);
         // Every audio source is disabled while the nos offer is open; HidePanel turns them back
         // on.
-        AudioSource[] auas = Object.FindObjectsOfType<AudioSource>();
-        for (int i = 0; i < auas.Length; i++)
+        AudioSource[] audioSources = Object.FindObjectsOfType<AudioSource>();
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            auas[i].enabled = false;
+            audioSources[i].enabled = false;
         }
         imgPause.gameObject.SetActive(false);
         imgNos.gameObject.SetActive(true);
@@ -179,15 +179,15 @@ public class PauseView : PanelBase<PauseView>
         UIGameObject.SetActive(false);
         SoundManager.Instance.BGMVolume = SetManager.Instance.MusicVolume;
         GameMgr.Instance.gameControll.playerCarControll.engineSoundOn.enabled = true;
-        AudioSource[] auas = Object.FindObjectsOfType<AudioSource>();
-        for (int i = 0; i < auas.Length; i++)
+        AudioSource[] audioSources = Object.FindObjectsOfType<AudioSource>();
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            auas[i].enabled = true;
+            audioSources[i].enabled = true;
             // Disabling stopped looping sources, so they must be restarted; one-shot sounds are
             // left silent.
-            if (auas[i].loop)
+            if (audioSources[i].loop)
             {
-                auas[i].Play();
+                audioSources[i].Play();
             }
             
         }
@@ -197,15 +197,15 @@ public class PauseView : PanelBase<PauseView>
         musicSlider.value = mv;
         soundSlider.value = sv;
     }
-    void UpdateImageControll(int i)
+    void UpdateImageControll(int controlType)
     {
-        switch (i)
+        switch (controlType)
         {
-            case 0:
+            case ControlType.G:
                 btnGray.image.color = Color.white;
                 btnArrow.image.color = new Color(124.0f / 255, 124.0f / 255, 124.0f / 255, 1);
                 break;
-            case 1:
+            case ControlType.A:
                 btnGray.image.color = new Color(124.0f / 255, 124.0f / 255, 124.0f / 255, 1);
                 btnArrow.image.color = Color.white;
                 break;
@@ -230,11 +230,11 @@ public class PauseView : PanelBase<PauseView>
     {
         switch (SetManager.Instance.ControlType)
         {
-            case 0:
-                InputSystem.Instance.SwitchController(0);
+            case ControlType.G:
+                InputSystem.Instance.SwitchController(ControlType.G);
                 break;
-            case 1:
-                InputSystem.Instance.SwitchController(1);
+            case ControlType.A:
+                InputSystem.Instance.SwitchController(ControlType.A);
                 break;
         }
     }
